@@ -1,0 +1,106 @@
+using AppCRM.Model.APIEntity;
+using AppCRM.Properties;
+using System;
+using System.Net;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace AppCRM.Views.KhachHang.TinhTrangKhachHang
+{
+    /// <summary>
+    /// Interaction logic for frmThemMoiTinhTrangKH.xaml
+    /// </summary>
+    public partial class frmThemMoiTinhTrangKH : Window
+    {
+        /// <summary>
+        /// The title text picks the mode. Only the exact edit title loads tinhtrang into the form,
+        /// and only the exact add title posts to addStatusCustomer, so any other title goes down
+        /// the update path.
+        /// </summary>
+        public frmThemMoiTinhTrangKH(DataLogin_Company data, string TieuDe, clsTinhTrangKhachHang.Datum tinhtrang)
+        {
+            InitializeComponent();
+            textTieuDe.Text = TieuDe;
+            Dt = data;
+            if (textTieuDe.Text == "Chỉnh sửa tình trạng khách hàng")
+            {
+                MaTinhTrang = tinhtrang.stt_id;
+                tb_TenTinhTrang.Text = tinhtrang.stt_name;
+            }
+            else
+            {
+                tb_TenTinhTrang.Text = "";
+            }
+        }
+
+        private void btnHuy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            Close();
+        }
+
+        private void btnClose_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            Close();
+        }
+
+        private void btnDongY_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            if (textTieuDe.Text == "Thêm mới tình trạng khách hàng")
+            {
+                using (var client = new WebClient())
+                {
+                    try
+                    {
+                        //adding headers if necessary  
+                        client.Headers.Add("Authorization", Dt.token);
+                        // The query string collection is passed as the post body below, so "name"
+                        // is sent as a form field.
+                        client.QueryString.Add("name", tb_TenTinhTrang.Text);
+                        // The window closes only when the post completes, whether it succeeded or
+                        // failed.
+                        client.UploadValuesCompleted += async (sender1, e1) =>
+                        {
+                            this.Close();
+                        };
+                        client.UploadValuesAsync(new Uri(AppCRM.Properties.Resources.URL + "addStatusCustomer"), "POST", client.QueryString);
+                    }
+                    catch
+                    {
+
+                    }
+                }
+            }
+            else
+            {
+                using (var w = new WebClient())
+                {
+                    try
+                    {
+                        //adding headers if necessary  
+                        w.Headers.Add("Authorization", Dt.token);
+                        // MaTinhTrang is set only when the constructor ran with the edit title;
+                        // otherwise it keeps its initial value.
+                        w.QueryString.Add("id", MaTinhTrang);
+                        w.QueryString.Add("name", tb_TenTinhTrang.Text);
+                        w.UploadValuesCompleted += async (sender1, e1) =>
+                        {
+
+                        };
+                        w.UploadValuesAsync(new Uri(AppCRM.Properties.Resources.URL + "updateStatusCustomer"), "POST", w.QueryString);
+                        // Here the window closes right after the post starts, without waiting for
+                        // it to complete.
+                        this.Close();
+                    }
+                    catch
+                    {
+
+                    }
+                }
+            }
+        }
+        public DataLogin_Company Dt { get; set; }
+
+        string MaTinhTrang = "";
+    }
+}
