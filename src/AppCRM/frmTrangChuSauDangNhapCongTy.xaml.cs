@@ -1,6 +1,5 @@
 using AppCRM.Class;
 using AppCRM.Login;
-using AppCRM.Login.Entities;
 using AppCRM.Model.APIEntity;
 using AppCRM.Properties;
 using AppCRM.Views;
@@ -964,7 +963,7 @@ namespace AppCRM
 
         private void menuMarketing_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (pnlMenuMarketing.Visibility == Visibility.Collapsed)
+            if (pnlMenuMarketing.Visibility != Visibility.Visible)
             {
                 pnlMenuMarketing.Visibility = Visibility.Visible;
             }
@@ -976,7 +975,7 @@ namespace AppCRM
 
         private void menuChamSocKhachHang_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (pnlMenuChamSocKH.Visibility == Visibility.Collapsed)
+            if (pnlMenuChamSocKH.Visibility != Visibility.Visible)
             {
                 pnlMenuChamSocKH.Visibility = Visibility.Visible;
             }
@@ -988,7 +987,7 @@ namespace AppCRM
 
         private void menuQuanLyThuChi_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (pnlMenuQuanLyThuChi.Visibility == Visibility.Collapsed)
+            if (pnlMenuQuanLyThuChi.Visibility != Visibility.Visible)
             {
                 pnlMenuQuanLyThuChi.Visibility = Visibility.Visible;
             }
@@ -1059,7 +1058,7 @@ namespace AppCRM
 
         private void iconCaiDat_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (testCaiDat.Visibility == Visibility.Collapsed)
+            if (testCaiDat.Visibility != Visibility.Visible)
             {
                 showImage();
                 testThongBao.Visibility = Visibility.Hidden;
@@ -1075,7 +1074,7 @@ namespace AppCRM
 
         private void iconThongBao_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (testThongBao.Visibility == Visibility.Collapsed)
+            if (testThongBao.Visibility != Visibility.Visible)
             {
                 testThongBao.Visibility = Visibility.Visible;
                 testNhacNho.Visibility = Visibility.Hidden;
@@ -1090,7 +1089,7 @@ namespace AppCRM
 
         private void iconNhacNho_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (testNhacNho.Visibility == Visibility.Collapsed)
+            if (testNhacNho.Visibility != Visibility.Visible)
             {
                 testNhacNho.Visibility = Visibility.Visible;
                 testThongBao.Visibility = Visibility.Hidden;
@@ -1105,7 +1104,7 @@ namespace AppCRM
 
         private void iconMessager_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (testMessager.Visibility == Visibility.Collapsed)
+            if (testMessager.Visibility != Visibility.Visible)
             {
                 testMessager.Visibility = Visibility.Visible;
                 testCaiDat.Visibility = Visibility.Hidden;
@@ -1198,7 +1197,7 @@ namespace AppCRM
 
         private void btnPhanQuyen_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (pnlMenuPhanQuyenCon.Visibility == Visibility.Collapsed)
+            if (pnlMenuPhanQuyenCon.Visibility != Visibility.Visible)
             {
                 pnlMenuPhanQuyenCon.Visibility = Visibility.Visible;
             }
@@ -1274,7 +1273,7 @@ namespace AppCRM
 
         private void Border_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (pnlMenuDoc.Visibility == Visibility.Collapsed)
+            if (pnlMenuDoc.Visibility != Visibility.Visible)
             {
                 pnlMenuDoc.Visibility = Visibility.Visible;
                 pnlIconMenuDoc.Visibility = Visibility.Hidden;
@@ -1290,7 +1289,7 @@ namespace AppCRM
 
         private void iconCaiDatThuNho_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (frmCaiDatThuNho.Visibility == Visibility.Collapsed)
+            if (frmCaiDatThuNho.Visibility != Visibility.Visible)
             {
                 showImage();
                 frmCaiDatThuNho.Visibility = Visibility.Visible;
@@ -1304,7 +1303,7 @@ namespace AppCRM
 
         private void iconThongBaoThuNho_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (frmThongBaoThuNho.Visibility == Visibility.Collapsed)
+            if (frmThongBaoThuNho.Visibility != Visibility.Visible)
             {
                 frmThongBaoThuNho.Visibility = Visibility.Visible;
                 frmCaiDatThuNho.Visibility = Visibility.Hidden;
@@ -1500,7 +1499,7 @@ namespace AppCRM
 
         private void menuKhachHang_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (pnlMenuKhachHangCon.Visibility == Visibility.Collapsed)
+            if (pnlMenuKhachHangCon.Visibility != Visibility.Visible)
             {
                 pnlMenuKhachHangCon.Visibility = Visibility.Visible;
             }
@@ -1729,7 +1728,7 @@ namespace AppCRM
 
         private void iconNhacNhoThuNho_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (frmNhacNhoThuNho.Visibility == Visibility.Collapsed)
+            if (frmNhacNhoThuNho.Visibility != Visibility.Visible)
             {
                 frmNhacNhoThuNho.Visibility = Visibility.Visible;
             }
@@ -1741,7 +1740,7 @@ namespace AppCRM
 
         private void iconMessagerThuNho_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (frmMessagerThuNho.Visibility == Visibility.Collapsed)
+            if (frmMessagerThuNho.Visibility != Visibility.Visible)
             {
                 frmMessagerThuNho.Visibility = Visibility.Visible;
             }

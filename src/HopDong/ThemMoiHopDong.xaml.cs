@@ -1,8 +1,6 @@
 using AppCRM.Class;
 using AppCRM.Model.APIEntity;
 using AppCRM.Tool;
-using AppCRM.Views.ChatLuong;
-using AppCRM.ViewsCongTy.HopDong;
 using AppCRM.ViewsCongTy.HopDong.Popup;
 using Microsoft.Win32;
 using Newtonsoft.Json;

@@ -19,10 +19,7 @@ using System.Windows.Media.Imaging;
 using RestSharp;
 using MessageBox = System.Windows.Forms.MessageBox;
 using UserControl = System.Windows.Controls.UserControl;
-using AppCRM.Views.DesginTool.ManageSurvey.Popup;
-using AppCRM.Views.addresshopdong.Popup;
 using AppCRM.Class.HopDong;
-using AppCRM.Views.NhanVien.DataMau;
 using AppCRM.Views.NhanVien.HopDong;
 
 namespace AppCRM.Views.HopDong

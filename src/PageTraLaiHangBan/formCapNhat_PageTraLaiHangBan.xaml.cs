@@ -3,12 +3,8 @@ using System.Windows.Controls;
 using System.Net.Http;
 using System.ComponentModel.Design;
 using AppCRM.Views.QLKhuyenMai;
-using AppCRM.Views.QLKhuyenMai.Capnhat;
 using System.Windows.Threading;
 using System.IO.Packaging;
-using AppCRM.ViewModels.Home;
-using AppCRM.Views.PageHangHoa.ChungTu.TongHop;
-using AppCRM.ViewModels.HangHoa;
 
 namespace AppCRM.Views.PageTraLaiHangBan
 {

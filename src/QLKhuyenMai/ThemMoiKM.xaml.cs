@@ -1,4 +1,3 @@
-using AppCRM.Views.QLKhuyenMai.Themmoi;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

@@ -1,17 +1,6 @@
-using AppCRM.Plugin;
 using AppCRM.Properties;
-using AppCRM.ThongBao;
-using AppCRM.Views.CacHoatDong.Call;
-using AppCRM.Views.CacHoatDong.Sms;
-using AppCRM.Views.Danhba;
 using AppCRM.Views.KhachHang.NhomKhachHang;
-using AppCRM.Views.KhachHang.NguonKhachHang;
 using AppCRM.Views.KhachHang.TinhTrangKhachHang;
-using AppCRM.Views.KhachHang.ThoiGianGanNhat;
-using AppCRM.Views.KhachHang.ThoiGianTaoKhachHang;
-using AppCRM.Views.KhachHang.ThoiGianTiepNhanCamSocKH;
-using AppCRM.Views.NhanVien;
-using AppCRM.Views.PhanQuyen;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using QRCoder;

@@ -1,6 +1,3 @@
-using AppCRM.Views.KhachHang.KhachHang2;
-using AppCRM.Views.KhachHang.KhachHang3;
-using AppCRM.Views.KhachHang.KhachHang5;
 using AppCRM.Views.KhachHang.NhomKhachHang;
 using AppCRM.Views.KhachHang.TinhTrangKhachHang;
 using Newtonsoft.Json;

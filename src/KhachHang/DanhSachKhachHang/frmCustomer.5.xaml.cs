@@ -1,12 +1,6 @@
-using AppCRM.Basecode;
-using AppCRM.Commons;
 using AppCRM.Model.APIEntity;
 using AppCRM.Properties;
 using AppCRM.Views.KhachHang.NhomKhachHang;
-using AppCRM.Views.SanPham;
-using AppCRM.Views.SanPham.DanhSachLaiSuat;
-using AppCRM.Views.TienIch;
-using AppCRM.Views.VanBan;
 using Newtonsoft.Json;
 using RestSharp;
 using System;

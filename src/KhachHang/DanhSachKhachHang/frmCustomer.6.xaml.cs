@@ -1,14 +1,4 @@
-using AppCRM.CTH_Class;
-using AppCRM.Model;
 using AppCRM.Properties;
-using AppCRM.ViewModel;
-using AppCRM.Views.KhachHang.DanhSachKhachHang.ChucNangKhachHang;
-using AppCRM.Views.KhachHang.DanhSachKhachHang.ThemsuaKhachHang;
-using AppCRM.Views.KhachHang.DanhSachKhachHang.ThemsuaKhachHang.NhomKH;
-using AppCRM.Views.KhachHang.DanhSachKhachHang.ThemsuaKhachHang.NkInfo;
-using AppCRM.Views.KhachHang.DanhSachKhachHang.ThemsuaKhachHang.NkNguonKH;
-using AppCRM.Views.KhachHang.DanhSachKhachHang.ThemsuaKhachHang.NkOrder;
-using AppCRM.Views.KhachHang.DanhSachKhachHang.TraoDoiKhachHang;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using QRCoder;

@@ -1,4 +1,3 @@
-using AppCRM.Model;
 using AppCRM.Properties;
 using Newtonsoft.Json;
 using RestSharp;
@@ -11,19 +10,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using AppCRM.Model.APIEntity;
-using AppCRM.Views.SystemReport.ReportContact;
 using AppCRM.Views.KhachHang.DanhSachKhachHang;
-using AppCRM.Views.KhachHang.NguonKhachHang;
 using AppCRM.Views.KhachHang.TinhTrangKhachHang;
-using AppCRM.Views.KhachHang.DoiTruong;
 using AppCRM.Views.KhachHang.NhomKhachHang;
-using static AppCRM.KhachHang.clsKhachHang;
-using AppCRM.KhachHang;
+using static AppCRM.Views.KhachHang.DanhSachKhachHang.clsKhachHang;
 using System.Windows.Controls.Primitives;
 using System.Windows.Forms;
-using AppCRM.Views.KhachHang.DanhGiaKhachHang;
-using AppCRM.Model.ModelEntity;
-using AppCRM.DataAccess;
 
 namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 {

@@ -1,9 +1,7 @@
 using AppCRM.Class;
 using AppCRM.Model.APIEntity;
 using AppCRM.Views.KhachHang.DanhSachKhachHang.Popup;
-using AppCRM.Views.KhachHang.LoaiHinh;
 using AppCRM.Views.KhachHang.NhomKhachHang;
-using AppCRM.Views.KhachHang.NhomKhachHangCon;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using SocketIOClient;
@@ -13,17 +11,13 @@ using System.Net.Http;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using static AppCRM.Views.KhachHang.CheDoChamSoc.clsCheDoChamSocKH;
-using static AppCRM.Views.KhachHang.GiaoDich.clsGiaoDich;
 using AppCRM.Views.KhachHang.NhomKhachHang;
 using AppCRM.Views.KhachHang.DanhSachKhachHang.Popup;
 using AppCRM.Views.KhachHang.TinhTrangKhachHang;
 using static AppCRM.Views.KhachHang.TinhTrangKhachHang.clsTinhTrangKhachHang;
-using static AppCRM.Views.KhachHang.NguonKhachHang.clsNguonKhachHang;
 using static AppCRM.Views.KhachHang.NhomKhachHang.clsNhomKHConMacDinh;
 using static AppCRM.Views.KhachHang.NhomKhachHang.clsNhomKhachHangMacDinh;
 using AppCRM.Views.KhachHang.NhomKhachHang;
-using AppCRM.Views.KhachHang.NguonKhachHang;
 using static AppCRM.Views.KhachHang.NhomKhachHang.clsNhanVien;
 
 namespace AppCRM.Views.KhachHang.DanhSachKhachHang

@@ -1,13 +1,7 @@
 using AppCRM.Model.APIEntity;
 using AppCRM.Properties;
-using AppCRM.Views.Contract.HopDongKyHetHan;
 using AppCRM.Views.KhachHang.NhomKhachHang;
-using AppCRM.Views.KhachHang.NhomKhachHangCon;
-using AppCRM.Views.KhachHang.QuyMoNhanSu;
-using AppCRM.Views.KhachHang.Tinh_ThanhPho;
 using AppCRM.Views.KhachHang.TinhTrangKhachHang;
-using AppCRM.Views.KhachHang.XepHangKhachHang;
-using AppCRM.Views.Product.BaoGia;
 using Newtonsoft.Json;
 using RestSharp;
 using System;
@@ -30,6 +24,151 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 {
     public partial class frmCustomer : Window
     {
+        frmTrangChuSauDangNhapCongTy Main;
+        public DataLogin_Company dt;
+        public string MaKH = "";
+        private int TongSoTrang = 0;
+        List<clsKhachHang.KhachHang> lst = new List<clsKhachHang.KhachHang>();
+        List<clsKhachHang.KhachHang> lstKH2 = new List<clsKhachHang.KhachHang>();
+        List<clsKhachHang.KhachHang> lstKHTrang1 = new List<clsKhachHang.KhachHang>();
+        List<clsKhachHang.KhachHang> kh = new List<clsKhachHang.KhachHang>();
+        List<clsNguonKhachHang.Datum> lstNguonKH = new List<clsNguonKhachHang.Datum>();
+        List<clsNhomKhachHangMacDinh.Datum> lstNhomKH = new List<clsNhomKhachHangMacDinh.Datum>();
+        List<clsNhomKHConMacDinh.Datum> lstNhomKHConMacDinh = new List<clsNhomKHConMacDinh.Datum>();
+        List<clsTinhTrangKhachHang.Datum> lstTT = new List<clsTinhTrangKhachHang.Datum>();
+        List<clsNhanVien.Item> LstNV = new List<clsNhanVien.Item>();
+        List<clsNganHang.Datum> LstNganHang = new List<clsNganHang.Datum>();
+        List<clsDoanhThu.Datum> LstDoanhThu = new List<clsDoanhThu.Datum>();
+        List<clsQuyMoNhanSu.Datum> LstQuyMoNhanSu = new List<clsQuyMoNhanSu.Datum>();
+        List<clsXepHangKhachHang.Datum> LstXepHangKhachHang = new List<clsXepHangKhachHang.Datum>();
+        List<clsLoaiHinhKhachHang.Datum> ListLoaiHinhKH = new List<clsLoaiHinhKhachHang.Datum>();
+        List<clsPhanLoaiKhachHang.Datum> ListPhanLoaiKH = new List<clsPhanLoaiKhachHang.Datum>();
+        List<clsLinhVucKH.Datum> ListLinhVuc = new List<clsLinhVucKH.Datum>();
+        List<clsNganhNgheKH.Datum> ListNganhNghe = new List<clsNganhNgheKH.Datum>();
+        List<clsTinhThanh.Datum> ListTinhThanh = new List<clsTinhThanh.Datum>();
+        List<Class.clsPhongBanThuocCongTy.Item> LstPhongBan = new List<Class.clsPhongBanThuocCongTy.Item>();
+        System.Windows.Threading.DispatcherTimer dispatcherTimer = new System.Windows.Threading.DispatcherTimer();
+
+        /// <summary>
+        /// Builds the page from lists the main window has already loaded. It fills the filter
+        /// controls, sets paging to page 1 at 10 rows, and starts the timer whose first tick
+        /// loads the list.
+        /// </summary>
+        public frmCustomer(frmTrangChuSauDangNhapCongTy main, DataLogin_Company data, List<clsKhachHang.KhachHang> lstKhachHang,
+            string TongSoDong, List<clsNguonKhachHang.Datum> lstNguonKhachHang, List<clsNhomKhachHangMacDinh.Datum> lstNhomKhachHang,
+            List<clsNhomKHConMacDinh.Datum> lstNhomKHCon, List<clsTinhTrangKhachHang.Datum> lstTinhTrang, List<clsNhanVien.Item> lstNhanVien,
+            List<clsPhanLoaiKhachHang.Datum> listPLKH, List<clsLinhVucKH.Datum> listLVKH, List<clsLoaiHinhKhachHang.Datum> listLHKH,
+            List<clsNganhNgheKH.Datum> listNNKH, List<clsTinhThanh.Datum> listTTH, List<clsNganHang.Datum> listNH, List<clsDoanhThu.Datum> listDT,
+            List<clsQuyMoNhanSu.Datum> listQMNS, List<clsXepHangKhachHang.Datum> listXHKH, List<Class.clsPhongBanThuocCongTy.Item> lstPB)
+        {
+            InitializeComponent();
+            Main = main;
+            Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
+            LoadKH.Visibility = Visibility.Visible;
+            this.DataContext = this;
+            dt = data;
+            lst = lstKhachHang;
+            lstKH2 = lstKhachHang;
+            LstPhongBan = lstPB;
+            lstNguonKH = lstNguonKhachHang;
+            cboNguonKhachHang.Items.Add("Tất cả");
+            foreach (clsNguonKhachHang.Datum item in lstNguonKhachHang)
+            {
+                cboNguonKhachHang.Items.Add(item.value);
+            }
+            lstNhomKH = lstNhomKhachHang;
+            lstNhomKHConMacDinh = lstNhomKHCon;
+            foreach (clsNhomKhachHangMacDinh.Datum item in lstNhomKhachHang)
+            {
+                cboNhomKhachHangCha.Items.Add(item.gr_name);
+            }
+            lstTT = lstTinhTrang;
+            LstNV = lstNhanVien;
+            foreach (var item in lstNhanVien)
+            {
+                cboNhanVienPhuTrach.Items.Add("(" + item.ep_id + ") " + item.ep_name + " - " + item.dep_name);
+                cboNhanVienTaoKhachHang.Items.Add("(" + item.ep_id + ") " + item.ep_name + " - " + item.dep_name);
+            }
+            LstNganHang = listNH;
+            LstDoanhThu = listDT;
+            LstQuyMoNhanSu = listQMNS;
+            LstXepHangKhachHang = listXHKH;
+            ListLoaiHinhKH = listLHKH;
+            ListPhanLoaiKH = listPLKH;
+            ListLinhVuc = listLVKH;
+            ListNganhNghe = listNNKH;
+            ListTinhThanh = listTTH;
+            cboNhomKhachHangCha.Text = "Tất cả";
+            cboNhomKhachHangCon.Text = "Tất cả";
+            cboNhomKhachHangCha.Items.Add("Tất cả");
+            cboNhomKhachHangCon.Items.Add("Tất cả");
+            cboNhanVienPhuTrach.Text = "Tất cả";
+            cboNhanVienPhuTrach.Items.Add("Tất cả");
+            cboNhanVienTaoKhachHang.Text = "Tất cả";
+            cboNhanVienTaoKhachHang.Items.Add("Tất cả");
+            cboNguonKhachHang.Text = "Tất cả";
+            clsBien.listTinhTrang.Clear();
+            btnPage1.Background = Brushes.BlueViolet;
+            btnPage2.Background = Brushes.White;
+            btnPage3.Background = Brushes.White;
+            btnLui1.Visibility = Visibility.Hidden;
+            btnDau.Visibility = Visibility.Hidden;
+            btnLen1.Visibility = Visibility.Visible;
+            btnCuoi.Visibility = Visibility.Visible;
+            cboPhanTrang.Text = "10 bản ghi trên trang";
+            cboPhanTrang.Items.Add("10 bản ghi trên trang");
+            cboPhanTrang.Items.Add("20 bản ghi trên trang");
+            cboPhanTrang.Items.Add("30 bản ghi trên trang");
+            cboPhanTrang.Items.Add("40 bản ghi trên trang");
+            cboPhanTrang.Items.Add("50 bản ghi trên trang");
+            txtTongSoDong.Text = TongSoDong;
+            dispatcherTimer.Tick += dispatcherTimer_Tick;
+            dispatcherTimer.Interval = new TimeSpan(0, 0, 1);
+            dispatcherTimer.Start();
+        }
+
+        /// <summary>
+        /// Applies the pinned parent group, then loads the list: with the saved filter when the
+        /// list was reopened with F5 (clsBien.DanhSachKH), unfiltered otherwise. Both loaders stop
+        /// the timer.
+        /// </summary>
+        void dispatcherTimer_Tick(object sender, EventArgs e)
+        {
+            if (clsBien.GhimNhomKHCha == "")
+            {
+                cboNhomKhachHangCha.Text = "Tất cả";
+            }
+            else
+            {
+                cboNhomKhachHangCha.Text = clsBien.GhimNhomKHCha;
+                chkGhimNhom.IsChecked = true;
+            }
+            if (clsBien.DanhSachKH)
+            {
+                LocKhachHang();
+            }
+            else
+            {
+                LoadDataKhachHang(dt);
+            }
+            Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Visible;
+        }
+
+        private void btnBoLoc_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        {
+            Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
+            pnlBoLoc.Visibility = Visibility.Visible;
+        }
+
+        private void dgv_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            clsKhachHang.KhachHang selectedKH = (clsKhachHang.KhachHang)dgv.SelectedItem;
+            if (selectedKH != null)
+            {
+                MaKH = selectedKH.cus_id;
+            }
+        }
+
         /// <summary>
         /// When a row's source combo changes, this sends that customer's new source id to the
         /// server. The grid row itself is not updated here.

@@ -1,5 +1,3 @@
-using AppCRM.Views.Home.Clients;
-using AppCRM.Views.Home.Helper;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;
@@ -11,28 +9,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
-using AppCRM.Views.Home.HomeNotification;
-using AppCRM.Views.KhachHang.ConTacTrucTiep.Popup;
-using AppCRM.Views.KhachHang.DanhSachKhachHang.clsKhachHang;
 using AppCRM.Views.KhachHang.NhomKhachHang;
-using AppCRM.Views.KhachHang.NhomKhachHang.clsNhanVien;
-using AppCRM.Views.KhachHang.NguonKhachHang;
 using AppCRM.Views.KhachHang.TinhTrangKhachHang;
 using Newtonsoft.Json.Linq;
 using System.Windows.Media;
 using System.Windows.Threading;
 using AppCRM.Views.KhachHang.DanhSachKhachHang;
-using AppCRM.Views.KhachHang.DanhSachKhachHang.clsNguonKhachHang;
-using AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien.clsPhongBan;
-using AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien.clsNganHang;
-using AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien.clsDoanhThu;
-using AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien.clsQuyMoNhanSu;
-using AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien.clsXepHangKhachHang;
-using AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien.clsLoaiHinhKhachHang;
-using AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien.clsPhanLoaiKhachHang;
-using AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien.clsLinhVuc;
-using AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien.clsNganhNghe;
-using AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien.clsCauTrucDiaBanHanhChinh;
 using AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien.Popup;
 
 namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien

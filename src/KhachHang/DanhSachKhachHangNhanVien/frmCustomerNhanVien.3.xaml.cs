@@ -1,10 +1,6 @@
-using AppCRM.Services;
 using AppCRM.Views.KhachHang.DanhSachKhachHang;
-using AppCRM.Views.KhachHang.DanhSachNguonKhachHang;
-using AppCRM.Views.KhachHang.DanhSachTinhTrangKH;
 using AppCRM.Views.KhachHang.NhomKhachHang;
 using AppCRM.Views.KhachHang.TinhTrangKhachHang;
-using AppCRM.Services;
 using Newtonsoft.Json;
 using RestSharp;
 using System;
@@ -14,7 +10,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using static AppCRM.Views.KhachHang.DanhSachKhachHang.clsKhachHang;
-using static AppCRM.Views.KhachHang.DanhSachTinhTrangKH.clsDanhSachTinhTrangKH;
 
 namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
 {

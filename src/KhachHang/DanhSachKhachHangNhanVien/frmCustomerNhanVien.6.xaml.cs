@@ -3,26 +3,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using AppCRM.Model.APIEntity;
-using AppCRM.Views.Login.clsLogin;
 using System.Net.Http;
 using RestSharp;
 using Newtonsoft.Json;
 using AppCRM.Views.KhachHang;
 using AppCRM.Views.KhachHang.DanhSachKhachHang;
-using AppCRM.Views.KhachHang.DanhSachKhachHang.clsNguonKhachHang;
-using AppCRM.Views.KhachHang.ThemMoiKhachHang;
-using AppCRM.Views.KhachHang.ThemMoiVaPhanBo;
 using AppCRM.Views.KhachHang.NhomKhachHang;
-using AppCRM.Views.KhachHang.ChuyenNhomKH;
-using AppCRM.Views.KhachHang.DanhSachChuyenTiep;
-using AppCRM.Views.KhachHang.ChuyenKhachHang;
-using AppCRM.Views.KhachHang.DanhSachCham;
-using AppCRM.Views.KhachHang.ThemNhomKH;
 using System.Windows.Threading;
-using AppCRM.Views.KhachHang.XoaKhachHang;
-using AppCRM.Views.KhachHang.DanhSachKhachHang.clsKhachHang;
-using AppCRM.Views.KhachHang.NhomKhachHang.clsNhomKHConMacDinh;
-using AppCRM.Views.KhachHang.TinhTrangKhachHang.clsTinhTrangKhachHang;
 
 namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
 {

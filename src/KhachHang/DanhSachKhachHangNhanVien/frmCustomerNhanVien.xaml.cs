@@ -11,7 +11,6 @@ using Newtonsoft.Json;
 using Microsoft.Win32;
 using QRCoder;
 using AppCRM.Model.APIEntity;
-using AppCRM.SEL;
 namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
 {
     /// <summary>

@@ -83,14 +83,13 @@ namespace AppCRM.Views.KhachHang.TinhTrangKhachHang
                         // otherwise it keeps its initial value.
                         w.QueryString.Add("id", MaTinhTrang);
                         w.QueryString.Add("name", tb_TenTinhTrang.Text);
+                        // As when adding, the window closes once the post completes, so the list
+                        // reloaded after it shows the new name.
                         w.UploadValuesCompleted += async (sender1, e1) =>
                         {
-
+                            this.Close();
                         };
                         w.UploadValuesAsync(new Uri(AppCRM.Properties.Resources.URL + "updateStatusCustomer"), "POST", w.QueryString);
-                        // Here the window closes right after the post starts, without waiting for
-                        // it to complete.
-                        this.Close();
                     }
                     catch
                     {

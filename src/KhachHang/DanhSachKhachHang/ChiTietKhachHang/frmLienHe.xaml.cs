@@ -9,12 +9,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using AppCRM.Properties;
-using AppCRM.Views.Caidat.Baochixaydung.ThemMoiBCXD;
 using AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang;
 using AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang.ThemMoiLienHe;
-using AppCRM.Views.CTCV.ThemCongViec;
-using AppCRM.Views.KhachHang.DanhSachKhachHang.ThemMoiKhachHang;
-using AppCRM.Windows;
 using Newtonsoft.Json;
 using RestSharp;
 

@@ -1,0 +1,6 @@
+namespace AppCRM.Class.HopDong
+{
+    public class clsDanhSachViTri
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace AppCRM.Class
+{
+    public class clsThongBao
+    {
+        public class ListNotification
+        {
+        }
+        public class Root
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace AppCRM.Views.KhachHang.DanhSachKhachHang
+{
+    public class clsLoaiHinhKhachHang
+    {
+        public class Datum
+        {
+        }
+        public class Root
+        {
+            public List<Datum> data { get; set; }
+        }
+    }
+}
