@@ -70,15 +70,37 @@ namespace AppCRM.Login
             }
             if (LoaiTaiKhoan == CongTy)
             {
-                KetQuaDangNhap<DataLogin_Company> dataCompany = JsonConvert.DeserializeObject<KetQuaDangNhap<DataLogin_Company>>(response);
-                if (dataCompany == null || dataCompany.data == null)
+                DataLogin_Company dataCompany = DocDuLieu<DataLogin_Company>(response);
+                if (dataCompany != null)
                 {
-                    MessageBox.Show("Tài khoản hoặc mật khẩu không đúng");
-                    return;
+                    LuuToken(dataCompany.token);
+                    new frmTrangChuSauDangNhapCongTy(dataCompany, null, this).Show();
                 }
-                LuuToken(dataCompany.data.token);
-                new frmTrangChuSauDangNhapCongTy(dataCompany.data, null, this).Show();
             }
+            else
+            {
+                DataLogin_Employee dataEmployee = DocDuLieu<DataLogin_Employee>(response);
+                if (dataEmployee != null)
+                {
+                    LuuToken(dataEmployee.token);
+                    new frmThanhMenuDoc(dataEmployee, this).Show();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reads the sign-in reply. An empty or refused reply shows a message and gives null, so
+        /// the window stays open.
+        /// </summary>
+        private T DocDuLieu<T>(string response) where T : class
+        {
+            KetQuaDangNhap<T> ketQua = JsonConvert.DeserializeObject<KetQuaDangNhap<T>>(response);
+            if (ketQua == null || ketQua.data == null)
+            {
+                MessageBox.Show("Tài khoản hoặc mật khẩu không đúng");
+                return null;
+            }
+            return ketQua.data;
         }
 
         private void LuuToken(string token)

@@ -25,7 +25,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
         /// Each branch clears kh, fetches one page, turns its codes into names, fills kh, binds the
         /// grid and then collapses the filter panel.
         /// </summary>
-        public void LoadLaiDuLieuKhachHang(DataLogin_Employee data)
+        public void LoadLaiDuLieuKhachHang(DataLogin_Employee dataLogin)
         {
             string[] ngayBatDauSlipt = dtpTuNgay.Text.Split(Convert.ToChar("/"));
             string[] ngayKetThucSlipt = dtpDenNgay.Text.Split(Convert.ToChar("/"));

@@ -5,6 +5,7 @@ namespace AppCRM.Model.APIEntity
     /// </summary>
     public class DataLogin_Employee
     {
+        public string com_id { get; set; }
         public string ep_id { get; set; }
         public string ep_name { get; set; }
         public string dep_id { get; set; }
