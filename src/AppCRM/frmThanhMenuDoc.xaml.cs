@@ -92,7 +92,7 @@ namespace AppCRM
             }
         }
 
-        private void HienThi(Page page)
+        public void HienThi(Page page)
         {
             pnlHienThi.Children.Clear();
             UIElement uiElement = page.Content as UIElement;

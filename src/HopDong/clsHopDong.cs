@@ -7,6 +7,9 @@ namespace AppCRM.Views.HopDong
         public class Datum
         {
             public string stt { get; set; }
+            public string id { get; set; }
+            public string name { get; set; }
+            public string link { get; set; }
         }
         public class Root
         {
