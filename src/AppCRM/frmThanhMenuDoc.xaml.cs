@@ -1,5 +1,6 @@
 using AppCRM.Class;
 using AppCRM.Model.APIEntity;
+using AppCRM.Properties;
 using AppCRM.Views.HopDong;
 using AppCRM.Views.KhachHang.DanhSachKhachHang;
 using AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien;
@@ -64,8 +65,8 @@ namespace AppCRM
             LstDoanhThu = LayDuLieu<clsDoanhThu.Root>(URL + "getRevenue", dt.token)?.data ?? LstDoanhThu;
             LstQuyMoNhanSu = LayDuLieu<clsQuyMoNhanSu.Root>(URL + "getSizeHuman", dt.token)?.data ?? LstQuyMoNhanSu;
             LstXepHangKhachHang = LayDuLieu<clsXepHangKhachHang.Root>(URL + "getRank", dt.token)?.data ?? LstXepHangKhachHang;
-            LstNV = LayDuLieu<clsNhanVien.Root>("https://timekeeping.example/service/list_all_employee_of_company.php?id_com=" + data.com_id, dt.token, true)?.data?.items ?? LstNV;
-            LstPhongBan = LayDuLieu<clsPhongBanThuocCongTy.Root>("https://timekeeping.example/service/list_department.php?id_com=" + data.com_id, dt.token, true)?.data?.items ?? LstPhongBan;
+            LstNV = LayDuLieu<clsNhanVien.Root>(Settings.Default.TimekeepingURL + "service/list_all_employee_of_company.php?id_com=" + data.com_id, dt.token, true)?.data?.items ?? LstNV;
+            LstPhongBan = LayDuLieu<clsPhongBanThuocCongTy.Root>(Settings.Default.TimekeepingURL + "service/list_department.php?id_com=" + data.com_id, dt.token, true)?.data?.items ?? LstPhongBan;
         }
 
         /// <summary>

@@ -97,7 +97,7 @@ namespace AppCRM
         }
         private void showImage()
         {
-            PathImage = "https://timekeeping.example/upload/company/logo/" + DataCompany.com_logo;
+            PathImage = Settings.Default.TimekeepingURL + "upload/company/logo/" + DataCompany.com_logo;
         }
         public List<clsHopDong.Datum> LstHopDong { get { return lstHopDong; } set { lstHopDong = value; } }
         List<clsHopDong.Datum> lstHopDong = new List<clsHopDong.Datum>();
@@ -148,7 +148,7 @@ namespace AppCRM
             {
                 using (System.Net.WebClient wc = new System.Net.WebClient())
                 {
-                    string URI = "https://timekeeping.example/service/list_department.php?id_com=" + data.com_id;
+                    string URI = Settings.Default.TimekeepingURL + "service/list_department.php?id_com=" + data.com_id;
                     wc.Headers.Add("Authorization", data.token);
                     byte[] html = wc.UploadValues(new Uri(URI), wc.QueryString);
                     string response = System.Text.Encoding.UTF8.GetString(html);
@@ -175,7 +175,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "https://crm.example/ApiWinform/listGroup";
+                    string URI = Properties.Resources.URL + "listGroup";
                     client.DefaultRequestHeaders.Add("Authorization", data.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
                     string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -193,7 +193,7 @@ namespace AppCRM
                         {
                             using (HttpClient httpclient = new HttpClient())
                             {
-                                string URI2 = "https://crm.example/ApiWinform/listGroup?groupId=" + itemCha;
+                                string URI2 = Properties.Resources.URL + "listGroup?groupId=" + itemCha;
                                 httpclient.DefaultRequestHeaders.Add("Authorization", data.token);
                                 Task<HttpResponseMessage> response2 = client.GetAsync(URI2);
                                 string strReturnData2 = response2.Result.Content.ReadAsStringAsync().Result;
@@ -224,7 +224,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "https://crm.example/ApiWinform/listAllStatusCusCom";
+                    string URI = Properties.Resources.URL + "listAllStatusCusCom";
 
                     client.DefaultRequestHeaders.Add("Authorization", data.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
@@ -353,7 +353,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "http://203.0.113.10:9000/api/V2/Notification/GetListNotificationV2/81259";
+                    string URI = Settings.Default.NotificationURL + "81259";
                     client.DefaultRequestHeaders.Add("Authorization", DataCompany.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
                     string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -374,7 +374,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "https://crm.example/ApiWinform/listCallHistory";
+                    string URI = Properties.Resources.URL + "listCallHistory";
                     client.DefaultRequestHeaders.Add("Authorization", DataCompany.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
                     string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -398,7 +398,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "https://crm.example/ApiWinform/listContract";
+                    string URI = Properties.Resources.URL + "listContract";
                     client.DefaultRequestHeaders.Add("Authorization", DataCompany.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
                     string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -430,7 +430,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "https://crm.example/ApiWinform/listGroupCustomer";
+                    string URI = Properties.Resources.URL + "listGroupCustomer";
                     client.DefaultRequestHeaders.Add("Authorization", data.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
                     string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -460,7 +460,7 @@ namespace AppCRM
             {
                 using (WebClient wc = new WebClient())
                 {
-                    string URI = "https://timekeeping.example/service/list_all_employee_of_company.php?id_com=" + data.com_id;
+                    string URI = Settings.Default.TimekeepingURL + "service/list_all_employee_of_company.php?id_com=" + data.com_id;
                     wc.Headers.Add("Authorization", data.token);
                     byte[] html = wc.UploadValues(new Uri(URI), wc.QueryString);
                     string response = System.Text.Encoding.UTF8.GetString(html);
@@ -486,7 +486,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "https://crm.example/ApiWinform/listStatusCustomer";
+                    string URI = Properties.Resources.URL + "listStatusCustomer";
                     client.DefaultRequestHeaders.Add("Authorization", data.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
                     string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -518,7 +518,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "https://crm.example/ApiWinform/getResouce";
+                    string URI = Properties.Resources.URL + "getResouce";
                     client.DefaultRequestHeaders.Add("Authorization", data.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
                     string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -569,7 +569,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "https://crm.example/ApiWinform/getRank";
+                    string URI = Properties.Resources.URL + "getRank";
                     client.DefaultRequestHeaders.Add("Authorization", data.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
                     string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -595,7 +595,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "https://crm.example/ApiWinform/getSizeHuman";
+                    string URI = Properties.Resources.URL + "getSizeHuman";
                     client.DefaultRequestHeaders.Add("Authorization", data.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
                     string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -620,7 +620,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "https://crm.example/ApiWinform/getRevenue";
+                    string URI = Properties.Resources.URL + "getRevenue";
                     client.DefaultRequestHeaders.Add("Authorization", data.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
                     string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -645,7 +645,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "https://crm.example/ApiWinform/getBank";
+                    string URI = Properties.Resources.URL + "getBank";
                     client.DefaultRequestHeaders.Add("Authorization", data.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
                     string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -670,7 +670,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "https://crm.example/ApiWinform/getCity";
+                    string URI = Properties.Resources.URL + "getCity";
                     client.DefaultRequestHeaders.Add("Authorization", data.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
                     string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -695,7 +695,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "https://crm.example/ApiWinform/getCategory";
+                    string URI = Properties.Resources.URL + "getCategory";
                     client.DefaultRequestHeaders.Add("Authorization", data.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
                     string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -720,7 +720,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "https://crm.example/ApiWinform/getBusinessType";
+                    string URI = Properties.Resources.URL + "getBusinessType";
                     client.DefaultRequestHeaders.Add("Authorization", data.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
                     string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -745,7 +745,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "https://crm.example/ApiWinform/getBussinessAreas";
+                    string URI = Properties.Resources.URL + "getBussinessAreas";
                     client.DefaultRequestHeaders.Add("Authorization", data.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
                     string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -770,7 +770,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "https://crm.example/ApiWinform/getClassify";
+                    string URI = Properties.Resources.URL + "getClassify";
                     client.DefaultRequestHeaders.Add("Authorization", data.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
                     string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -795,7 +795,7 @@ namespace AppCRM
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string URI = "https://crm.example/ApiWinform/listLine";
+                    string URI = Properties.Resources.URL + "listLine";
                     client.DefaultRequestHeaders.Add("Authorization", data.token);
                     Task<HttpResponseMessage> response = client.GetAsync(URI);
                     string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -1511,7 +1511,7 @@ namespace AppCRM
 
         private void btnLuu_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            using (var client = new RestClient(new Uri("https://crm.example/ApiWinform/addCustomerByAssistant")))
+            using (var client = new RestClient(new Uri(Properties.Resources.URL + "addCustomerByAssistant")))
             {
                 try
                 {
@@ -1641,7 +1641,7 @@ namespace AppCRM
                             zZ = item.gr_id;
                             using (HttpClient client = new HttpClient())
                             {
-                                string URI = "https://crm.example/ApiWinform/listGroup?groupId=" + zZ;
+                                string URI = Properties.Resources.URL + "listGroup?groupId=" + zZ;
                                 client.DefaultRequestHeaders.Add("Authorization", DataCompany.token);
                                 Task<HttpResponseMessage> response = client.GetAsync(URI);
                                 string strReturnData = response.Result.Content.ReadAsStringAsync().Result;

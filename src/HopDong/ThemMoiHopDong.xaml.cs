@@ -133,7 +133,7 @@ namespace AppCRM.Views.HopDong
             lstBI = new List<BitmapImage>();
             // The edit load runs synchronously on the UI thread. A null or bad response makes the
             // deserialization or the data access throw, and this method does not catch that.
-            using (var restclient = new RestSharp.RestClient("https://crm.example/ApiWinform/detailContract"))
+            using (var restclient = new RestSharp.RestClient(Properties.Resources.URL + "detailContract"))
             {
                 var request = new RestSharp.RestRequest();
                 request.Method = RestSharp.Method.Post;
@@ -203,7 +203,7 @@ namespace AppCRM.Views.HopDong
         private async void LoadDLAnhHopDong(string str)
         {
             lstBI = new List<BitmapImage>();
-            using (var restclient = new RestSharp.RestClient("https://crm.example/ApiWinform/readFileContract"))
+            using (var restclient = new RestSharp.RestClient(Properties.Resources.URL + "readFileContract"))
             {
                 var request = new RestSharp.RestRequest();
                 request.Method = RestSharp.Method.Post;
@@ -245,7 +245,7 @@ namespace AppCRM.Views.HopDong
         { 
             if (IdHD == "")
             {
-                using (var restclient = new RestSharp.RestClient("https://crm.example/ApiWinform/addContract"))
+                using (var restclient = new RestSharp.RestClient(Properties.Resources.URL + "addContract"))
                 {
                     try
                     {
@@ -346,7 +346,7 @@ namespace AppCRM.Views.HopDong
             }
             else
             {
-                using (var restclient = new RestSharp.RestClient("https://crm.example/ApiWinform/updateContract"))
+                using (var restclient = new RestSharp.RestClient(Properties.Resources.URL + "updateContract"))
                 {
                     try
                     {
@@ -452,7 +452,7 @@ namespace AppCRM.Views.HopDong
 
                 using (var httpClient = new HttpClient())
                 {
-                    var versionUrl = "https://crm.example/ApiWinform/listContract";
+                    var versionUrl = Properties.Resources.URL + "listContract";
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var response = httpClient.GetAsync(versionUrl);
 
@@ -505,7 +505,7 @@ namespace AppCRM.Views.HopDong
                 test = new List<object>();
                 lstTuTimKiem = new List<string>();
                 lstBI = new List<BitmapImage>();
-                using (var restclient = new RestSharp.RestClient("https://crm.example/ApiWinform/findFileContract"))
+                using (var restclient = new RestSharp.RestClient(Properties.Resources.URL + "findFileContract"))
                 {
                     var request = new RestSharp.RestRequest();
                     request.Method = RestSharp.Method.Post;
@@ -648,7 +648,7 @@ namespace AppCRM.Views.HopDong
             TuTimKiem = textTimKiem.Text;
             pnlHienThiAnhHD.Visibility = Visibility.Visible;
             lstBI = new List<BitmapImage>();
-            using (var restclient = new RestSharp.RestClient("https://crm.example/ApiWinform/findFileContract"))
+            using (var restclient = new RestSharp.RestClient(Properties.Resources.URL + "findFileContract"))
             {
                 var request = new RestSharp.RestRequest();
                 request.Method = RestSharp.Method.Post;

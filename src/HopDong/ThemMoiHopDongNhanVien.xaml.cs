@@ -130,7 +130,7 @@ namespace AppCRM.Views.HopDong
         private void LoadDuLieuHDTrongChinhSua(string Id)
         {
             lstBI = new List<BitmapImage>();
-            using (var client = new RestClient("https://crm.hrportal.example/ApiWinform/detailContract"))
+            using (var client = new RestClient(Properties.Resources.URL + "detailContract"))
             {
                 var request = new RestRequest();
                 request.Method = Method.Post;
@@ -203,7 +203,7 @@ namespace AppCRM.Views.HopDong
         private async void LoadDLAnhHopDong(string str)
         {
             lstBI = new List<BitmapImage>();
-            using (var restclient = new RestClient("https://crm.hrportal.example/ApiWinform/readFileContract"))
+            using (var restclient = new RestClient(Properties.Resources.URL + "readFileContract"))
             {
                 var request = new RestRequest();
                 request.Method = Method.Post;
@@ -244,7 +244,7 @@ namespace AppCRM.Views.HopDong
             // one is updated with the same field strings plus id_contract.
             if (IdHD == "")
             {
-                using (var clientDuDoanKQ = new RestClient("https://crm.hrportal.example/ApiWinform/addContract"))
+                using (var clientDuDoanKQ = new RestClient(Properties.Resources.URL + "addContract"))
                 {
                     try
                     {
@@ -344,7 +344,7 @@ namespace AppCRM.Views.HopDong
             }
             else
             {
-                using (var clientDuDoanKQ = new RestClient("https://crm.hrportal.example/ApiWinform/updateContract"))
+                using (var clientDuDoanKQ = new RestClient(Properties.Resources.URL + "updateContract"))
                 {
                     try
                     {
@@ -447,7 +447,7 @@ namespace AppCRM.Views.HopDong
                 using (var client = new HttpClient())
                 {
                     //Passing service base url  
-                    string Baseurl = "https://crm.hrportal.example/ApiWinform/listContract";
+                    string Baseurl = Properties.Resources.URL + "listContract";
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     Task<HttpResponseMessage> Res = client.GetAsync(Baseurl);
                     // .Result blocks the calling UI thread until the response body is read.
@@ -500,7 +500,7 @@ namespace AppCRM.Views.HopDong
                 lstTuTimKiem = new List<string>();
 
                 lstBI = new List<BitmapImage>();
-                using (var restclient = new RestClient("https://crm.hrportal.example/ApiWinform/findFileContract"))
+                using (var restclient = new RestClient(Properties.Resources.URL + "findFileContract"))
                 {
                     var request = new RestRequest();
                     request.Method = Method.Post;
@@ -667,7 +667,7 @@ namespace AppCRM.Views.HopDong
             pnlHienThiAnhHD.Visibility = Visibility.Visible;
 
             lstBI = new List<BitmapImage>();
-            using (var restclient = new RestClient("https://crm.hrportal.example/ApiWinform/findFileContract"))
+            using (var restclient = new RestClient(Properties.Resources.URL + "findFileContract"))
             {
                 var request = new RestRequest();
                 request.Method = Method.Post;

@@ -35,7 +35,7 @@ namespace AppCRM.Properties
         }
 
         /// <summary>
-        /// The CRM API's base address, e.g. https://crm.example/ApiWinform/.
+        /// The CRM API's base address, e.g. http://127.0.0.1:5080/ApiWinform/ (the stand-in in stubs/).
         /// </summary>
         internal static string URL
         {

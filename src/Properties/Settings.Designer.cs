@@ -23,12 +23,13 @@ namespace AppCRM.Properties
             set { this["Token"] = value; }
         }
 
+
         /// <summary>
         /// Address of the sign-in service.
         /// </summary>
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("https://account.example/login")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:5080/login")]
         public string LoginURL
         {
             get { return ((string)(this["LoginURL"])); }
@@ -43,6 +44,28 @@ namespace AppCRM.Properties
         public string SocketURL
         {
             get { return ((string)(this["SocketURL"])); }
+        }
+
+        /// <summary>
+        /// Base address of the timekeeping service (departments, staff, company logos).
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:5080/")]
+        public string TimekeepingURL
+        {
+            get { return ((string)(this["TimekeepingURL"])); }
+        }
+
+        /// <summary>
+        /// Address of the notification history; the id asked for is appended.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:5080/api/V2/Notification/GetListNotificationV2/")]
+        public string NotificationURL
+        {
+            get { return ((string)(this["NotificationURL"])); }
         }
     }
 }

@@ -47,7 +47,7 @@ namespace AppCRM.Tool
                 cbx.Items.Clear();
                 using (var httpClient = new HttpClient())
                 {
-                    string apiUrl = @"https://api.example/ApiWinform/listStatusCustomer";
+                    string apiUrl = Properties.Resources.URL + "listStatusCustomer";
                     // The stored token is sent as the raw Authorization value.
                     httpClient.DefaultRequestHeaders.Add("Authorization", Settings.Default.Token);
                     var response = httpClient.GetAsync(apiUrl);

@@ -882,7 +882,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 using (HttpClient httpClient = new HttpClient())
                                 {
                                     // The group id goes into the query unescaped.
-                                    string url = $"https://crm.example/ApiWinform/listGroup?groupId={a}";
+                                    string url = Properties.Resources.URL + $"listGroup?groupId={a}";
                                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                                     // Blocking on Result holds the UI thread during the request.
                                     var response = httpClient.GetAsync(url);
