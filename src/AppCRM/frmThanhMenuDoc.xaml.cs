@@ -133,6 +133,11 @@ namespace AppCRM
         private void btnDangXuat_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             this.Close();
+        }
+
+        // Closing this window in any way (log out, the title bar, Alt+F4) brings the start window back.
+        private void Window_Closed(object sender, EventArgs e)
+        {
             WinLogin.WinMain.IsFull = WinLogin.IsFull;
             WinLogin.WinMain.Width = WinLogin.ActualWidth;
             WinLogin.WinMain.Height = WinLogin.ActualHeight;

@@ -134,6 +134,7 @@ namespace AppCRM
             LoadDLLichSuCuocGoi();
             LoadDuLieuThongBao();
             LoadDataPhongBan(data);
+            LoadDataKhachHang(data);
             Views.Home frm = new Views.Home(TongSoDong);
             pnlHienThi.Children.Clear();
             UIElement uiElement = frm.Content as UIElement;
@@ -360,6 +361,9 @@ namespace AppCRM
                     clsThongBao.Root dataThongBao = JsonConvert.DeserializeObject<clsThongBao.Root>(strReturnData);
                     if (dataThongBao != null)
                     {
+                        LstThongBao = dataThongBao.data;
+                        lsvHienThiThongBao.ItemsSource = LstThongBao;
+                        pnlHienThiThongBaoThuNho.Children.Add(new ListView() { ItemsSource = LstThongBao, ItemTemplate = lsvHienThiThongBao.ItemTemplate, MaxHeight = 400 });
                     }
                 }
             }
@@ -1372,7 +1376,8 @@ namespace AppCRM
         }
         private void pnlTieuDe1_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            this.DragMove();
+            if (e.OriginalSource == pnlTieuDe1)
+                this.DragMove();
         }
 
         private void btnMinimize_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
@@ -1571,14 +1576,11 @@ namespace AppCRM
                         }
                         else
                         {
-                            foreach (clsNhomKhachHang item in lstNhomKH)
+                            foreach (clsNhomKHConMacDinh.Datum itemCha in lstNhomKHConMD)
                             {
-                                foreach (ListsChildCustomer itemCha in item.lists_child)
+                                if (cboNhomKHCon.Text == itemCha.gr_name)
                                 {
-                                    if (cboNhomKHCon.Text == itemCha.gr_name)
-                                    {
-                                        request.AddParameter("group", itemCha.gr_id.ToString());
-                                    }
+                                    request.AddParameter("group", itemCha.gr_id.ToString());
                                 }
                             }
                         }

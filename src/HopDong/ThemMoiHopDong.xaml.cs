@@ -684,14 +684,10 @@ namespace AppCRM.Views.HopDong
                     
                 }
                     pnlTaoTruong.Visibility = Visibility.Visible;
-                    // ViTriThayDoi is a comma list of occurrence numbers such as "1,3". These are
-                    // put back into lstTuTimKiem and used to pre-check the matching "word(n)"
-                    // boxes below.
+                    // ViTriThayDoi is a comma list of occurrence numbers such as "1,3". The matching
+                    // "word(n)" boxes below start with Check "1"; the DataTrigger ticks them, and
+                    // Checked puts each number back into lstTuTimKiem.
                     String[] demo2 = ViTriTD.Split(Convert.ToChar(","));
-                    foreach (var item in demo2)
-                    {
-                        lstTuTimKiem.Add(item);
-                    }
                     // TongSoTuTK is set above from number_text and parsed back here, so it always
                     // holds an integer string at this point.
                     for (int i = 1; i <= Int32.Parse(TongSoTuTK); i++)

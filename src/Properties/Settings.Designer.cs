@@ -40,7 +40,7 @@ namespace AppCRM.Properties
         /// </summary>
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("https://socket.example/")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:5081/")]
         public string SocketURL
         {
             get { return ((string)(this["SocketURL"])); }

@@ -26,8 +26,9 @@ app.Use(async (ctx, next) =>
 string P(string n) => n.StartsWith('/') ? n : "/ApiWinform/" + n;
 void Get(string n, Func<In, object> h) => app.MapGet(P(n), (HttpRequest r) => { var p = new In(r, FormCollection.Empty); lock (db) return Json(h(p)); });
 void Post(string n, Func<In, object> h) => app.MapPost(P(n), async (HttpRequest r) => { var p = await In.Read(r); lock (db) return Json(h(p)); });
-List<T> Page<T>(List<T> all, In p) => int.TryParse(p["limit"], out var l) && l > 0
-    ? all.Skip((Math.Max(int.TryParse(p["page"], out var g) ? g : 1, 1) - 1) * l).Take(l).ToList() : all;
+// A paged list with no limit is page 1 of 10 rows.
+List<T> Page<T>(List<T> all, In p) { int l = int.TryParse(p["limit"], out var n) && n > 0 ? n : 10;
+    return all.Skip((Math.Max(int.TryParse(p["page"], out var g) ? g : 1, 1) - 1) * l).Take(l).ToList(); }
 
 // ---- sign-in ----
 Post("/login", p =>
