@@ -875,6 +875,13 @@ namespace AppCRM
 
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            if (Socket != null)
+            {
+                Socket.WIO.OnConnected -= WIO_OnConnected;
+                Socket.WIO.OnDisconnected -= WIO_OnDisconnected;
+                Socket.WIO.OnReconnected -= WIO_OnReconnected;
+                Socket.WIO.DisconnectAsync();
+            }
         }
 
         private void btnTrangChu1_MouseEnter(object sender, MouseEventArgs e)
@@ -1603,6 +1610,11 @@ namespace AppCRM
                     request.AddParameter("end_date", dtpDenNgay.Text);
                     var response = client.Execute(request);
                     string returnMessage = response.Content;
+                    if (!response.IsSuccessful)
+                    {
+                        MessageBox.Show(response.ErrorMessage ?? returnMessage);
+                        return;
+                    }
                     LoadDataKhachHang(DataCompany);
                     tb_SoDienThoai.Text = "";
                     tb_TenKhachHang.Text = "";
@@ -1615,9 +1627,9 @@ namespace AppCRM
                     cboNguonKH.Text = "Chọn nguồn khách hàng";
                     Socket.UserDisconnect(DataCompany.com_id);
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
@@ -1625,7 +1637,7 @@ namespace AppCRM
         private void cboNhomKHCha_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             string zZ = "";
-            if (cboNhomKHCha.SelectedValue.ToString() == "Chọn nhóm khách hàng")
+            if (cboNhomKHCha.SelectedValue == null || cboNhomKHCha.SelectedValue.ToString() == "Chọn nhóm khách hàng")
             {
                 cboNhomKHCon.Items.Clear();
                 cboNhomKHCon.Text = "Chọn nhóm khách hàng";
@@ -1754,11 +1766,11 @@ namespace AppCRM
 
         private void btnThongTinCaNhan_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            System.Diagnostics.Process.Start("https://account.example/thong-bao.html?s=YOUR_SSO_KEY." + DataCompany.com_id + "." + DataCompany.pass + "&link=https://portal.example/quan-ly-thong-tin-tai-khoan-cong-ty.html");
+            System.Diagnostics.Process.Start("https://account.example/thong-bao.html?s=YOUR_SSO_KEY." + DataCompany.com_id + "." + Uri.EscapeDataString(DataCompany.pass) + "&link=https://portal.example/quan-ly-thong-tin-tai-khoan-cong-ty.html");
         }
         private void btnThongTinCaNhanThuNho_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            System.Diagnostics.Process.Start("https://account.example/thong-bao.html?s=YOUR_SSO_KEY." + DataCompany.com_id + "." + DataCompany.pass + "&link=https://portal.example/quan-ly-thong-tin-tai-khoan-cong-ty.html");
+            System.Diagnostics.Process.Start("https://account.example/thong-bao.html?s=YOUR_SSO_KEY." + DataCompany.com_id + "." + Uri.EscapeDataString(DataCompany.pass) + "&link=https://portal.example/quan-ly-thong-tin-tai-khoan-cong-ty.html");
         }
 
         private void tb_TenKhachHang_TextChanged(object sender, TextChangedEventArgs e)

@@ -57,7 +57,7 @@ class In(HttpRequest r, IFormCollection f)
 static class U
 {
     public static readonly object Ok = new { result = true };
-    public static object Fail(string m) => new { result = false, message = m };
+    public static object Fail(string m) => Results.BadRequest(new { result = false, message = m });
     public static string Or0(string s) => s == "" ? "0" : s;
     public static string NextId(IEnumerable<string> ids) => (ids.Select(x => int.TryParse(x, out var n) ? n : 0).DefaultIfEmpty(0).Max() + 1).ToString();
     public static string Md5(string s) => Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(s)));

@@ -67,7 +67,7 @@ namespace AppCRM.Tool
             }
             catch (Exception ex)
             {
-                string log = ex.Message;
+                System.Windows.MessageBox.Show(ex.Message);
             }
         }
 
