@@ -10,7 +10,7 @@ namespace AppCRM.Views.QuanLyThuChi
     /// </summary>
     public partial class CongNoKH : Page
     {
-        public List<string> LayDLCongNoKH = new List<string> { "j234kjkl", "k2l34l2k3" };
+        public List<string> LayDLCongNoKH { get; set; } = new List<string> { "j234kjkl", "k2l34l2k3" };
         public CongNoKH()
         {
             // Set before InitializeComponent so XAML bindings find this page as their source when

@@ -57,17 +57,22 @@ namespace AppCRM.Views.KhachHang.TinhTrangKhachHang
                         // The query string collection is passed as the post body below, so "name"
                         // is sent as a form field.
                         client.QueryString.Add("name", tb_TenTinhTrang.Text);
-                        // The window closes only when the post completes, whether it succeeded or
-                        // failed.
+                        // The window closes only when the post has completed without error; a
+                        // failed post is shown and the window stays open.
                         client.UploadValuesCompleted += async (sender1, e1) =>
                         {
+                            if (e1.Error != null)
+                            {
+                                MessageBox.Show(e1.Error.Message);
+                                return;
+                            }
                             this.Close();
                         };
                         client.UploadValuesAsync(new Uri(AppCRM.Properties.Resources.URL + "addStatusCustomer"), "POST", client.QueryString);
                     }
-                    catch
+                    catch (Exception ex)
                     {
-
+                        MessageBox.Show(ex.Message);
                     }
                 }
             }
@@ -83,17 +88,22 @@ namespace AppCRM.Views.KhachHang.TinhTrangKhachHang
                         // otherwise it keeps its initial value.
                         w.QueryString.Add("id", MaTinhTrang);
                         w.QueryString.Add("name", tb_TenTinhTrang.Text);
-                        // As when adding, the window closes once the post completes, so the list
-                        // reloaded after it shows the new name.
+                        // As when adding, the window closes once the post completes without error,
+                        // so the list reloaded after it shows the new name.
                         w.UploadValuesCompleted += async (sender1, e1) =>
                         {
+                            if (e1.Error != null)
+                            {
+                                MessageBox.Show(e1.Error.Message);
+                                return;
+                            }
                             this.Close();
                         };
                         w.UploadValuesAsync(new Uri(AppCRM.Properties.Resources.URL + "updateStatusCustomer"), "POST", w.QueryString);
                     }
-                    catch
+                    catch (Exception ex)
                     {
-
+                        MessageBox.Show(ex.Message);
                     }
                 }
             }

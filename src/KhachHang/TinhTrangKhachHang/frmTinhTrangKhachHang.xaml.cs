@@ -45,7 +45,7 @@ namespace AppCRM.Views.KhachHang.TinhTrangKhachHang
             }
             catch (Exception ex)
             {
-                string a = ex.Message;
+                MessageBox.Show(ex.Message);
             }
         }
 

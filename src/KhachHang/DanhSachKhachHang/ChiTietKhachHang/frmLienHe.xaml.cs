@@ -134,8 +134,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					HttpResponseMessage kq = await chinh.GetAsync(url);
 					clsLienHe.Root receiveInfo = JsonConvert.DeserializeObject<clsLienHe.Root>(await kq.Content.ReadAsStringAsync());
 					// A reply without data leaves the grid and total unchanged. Any exception,
-					// including a null receiveInfo, is swallowed, so a failed load shows an empty
-					// list.
+					// including a null receiveInfo, is shown to the user.
 					if (receiveInfo.data != null)
 					{
 						textTongSoDong.Text = receiveInfo.total.ToString();
@@ -159,8 +158,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 						dgv.ItemsSource = LstLienHe.ToList();
 					}
 				}
-				catch
+				catch (Exception ex)
 				{
+					MessageBox.Show(ex.Message);
 				}
 			}
 		}
@@ -197,7 +197,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 			pnlHienThi.Children.Clear();
 			object content = frmChiTietLienHe.Content;
 			frmChiTietLienHe.Content = null;
-			// Unlike the add and edit paths, the donor window is not closed here.
+			// As in the add and edit paths, the donor window is closed once its content is taken.
+			frmChiTietLienHe.Close();
 			pnlHienThi.Children.Add(content as UIElement);
 		}
 
@@ -259,7 +260,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				}
 				catch (Exception ex2)
 				{
-					_ = ex2.Message;
+					MessageBox.Show(ex2.Message);
 				}
 			}
 			else if (cboPhanTrang.Text == "20 bản ghi trên trang")
@@ -293,7 +294,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				}
 				catch (Exception ex3)
 				{
-					_ = ex3.Message;
+					MessageBox.Show(ex3.Message);
 				}
 			}
 			else if (cboPhanTrang.Text == "30 bản ghi trên trang")
@@ -327,7 +328,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				}
 				catch (Exception ex4)
 				{
-					_ = ex4.Message;
+					MessageBox.Show(ex4.Message);
 				}
 			}
 			else if (cboPhanTrang.Text == "40 bản ghi trên trang")
@@ -361,7 +362,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				}
 				catch (Exception ex5)
 				{
-					_ = ex5.Message;
+					MessageBox.Show(ex5.Message);
 				}
 			}
 			else if (cboPhanTrang.Text == "50 bản ghi trên trang")
@@ -395,7 +396,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				}
 				catch (Exception ex6)
 				{
-					_ = ex6.Message;
+					MessageBox.Show(ex6.Message);
 				}
 			}
 		}
@@ -451,7 +452,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex2)
 					{
-						_ = ex2.Message;
+						MessageBox.Show(ex2.Message);
 					}
 				}
 				else
@@ -485,7 +486,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex3)
 					{
-						_ = ex3.Message;
+						MessageBox.Show(ex3.Message);
 					}
 				}
 			}
@@ -525,7 +526,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex4)
 					{
-						_ = ex4.Message;
+						MessageBox.Show(ex4.Message);
 					}
 				}
 				else
@@ -559,7 +560,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex5)
 					{
-						_ = ex5.Message;
+						MessageBox.Show(ex5.Message);
 					}
 				}
 			}
@@ -597,7 +598,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex6)
 					{
-						_ = ex6.Message;
+						MessageBox.Show(ex6.Message);
 					}
 				}
 				else
@@ -631,7 +632,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex7)
 					{
-						_ = ex7.Message;
+						MessageBox.Show(ex7.Message);
 					}
 				}
 			}
@@ -669,7 +670,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex8)
 					{
-						_ = ex8.Message;
+						MessageBox.Show(ex8.Message);
 					}
 				}
 				else
@@ -703,7 +704,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex9)
 					{
-						_ = ex9.Message;
+						MessageBox.Show(ex9.Message);
 					}
 				}
 			}
@@ -745,7 +746,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				}
 				catch (Exception ex10)
 				{
-					_ = ex10.Message;
+					MessageBox.Show(ex10.Message);
 					return;
 				}
 			}
@@ -778,7 +779,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 			}
 			catch (Exception ex11)
 			{
-				_ = ex11.Message;
+				MessageBox.Show(ex11.Message);
 			}
 		}
 
@@ -826,7 +827,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex2)
 					{
-						_ = ex2.Message;
+						MessageBox.Show(ex2.Message);
 					}
 				}
 				else
@@ -862,7 +863,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex3)
 					{
-						_ = ex3.Message;
+						MessageBox.Show(ex3.Message);
 					}
 				}
 			}
@@ -897,7 +898,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex4)
 					{
-						_ = ex4.Message;
+						MessageBox.Show(ex4.Message);
 					}
 				}
 				else
@@ -929,7 +930,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex5)
 					{
-						_ = ex5.Message;
+						MessageBox.Show(ex5.Message);
 					}
 				}
 			}
@@ -964,7 +965,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex6)
 					{
-						_ = ex6.Message;
+						MessageBox.Show(ex6.Message);
 					}
 				}
 				else
@@ -996,7 +997,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex7)
 					{
-						_ = ex7.Message;
+						MessageBox.Show(ex7.Message);
 					}
 				}
 			}
@@ -1031,7 +1032,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex8)
 					{
-						_ = ex8.Message;
+						MessageBox.Show(ex8.Message);
 					}
 				}
 				else
@@ -1065,7 +1066,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex9)
 					{
-						_ = ex9.Message;
+						MessageBox.Show(ex9.Message);
 					}
 				}
 			}
@@ -1103,7 +1104,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				}
 				catch (Exception ex10)
 				{
-					_ = ex10.Message;
+					MessageBox.Show(ex10.Message);
 					return;
 				}
 			}
@@ -1134,7 +1135,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 			}
 			catch (Exception ex11)
 			{
-				_ = ex11.Message;
+				MessageBox.Show(ex11.Message);
 			}
 		}
 
@@ -1192,7 +1193,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 						}
 						catch (Exception ex2)
 						{
-							_ = ex2.Message;
+							MessageBox.Show(ex2.Message);
 						}
 					}
 					else
@@ -1231,7 +1232,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 						}
 						catch (Exception ex3)
 						{
-							_ = ex3.Message;
+							MessageBox.Show(ex3.Message);
 						}
 					}
 				}
@@ -1267,7 +1268,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex4)
 					{
-						_ = ex4.Message;
+						MessageBox.Show(ex4.Message);
 					}
 				}
 			}
@@ -1311,7 +1312,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 						}
 						catch (Exception ex5)
 						{
-							_ = ex5.Message;
+							MessageBox.Show(ex5.Message);
 						}
 					}
 					else
@@ -1346,7 +1347,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 						}
 						catch (Exception ex6)
 						{
-							_ = ex6.Message;
+							MessageBox.Show(ex6.Message);
 						}
 					}
 				}
@@ -1379,7 +1380,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex7)
 					{
-						_ = ex7.Message;
+						MessageBox.Show(ex7.Message);
 					}
 				}
 			}
@@ -1423,7 +1424,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 						}
 						catch (Exception ex8)
 						{
-							_ = ex8.Message;
+							MessageBox.Show(ex8.Message);
 						}
 					}
 					else
@@ -1458,7 +1459,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 						}
 						catch (Exception ex9)
 						{
-							_ = ex9.Message;
+							MessageBox.Show(ex9.Message);
 						}
 					}
 				}
@@ -1491,7 +1492,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex10)
 					{
-						_ = ex10.Message;
+						MessageBox.Show(ex10.Message);
 					}
 				}
 			}
@@ -1535,7 +1536,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 						}
 						catch (Exception ex11)
 						{
-							_ = ex11.Message;
+							MessageBox.Show(ex11.Message);
 						}
 					}
 					else
@@ -1570,7 +1571,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 						}
 						catch (Exception ex12)
 						{
-							_ = ex12.Message;
+							MessageBox.Show(ex12.Message);
 						}
 					}
 				}
@@ -1603,7 +1604,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex13)
 					{
-						_ = ex13.Message;
+						MessageBox.Show(ex13.Message);
 					}
 				}
 			}
@@ -1651,7 +1652,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 						}
 						catch (Exception ex14)
 						{
-							_ = ex14.Message;
+							MessageBox.Show(ex14.Message);
 						}
 					}
 					else
@@ -1686,7 +1687,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 						}
 						catch (Exception ex15)
 						{
-							_ = ex15.Message;
+							MessageBox.Show(ex15.Message);
 						}
 					}
 				}
@@ -1719,7 +1720,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 					}
 					catch (Exception ex16)
 					{
-						_ = ex16.Message;
+						MessageBox.Show(ex16.Message);
 					}
 				}
 			}
@@ -1752,11 +1753,11 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				{
 					TongSoTrang++;
 				}
-				textPage3.Text = TongSoTrang.ToString();
-				textPage2.Text = (TongSoTrang - 1).ToString();
-				// With fewer than three pages this label becomes 0 or negative. For example, one
-				// page gives -1, 0, 1.
-				textPage1.Text = (TongSoTrang - 2).ToString();
+				// With fewer than three pages the labels stay 1, 2, 3, so none becomes 0 or
+				// negative.
+				textPage3.Text = Math.Max(TongSoTrang, 3).ToString();
+				textPage2.Text = (Math.Max(TongSoTrang, 3) - 1).ToString();
+				textPage1.Text = (Math.Max(TongSoTrang, 3) - 2).ToString();
 				try
 				{
 					using (HttpClient httpClient = new HttpClient())
@@ -1781,7 +1782,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				}
 				catch (Exception ex2)
 				{
-					_ = ex2.Message;
+					MessageBox.Show(ex2.Message);
 				}
 			}
 			else if (cboPhanTrang.Text == "20 bản ghi trên trang")
@@ -1791,9 +1792,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				{
 					TongSoTrang++;
 				}
-				textPage3.Text = TongSoTrang.ToString();
-				textPage2.Text = (TongSoTrang - 1).ToString();
-				textPage1.Text = (TongSoTrang - 2).ToString();
+				textPage3.Text = Math.Max(TongSoTrang, 3).ToString();
+				textPage2.Text = (Math.Max(TongSoTrang, 3) - 1).ToString();
+				textPage1.Text = (Math.Max(TongSoTrang, 3) - 2).ToString();
 				try
 				{
 					using (HttpClient httpClient2 = new HttpClient())
@@ -1818,7 +1819,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				}
 				catch (Exception ex3)
 				{
-					_ = ex3.Message;
+					MessageBox.Show(ex3.Message);
 				}
 			}
 			else if (cboPhanTrang.Text == "30 bản ghi trên trang")
@@ -1828,9 +1829,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				{
 					TongSoTrang++;
 				}
-				textPage3.Text = TongSoTrang.ToString();
-				textPage2.Text = (TongSoTrang - 1).ToString();
-				textPage1.Text = (TongSoTrang - 2).ToString();
+				textPage3.Text = Math.Max(TongSoTrang, 3).ToString();
+				textPage2.Text = (Math.Max(TongSoTrang, 3) - 1).ToString();
+				textPage1.Text = (Math.Max(TongSoTrang, 3) - 2).ToString();
 				try
 				{
 					using (HttpClient httpClient3 = new HttpClient())
@@ -1855,7 +1856,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				}
 				catch (Exception ex4)
 				{
-					_ = ex4.Message;
+					MessageBox.Show(ex4.Message);
 				}
 			}
 			else if (cboPhanTrang.Text == "40 bản ghi trên trang")
@@ -1865,9 +1866,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				{
 					TongSoTrang++;
 				}
-				textPage3.Text = TongSoTrang.ToString();
-				textPage2.Text = (TongSoTrang - 1).ToString();
-				textPage1.Text = (TongSoTrang - 2).ToString();
+				textPage3.Text = Math.Max(TongSoTrang, 3).ToString();
+				textPage2.Text = (Math.Max(TongSoTrang, 3) - 1).ToString();
+				textPage1.Text = (Math.Max(TongSoTrang, 3) - 2).ToString();
 				try
 				{
 					using (HttpClient httpClient4 = new HttpClient())
@@ -1892,7 +1893,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				}
 				catch (Exception ex5)
 				{
-					_ = ex5.Message;
+					MessageBox.Show(ex5.Message);
 				}
 			}
 			else if (cboPhanTrang.Text == "50 bản ghi trên trang")
@@ -1902,9 +1903,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				{
 					TongSoTrang++;
 				}
-				textPage3.Text = TongSoTrang.ToString();
-				textPage2.Text = (TongSoTrang - 1).ToString();
-				textPage1.Text = (TongSoTrang - 2).ToString();
+				textPage3.Text = Math.Max(TongSoTrang, 3).ToString();
+				textPage2.Text = (Math.Max(TongSoTrang, 3) - 1).ToString();
+				textPage1.Text = (Math.Max(TongSoTrang, 3) - 2).ToString();
 				try
 				{
 					using (HttpClient httpClient5 = new HttpClient())
@@ -1929,8 +1930,15 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				}
 				catch (Exception ex6)
 				{
-					_ = ex6.Message;
+					MessageBox.Show(ex6.Message);
 				}
+			}
+			// With fewer than three pages the last page is 1 or 2, so its button is highlighted
+			// instead of the third.
+			if (TongSoTrang < 3)
+			{
+				btnPage3.Background = Brushes.White;
+				(TongSoTrang == 2 ? btnPage2 : btnPage1).Background = Brushes.BlueViolet;
 			}
 		}
 
@@ -2054,22 +2062,35 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 		}
 
 		/// <summary>
-		/// Deletes the selected contact, then reloads the whole list from the server. It needs a
-		/// selection, because TTLH.contact_id is read without a null check.
+		/// Deletes the selected contact, then reloads the whole list from the server. With no
+		/// selection TTLH is null and nothing is deleted.
 		/// </summary>
 		private void btnXoa_Click(object sender, RoutedEventArgs e)
 		{
+			if (TTLH == null)
+			{
+				return;
+			}
 			using (WebClient webClient = new WebClient())
 			{
 				webClient.Headers.Add("Authorization", Settings.Default.Token);
 				webClient.QueryString.Add("contact_id", TTLH.contact_id);
 				// The contact id is sent as a form field in the POST body, since the QueryString
 				// collection is what UploadValues posts.
-				webClient.UploadValues(new Uri(Properties.Resources.URL + "deleteContactCustomer"), "POST", webClient.QueryString);
+				try
+				{
+					webClient.UploadValues(new Uri(Properties.Resources.URL + "deleteContactCustomer"), "POST", webClient.QueryString);
+				}
+				catch (Exception ex)
+				{
+					MessageBox.Show(ex.Message);
+					return;
+				}
 			}
-			// Clearing first keeps the reload from appending a second copy of the contacts.
-			// lstLienHe2 is not cleared here, so its numbering keeps counting on.
+			// Clearing first keeps the reload from appending a second copy of the contacts, and
+			// a new lstLienHe2 makes the reloaded rows number from 1.
 			LstLienHe.Clear();
+			lstLienHe2 = new List<clsLienHe.Datum>();
 			LoadDuLieuLienHe();
 		}
 
