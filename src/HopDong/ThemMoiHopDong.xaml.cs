@@ -131,8 +131,8 @@ namespace AppCRM.Views.HopDong
         private void LoadDuLieuHDTrongChinhSua(String Id)
         {
             lstBI = new List<BitmapImage>();
-            // The edit load runs synchronously on the UI thread. A null or bad response makes the
-            // deserialization or the data access throw, and this method does not catch that.
+            // The edit load runs synchronously on the UI thread. A failed request is shown to the
+            // user and an empty body loads nothing.
             using (var restclient = new RestSharp.RestClient(Properties.Resources.URL + "detailContract"))
             {
                 var request = new RestSharp.RestRequest();
@@ -142,8 +142,10 @@ namespace AppCRM.Views.HopDong
                 request.AddParameter("id_contract", Id, true);
                 var resAlbum = restclient.Execute(request); 
                 var organizationContent = resAlbum.Content;
-                AppCRM.Class.HopDong.clsChiTietHopDong.Root listHopDongTrongCT = JsonConvert.DeserializeObject<AppCRM.Class.HopDong.clsChiTietHopDong.Root>(organizationContent);
-                if (listHopDongTrongCT.data != null)
+                if (!resAlbum.IsSuccessful)
+                    MessageBox.Show(resAlbum.ErrorException.Message);
+                AppCRM.Class.HopDong.clsChiTietHopDong.Root listHopDongTrongCT = resAlbum.IsSuccessful ? JsonConvert.DeserializeObject<AppCRM.Class.HopDong.clsChiTietHopDong.Root>(organizationContent) : null;
+                if (listHopDongTrongCT?.data != null)
                 {
                     PathFile = listHopDongTrongCT.data.path;
                     foreach (var base64 in listHopDongTrongCT.data.img_org_base64)
@@ -197,10 +199,9 @@ namespace AppCRM.Views.HopDong
         }
          
         /// <summary>
-        /// Marked async but has no await, so it runs fully synchronously and its exceptions reach
-        /// the caller's catch.
+        /// Runs synchronously, so its exceptions reach the caller's catch.
         /// </summary>
-        private async void LoadDLAnhHopDong(string str)
+        private void LoadDLAnhHopDong(string str)
         {
             lstBI = new List<BitmapImage>();
             using (var restclient = new RestSharp.RestClient(Properties.Resources.URL + "readFileContract"))
@@ -271,8 +272,7 @@ namespace AppCRM.Views.HopDong
                         }
                         // Remove(Length - 1) strips the trailing comma. With no fields, OldFiled
                         // is empty and Remove(-1) throws ArgumentOutOfRangeException, which the
-                        // empty catch swallows, so nothing is sent and the page stays open with no
-                        // message.
+                        // catch shows, so nothing is sent and the page stays open.
                         OldFiled = OldFiled.Remove(OldFiled.Length - 1);
                         request.AddParameter("old_field", OldFiled, true);
                         List<String> lstNewField = new List<String>();
@@ -323,6 +323,7 @@ namespace AppCRM.Views.HopDong
                         request.AddParameter("default_field", DefaultField, true);
 
                         var resAlbum = restclient.Execute(request);
+                        resAlbum.ThrowIfError();
                         var organizationContent = resAlbum.Content;
 
                         // The list reload uses the blocking HttpClient below. LstHD and TongSoDong
@@ -337,9 +338,9 @@ namespace AppCRM.Views.HopDong
                         Page.Content = null;
                         pnlHienThi.Children.Add(objContent as UIElement);
                     }
-                    catch
+                    catch (Exception ex)
                     {
-
+                        MessageBox.Show(ex.Message);
                     }
                 }
                
@@ -426,6 +427,7 @@ namespace AppCRM.Views.HopDong
                         request.AddParameter("default_field", DefaultField, true);
 
                         var resAlbum = restclient.Execute(request);
+                        resAlbum.ThrowIfError();
                         var organizationContent = resAlbum.Content;
                         LoadDLHopDong();
                         PageDSHopDong Page = new PageDSHopDong(frm, LstHD, dt, TongSoDong);
@@ -434,9 +436,9 @@ namespace AppCRM.Views.HopDong
                         Page.Content = null;
                         pnlHienThi.Children.Add(objContent as UIElement);
                     }
-                    catch
+                    catch (Exception ex)
                     {
-
+                        MessageBox.Show(ex.Message);
                     }
                 }
             }
@@ -457,8 +459,8 @@ namespace AppCRM.Views.HopDong
                     var response = httpClient.GetAsync(versionUrl);
 
                     // .Result blocks the UI thread until the response arrives. A null body
-                    // deserializes to null and is skipped; any exception is caught below and only
-                    // its message is kept.
+                    // deserializes to null and is skipped; any exception is caught below and its
+                    // message shown.
                     clsHopDong.Root listHopDong = JsonConvert.DeserializeObject<clsHopDong.Root>(response.Result.Content.ReadAsStringAsync().Result);
                     if (listHopDong != null)
                     {
@@ -482,7 +484,7 @@ namespace AppCRM.Views.HopDong
             }
             catch (Exception ex)
             {
-                string s = ex.Message;
+                MessageBox.Show(ex.Message);
             }
 
         }
@@ -516,8 +518,10 @@ namespace AppCRM.Views.HopDong
                     request.AddParameter("find_text", textTimKiem.Text, true);
                     var resAlbum = restclient.Execute(request);
                     var organizationContent = resAlbum.Content;
-                    clsTimKiemTu.Root ViTri = JsonConvert.DeserializeObject<clsTimKiemTu.Root>(organizationContent);
-                    if (ViTri.data != null)
+                    if (!resAlbum.IsSuccessful)
+                        MessageBox.Show(resAlbum.ErrorException.Message);
+                    clsTimKiemTu.Root ViTri = resAlbum.IsSuccessful ? JsonConvert.DeserializeObject<clsTimKiemTu.Root>(organizationContent) : null;
+                    if (ViTri?.data != null)
                     {
                         if (ViTri.data.image!=null)
                         {
@@ -659,8 +663,10 @@ namespace AppCRM.Views.HopDong
                 request.AddParameter("find_text", textTimKiem.Text, true);
                 var resAlbum = restclient.Execute(request);
                 var organizationContent = resAlbum.Content;
-                clsTimKiemTu.Root ViTri = JsonConvert.DeserializeObject<clsTimKiemTu.Root>(organizationContent);
-                if (ViTri.data != null)
+                if (!resAlbum.IsSuccessful)
+                    MessageBox.Show(resAlbum.ErrorException.Message);
+                clsTimKiemTu.Root ViTri = resAlbum.IsSuccessful ? JsonConvert.DeserializeObject<clsTimKiemTu.Root>(organizationContent) : null;
+                if (ViTri?.data != null)
                 {
                     TongSoTuTK = (ViTri.data.number_text).ToString();
                     if (ViTri.data.image != null)

@@ -140,11 +140,13 @@ namespace AppCRM.Views.HopDong
                 RestResponse response = client.Execute(request);
                 string a = response.Content;
 
-                // A response that is not JSON or is empty leaves receivedInfo null, and the next
-                // line throws. Nothing in this method catches that.
-                clsChiTietHopDong.Root receivedInfo = JsonConvert.DeserializeObject<clsChiTietHopDong.Root>(a);
+                // A failed request is shown to the user and leaves receivedInfo null, as does an
+                // empty response, and then nothing is loaded.
+                if (!response.IsSuccessful)
+                    MessageBox.Show(response.ErrorException.Message);
+                clsChiTietHopDong.Root receivedInfo = response.IsSuccessful ? JsonConvert.DeserializeObject<clsChiTietHopDong.Root>(a) : null;
 
-                if (receivedInfo.data != null)
+                if (receivedInfo?.data != null)
                 {
                     PathFile = receivedInfo.data.path;
                     foreach (var b64 in receivedInfo.data.img_org_base64)
@@ -197,10 +199,10 @@ namespace AppCRM.Views.HopDong
             }
         }
         /// <summary>
-        /// Although this is marked async, it contains no await, so the upload and decoding run
-        /// synchronously on the UI thread before the click handler returns.
+        /// The upload and decoding run synchronously on the UI thread before the click handler
+        /// returns, so their exceptions reach the handler's catch.
         /// </summary>
-        private async void LoadDLAnhHopDong(string str)
+        private void LoadDLAnhHopDong(string str)
         {
             lstBI = new List<BitmapImage>();
             using (var restclient = new RestClient(Properties.Resources.URL + "readFileContract"))
@@ -271,8 +273,8 @@ namespace AppCRM.Views.HopDong
                         }
                         // This drops the trailing separator. "a" and "b" build "a,b," and then
                         // become "a,b". With no fields the string is empty, and Remove(-1) throws
-                        // ArgumentOutOfRangeException. The empty catch below takes it, so no
-                        // request is sent and the page stays open.
+                        // ArgumentOutOfRangeException. The catch below shows it, so no request is
+                        // sent and the page stays open.
                         TTruongTD = TTruongTD.Remove(TTruongTD.Length - 1);
                         request.AddParameter("old_field", TTruongTD);
 
@@ -322,6 +324,7 @@ namespace AppCRM.Views.HopDong
                         request.AddParameter("default_field", MD);
                         
                         RestResponse resCheckADD = clientDuDoanKQ.Execute(request);
+                        resCheckADD.ThrowIfError();
                         string resADD = resCheckADD.Content;
                         // The contract list is reloaded first so the list page is built from data
                         // that includes this save, along with the new total.
@@ -334,9 +337,9 @@ namespace AppCRM.Views.HopDong
                         danhsach.Content = null;
                         pnlHienThi.Children.Add(content as UIElement);
                     }
-                    catch
+                    catch (Exception ex)
                     {
-
+                        MessageBox.Show(ex.Message);
                     }
                 }
 
@@ -421,6 +424,7 @@ namespace AppCRM.Views.HopDong
 
 
                         RestResponse resCheckADD = clientDuDoanKQ.Execute(request);
+                        resCheckADD.ThrowIfError();
                         string resADD = resCheckADD.Content;
                         LoadDLHopDong();
                         PageDSHopDongNhanVien danhsach = new PageDSHopDongNhanVien(frm, LstHD, dt, TongSoDong);
@@ -429,9 +433,9 @@ namespace AppCRM.Views.HopDong
                         danhsach.Content = null;
                         pnlHienThi.Children.Add(content as UIElement);
                     }
-                    catch
+                    catch (Exception ex)
                     {
-
+                        MessageBox.Show(ex.Message);
                     }
                 }
             }
@@ -471,7 +475,7 @@ namespace AppCRM.Views.HopDong
             }
             catch (Exception ex)
             {
-                string noiDung = ex.Message;
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -511,8 +515,10 @@ namespace AppCRM.Views.HopDong
                     request.AddParameter("find_text", textTimKiem.Text);
                     RestResponse response = restclient.Execute(request);
                     string a = response.Content;
-                    clsTimKiemTu.Root receivedInfo = JsonConvert.DeserializeObject<clsTimKiemTu.Root>(a);
-                    if (receivedInfo.data != null)
+                    if (!response.IsSuccessful)
+                        MessageBox.Show(response.ErrorException.Message);
+                    clsTimKiemTu.Root receivedInfo = response.IsSuccessful ? JsonConvert.DeserializeObject<clsTimKiemTu.Root>(a) : null;
+                    if (receivedInfo?.data != null)
                     {
                         if(receivedInfo.data.image != null)
                         {
@@ -678,8 +684,10 @@ namespace AppCRM.Views.HopDong
                 request.AddParameter("find_text", textTimKiem.Text);
                 RestResponse response = restclient.Execute(request);
                 string a = response.Content;
-                clsTimKiemTu.Root receivedInfo = JsonConvert.DeserializeObject<clsTimKiemTu.Root>(a);
-                if (receivedInfo.data != null)
+                if (!response.IsSuccessful)
+                    MessageBox.Show(response.ErrorException.Message);
+                clsTimKiemTu.Root receivedInfo = response.IsSuccessful ? JsonConvert.DeserializeObject<clsTimKiemTu.Root>(a) : null;
+                if (receivedInfo?.data != null)
                 {
                     // The occurrence count is kept as text and parsed again for the loop below.
                     // number_text is the number of hits for the search text.
