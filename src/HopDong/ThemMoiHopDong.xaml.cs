@@ -143,7 +143,9 @@ namespace AppCRM.Views.HopDong
                 var resAlbum = restclient.Execute(request); 
                 var organizationContent = resAlbum.Content;
                 if (!resAlbum.IsSuccessful)
+                {
                     MessageBox.Show(resAlbum.ErrorException.Message);
+                }
                 AppCRM.Class.HopDong.clsChiTietHopDong.Root listHopDongTrongCT = resAlbum.IsSuccessful ? JsonConvert.DeserializeObject<AppCRM.Class.HopDong.clsChiTietHopDong.Root>(organizationContent) : null;
                 if (listHopDongTrongCT?.data != null)
                 {
@@ -519,7 +521,9 @@ namespace AppCRM.Views.HopDong
                     var resAlbum = restclient.Execute(request);
                     var organizationContent = resAlbum.Content;
                     if (!resAlbum.IsSuccessful)
+                    {
                         MessageBox.Show(resAlbum.ErrorException.Message);
+                    }
                     clsTimKiemTu.Root ViTri = resAlbum.IsSuccessful ? JsonConvert.DeserializeObject<clsTimKiemTu.Root>(organizationContent) : null;
                     if (ViTri?.data != null)
                     {
@@ -664,7 +668,9 @@ namespace AppCRM.Views.HopDong
                 var resAlbum = restclient.Execute(request);
                 var organizationContent = resAlbum.Content;
                 if (!resAlbum.IsSuccessful)
+                {
                     MessageBox.Show(resAlbum.ErrorException.Message);
+                }
                 clsTimKiemTu.Root ViTri = resAlbum.IsSuccessful ? JsonConvert.DeserializeObject<clsTimKiemTu.Root>(organizationContent) : null;
                 if (ViTri?.data != null)
                 {

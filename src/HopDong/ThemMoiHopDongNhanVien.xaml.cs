@@ -143,7 +143,9 @@ namespace AppCRM.Views.HopDong
                 // A failed request is shown to the user and leaves receivedInfo null, as does an
                 // empty response, and then nothing is loaded.
                 if (!response.IsSuccessful)
+                {
                     MessageBox.Show(response.ErrorException.Message);
+                }
                 clsChiTietHopDong.Root receivedInfo = response.IsSuccessful ? JsonConvert.DeserializeObject<clsChiTietHopDong.Root>(a) : null;
 
                 if (receivedInfo?.data != null)
@@ -516,7 +518,9 @@ namespace AppCRM.Views.HopDong
                     RestResponse response = restclient.Execute(request);
                     string a = response.Content;
                     if (!response.IsSuccessful)
+                    {
                         MessageBox.Show(response.ErrorException.Message);
+                    }
                     clsTimKiemTu.Root receivedInfo = response.IsSuccessful ? JsonConvert.DeserializeObject<clsTimKiemTu.Root>(a) : null;
                     if (receivedInfo?.data != null)
                     {
@@ -685,7 +689,9 @@ namespace AppCRM.Views.HopDong
                 RestResponse response = restclient.Execute(request);
                 string a = response.Content;
                 if (!response.IsSuccessful)
+                {
                     MessageBox.Show(response.ErrorException.Message);
+                }
                 clsTimKiemTu.Root receivedInfo = response.IsSuccessful ? JsonConvert.DeserializeObject<clsTimKiemTu.Root>(a) : null;
                 if (receivedInfo?.data != null)
                 {
