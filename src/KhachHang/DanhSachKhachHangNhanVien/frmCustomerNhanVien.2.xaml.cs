@@ -56,7 +56,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
         {
             // The main horizontal scrollbar is disabled while the filter panel or the detail view
             // is shown.
-            Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
+            if (Main != null)
+                Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
             pnlBoLoc.Visibility = Visibility.Visible;
         }
 
@@ -90,8 +91,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
 
         /// <summary>
         /// These fields hold the current row's id, link, responsible employee and description for
-        /// the handover and update actions. Clearing the selection leaves the previous values in
-        /// place.
+        /// the handover action. Clearing the selection leaves the previous values in place.
         /// </summary>
         private void dgv_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -109,10 +109,11 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
 
         private void textTenKhachHang_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
-            // The detail view opens for the grid's selected row, so the click depends on the row
-            // already being selected.
-            DanhSachKhachHang.clsKhachHang.KhachHang tmp = (DanhSachKhachHang.clsKhachHang.KhachHang)dgv.SelectedItem;
+            if (Main != null)
+                Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
+            // The detail view opens for the row whose name was clicked, which need not be the
+            // grid's selected row when several rows are selected.
+            DanhSachKhachHang.clsKhachHang.KhachHang tmp = (DanhSachKhachHang.clsKhachHang.KhachHang)((FrameworkElement)sender).DataContext;
             frmChiTietKhachHangNhanVien frmChiTietKhachHang = new frmChiTietKhachHangNhanVien(Main, tmp, dt, LstNV, lstPhongBan);
 
             pnlHienThi.Children.Clear();
@@ -122,8 +123,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
         }
 
         /// <summary>
-        /// Changing a row's group posts to the server right away for the customer in MaKH. That
-        /// customer comes from the last selection, not necessarily the row whose combo changed.
+        /// Changing a row's group posts to the server right away for the customer of the row whose
+        /// combo changed, which need not be the selected row.
         /// </summary>
         private void cboNhomKhachHang_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -135,7 +136,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 try
                 {
                     client.Headers.Add("Authorization", dt.token);
-                    client.QueryString.Add("id", MaKH);
+                    client.QueryString.Add("id", ((DanhSachKhachHang.clsKhachHang.KhachHang)comboBox.DataContext).cus_id);
                     // The group id is looked up by display name in lstNhomKHConMacDinh. If no name
                     // matches, the request is sent with only "id".
                     foreach (NhomKhachHang.clsNhomKHConMacDinh.Datum nhomKH in lstNhomKHConMacDinh)
@@ -145,19 +146,21 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                             client.QueryString.Add("group_id", nhomKH.gr_id);
                         }
                     }
-                    // The completion handler is empty, so the grid is not reloaded. The combo's
-                    // new text is the only sign of the change.
+                    // The grid is not reloaded, so the combo's new text is the only sign of the
+                    // change; a failed request is shown.
                     client.UploadValuesCompleted += (sender1, e1) =>
                     {
+                        if (e1.Error != null)
+                            MessageBox.Show(e1.Error.Message);
                     };
                     // The request's own QueryString is passed as the form body, so id and group_id
                     // go out as POST values.
                     client.UploadValuesAsync(new Uri(Properties.Resources.URL + "updateGroupCustomerList"), "POST", client.QueryString);
 
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
@@ -176,7 +179,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 try
                 {
                     client.Headers.Add("Authorization", dt.token);
-                    client.QueryString.Add("id", MaKH);
+                    client.QueryString.Add("id", ((DanhSachKhachHang.clsKhachHang.KhachHang)comboBox.DataContext).cus_id);
                     foreach (TinhTrangKhachHang.clsTinhTrangKhachHang.Datum tt in lstTT)
                     {
                         if (name == tt.stt_name)
@@ -186,13 +189,15 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     }
                     client.UploadValuesCompleted += (sender1, e1) =>
                     {
+                        if (e1.Error != null)
+                            MessageBox.Show(e1.Error.Message);
                     };
                     client.UploadValuesAsync(new Uri(Properties.Resources.URL + "updateStatusCustomerList"), "POST", client.QueryString);
 
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
@@ -211,7 +216,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 try
                 {
                     client.Headers.Add("Authorization", dt.token);
-                    client.QueryString.Add("id", MaKH);
+                    client.QueryString.Add("id", ((DanhSachKhachHang.clsKhachHang.KhachHang)comboBox.DataContext).cus_id);
                     foreach (DanhSachKhachHang.clsNguonKhachHang.Datum nguonKH in lstNguonKH)
                     {
                         if (name == nguonKH.value)
@@ -221,13 +226,15 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     }
                     client.UploadValuesCompleted += (sender1, e1) =>
                     {
+                        if (e1.Error != null)
+                            MessageBox.Show(e1.Error.Message);
                     };
                     client.UploadValuesAsync(new Uri(Properties.Resources.URL + "updateResouceCustomerList"), "POST", client.QueryString);
 
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
@@ -355,12 +362,14 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             btnPage2.Background = Brushes.White;
             btnPage3.Background = Brushes.White;
 
-            // The filter query is sent exactly as it is built, and every combo filter is read
-            // again from its current text on each request.
+            // The search text is URL-escaped, and every combo filter is read again from its
+            // current text on each request.
             lstKH2 = new List<DanhSachKhachHang.clsKhachHang.KhachHang>();
+            try
+            {
             using (var httpClient = new HttpClient())
             {
-                var url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=1" + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + temp4 + "&creater=" + temp41;
+                var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1" + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + temp4 + "&creater=" + temp41;
                 httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                 var response = httpClient.GetAsync(url);
                 var responseCode = response.Result;
@@ -471,6 +480,11 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     // start of this method.
                     this.dgv.ItemsSource = kh;
                 }
+            }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -588,7 +602,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     {
                         // The page number comes from textPage2 after the shift, so the highlighted
                         // middle slot and the loaded page agree.
-                        var url2 = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + temp4 + "&creater=" + temp41;
+                        var url2 = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + temp4 + "&creater=" + temp41;
                         httpClient2.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response2 = httpClient2.GetAsync(url2);
                         var responseCode2 = response2.Result;
@@ -689,7 +703,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 }
                 catch (Exception exx)
                 {
-                    string abc = exx.Message;
+                    MessageBox.Show(exx.Message);
                 }
             }
             else
@@ -703,7 +717,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 {
                     using (var httpClient2 = new HttpClient())
                     {
-                        var url2 = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=1" + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + temp4 + "&creater=" + temp41;
+                        var url2 = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1" + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + temp4 + "&creater=" + temp41;
                         httpClient2.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response2 = httpClient2.GetAsync(url2);
                         var responseCode2 = response2.Result;
@@ -804,7 +818,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 }
                 catch (Exception exx)
                 {
-                    string abc = exx.Message;
+                    MessageBox.Show(exx.Message);
                 }
             }
         }

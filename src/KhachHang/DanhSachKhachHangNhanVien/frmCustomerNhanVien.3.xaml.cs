@@ -109,14 +109,13 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 {
                     using (HttpClient client = new HttpClient())
                     {
-                        // Filter values are appended as they are, with no URL encoding. Search
-                        // text or dates containing '&', '#' or spaces change how the query is
-                        // split.
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=" + limit + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + status + "&source=" + nguonkhachhang + "&groupParent=" + NhomKhachHangCha + "&groupChild=" + NhomKhachHangCon + "&empCharge=" + nv_phutrach2 + "&creater=" + nv_taokh3;
+                        // The search text is URL-escaped; the other filter values are appended
+                        // as they are.
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=" + limit + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + status + "&source=" + nguonkhachhang + "&groupParent=" + NhomKhachHangCha + "&groupChild=" + NhomKhachHangCon + "&empCharge=" + nv_phutrach2 + "&creater=" + nv_taokh3;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
                         // .Result blocks the UI thread until the response arrives. Any failure,
-                        // including bad JSON, ends in the catch below, so the grid and total stay
-                        // as they were.
+                        // including bad JSON, ends in the catch below, which shows it, so the grid
+                        // and total stay as they were.
                         var varag = client.GetAsync(url);
                         var data = Newtonsoft.Json.JsonConvert.DeserializeObject<clsKhachHang.Root>(varag.Result.Content.ReadAsStringAsync().Result);
                         if (data != null)
@@ -227,12 +226,14 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                             // The list is rebuilt for every fetch, and the grid is bound only when
                             // data is non-null. A null response leaves the old rows showing.
                             dgv.ItemsSource = lstKH2;
+                            // Records the current page for other views, only once it is shown.
+                            clsBien.Trang = textPage2.Text;
                         }
                     }
                 }
                 catch (Exception ex)
                 {
-                    string a = ex.Message;
+                    MessageBox.Show(ex.Message);
                 }
             }
             else
@@ -248,7 +249,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 {
                     using (HttpClient client = new HttpClient())
                     {
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=2&limit=" + limit + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + status + "&source=" + nguonkhachhang + "&groupParent=" + NhomKhachHangCha + "&groupChild=" + NhomKhachHangCon + "&empCharge=" + nv_phutrach2 + "&creater=" + nv_taokh3;
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=" + limit + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + status + "&source=" + nguonkhachhang + "&groupParent=" + NhomKhachHangCha + "&groupChild=" + NhomKhachHangCon + "&empCharge=" + nv_phutrach2 + "&creater=" + nv_taokh3;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var varag = client.GetAsync(url);
                         var data = Newtonsoft.Json.JsonConvert.DeserializeObject<clsKhachHang.Root>(varag.Result.Content.ReadAsStringAsync().Result);
@@ -342,16 +343,15 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                                 lstKH2.Add(v);
                             }
                             dgv.ItemsSource = lstKH2;
+                            clsBien.Trang = textPage2.Text;
                         }
                     }
                 }
                 catch (Exception ex)
                 {
-                    string a = ex.Message;
+                    MessageBox.Show(ex.Message);
                 }
             }
-            // Records the current page for other views. This runs even when the fetch failed.
-            clsBien.Trang = textPage2.Text;
         }
 
        
@@ -428,10 +428,11 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             btnDau.Visibility = Visibility.Visible;
             btnLui1.Visibility = Visibility.Visible;
             // Total pages are derived from the row count at 10 rows per page, rounding up: 25 rows
-            // gives 25 / 10 = 2, plus 1 for the remainder of 5, so 3 pages. int.Parse throws if
-            // the count text is not a number, and that call sits outside any try block.
-            TongSoTrang = int.Parse(txtTongSoDong.Text) / 10;
-            if (int.Parse(txtTongSoDong.Text) % 10 > 0)
+            // gives 25 / 10 = 2, plus 1 for the remainder of 5, so 3 pages. A count that is not a
+            // number yet, as before the first load, counts as 0 rows.
+            int.TryParse(txtTongSoDong.Text, out int tongSoDong);
+            TongSoTrang = tongSoDong / 10;
+            if (tongSoDong % 10 > 0)
                 TongSoTrang++;
             clsBien.TongSoTrang = TongSoTrang.ToString();
             // With three or fewer pages the three buttons already show every page, so page 3 is
@@ -452,7 +453,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     {
                         using (HttpClient client = new HttpClient())
                         {
-                            string url = Properties.Resources.URL + $"listCustomer?search={tbSearch.Text}&page={TongSoTrang}&limit={limit}&startHour={textGio1.Text}:{textPhut1.Text}&startDate={dtpTuNgay.Text}&endHour={textGio2.Text}:{textPhut2.Text}&endDate={dtpDenNgay.Text}&status={status}&source={nguonkhachhang}&groupParent={NhomKhachHangCha}&groupChild={NhomKhachHangCon}&empCharge={nv_phutrach2}&creater={nv_taokh3}";
+                            string url = Properties.Resources.URL + $"listCustomer?search={Uri.EscapeDataString(tbSearch.Text)}&page={TongSoTrang}&limit={limit}&startHour={textGio1.Text}:{textPhut1.Text}&startDate={dtpTuNgay.Text}&endHour={textGio2.Text}:{textPhut2.Text}&endDate={dtpDenNgay.Text}&status={status}&source={nguonkhachhang}&groupParent={NhomKhachHangCha}&groupChild={NhomKhachHangCon}&empCharge={nv_phutrach2}&creater={nv_taokh3}";
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var varag = client.GetAsync(url);
                             var data = Newtonsoft.Json.JsonConvert.DeserializeObject<clsKhachHang.Root>(varag.Result.Content.ReadAsStringAsync().Result);
@@ -554,7 +555,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     }
                     catch (Exception ex)
                     {
-                        string a = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 else
@@ -574,7 +575,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     {
                         using (HttpClient client = new HttpClient())
                         {
-                            string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=" + limit + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + status + "&source=" + nguonkhachhang + "&groupParent=" + NhomKhachHangCha + "&groupChild=" + NhomKhachHangCon + "&empCharge=" + nv_phutrach2 + "&creater=" + nv_taokh3;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=" + limit + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + status + "&source=" + nguonkhachhang + "&groupParent=" + NhomKhachHangCha + "&groupChild=" + NhomKhachHangCon + "&empCharge=" + nv_phutrach2 + "&creater=" + nv_taokh3;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var varag = client.GetAsync(url);
                             var data = Newtonsoft.Json.JsonConvert.DeserializeObject<clsKhachHang.Root>(varag.Result.Content.ReadAsStringAsync().Result);
@@ -674,7 +675,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     }
                     catch (Exception ex)
                     {
-                        string a = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
             }
@@ -687,7 +688,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 {
                     using (HttpClient client = new HttpClient())
                     {
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=3&limit=" + limit + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + status + "&source=" + nguonkhachhang + "&groupParent=" + NhomKhachHangCha + "&groupChild=" + NhomKhachHangCon + "&empCharge=" + nv_phutrach2 + "&creater=" + nv_taokh3;
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=3&limit=" + limit + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + status + "&source=" + nguonkhachhang + "&groupParent=" + NhomKhachHangCha + "&groupChild=" + NhomKhachHangCon + "&empCharge=" + nv_phutrach2 + "&creater=" + nv_taokh3;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var varag = client.GetAsync(url);
                         var data = Newtonsoft.Json.JsonConvert.DeserializeObject<clsKhachHang.Root>(varag.Result.Content.ReadAsStringAsync().Result);
@@ -788,7 +789,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 }
                 catch (Exception ex)
                 {
-                    string a = ex.Message;
+                    MessageBox.Show(ex.Message);
                 }
             }
         }

@@ -158,14 +158,16 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             }
 
             //Xử lý load dữ liệu theo trang
+            try
+            {
             if (cboPhanTrang.Text == "10 bản ghi trên trang")
             {
                 using (var httpClient = new HttpClient())
                 {
                     // page is fixed to 1 because a new filter always starts on the first page.
-                    // Hour and minute boxes are joined as "hour:minute", and the date pickers'
-                    // text is passed unchanged.
-                    var url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page="+ 1 +"&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + ngh + "&groupChild=" + nhk + "&empCharge=" + phut + "&creater=" + tao;
+                    // The search text is URL-escaped, hour and minute boxes are joined as
+                    // "hour:minute", and the date pickers' text is passed unchanged.
+                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page="+ 1 +"&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + ngh + "&groupChild=" + nhk + "&empCharge=" + phut + "&creater=" + tao;
                     // The token is sent as the raw Authorization value with no scheme prefix.
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                     // The call is awaited through .Result, so the UI thread waits for the whole
@@ -282,7 +284,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 using (var httpClient = new HttpClient())
                 {
                     // Same as the 10-per-page branch except limit=20.
-                    var url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + 1 + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + ngh + "&groupChild=" + nhk + "&empCharge=" + phut + "&creater=" + tao;
+                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + 1 + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + ngh + "&groupChild=" + nhk + "&empCharge=" + phut + "&creater=" + tao;
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var request = httpClient.GetAsync(url);
 
@@ -380,7 +382,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 using (var httpClient = new HttpClient())
                 {
                     // Same as the 10-per-page branch except limit=30.
-                    var url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + 1 + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + ngh + "&groupChild=" + nhk + "&empCharge=" + phut + "&creater=" + tao;
+                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + 1 + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + ngh + "&groupChild=" + nhk + "&empCharge=" + phut + "&creater=" + tao;
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var request = httpClient.GetAsync(url);
 
@@ -478,7 +480,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 using (var httpClient = new HttpClient())
                 {
                     // Same as the 10-per-page branch except limit=40.
-                    var url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + 1 + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + ngh + "&groupChild=" + nhk + "&empCharge=" + phut + "&creater=" + tao;
+                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + 1 + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + ngh + "&groupChild=" + nhk + "&empCharge=" + phut + "&creater=" + tao;
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var request = httpClient.GetAsync(url);
 
@@ -576,7 +578,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 using (var httpClient = new HttpClient())
                 {
                     // Same as the 10-per-page branch except limit=50.
-                    var url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + 1 + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + ngh + "&groupChild=" + nhk + "&empCharge=" + phut + "&creater=" + tao;
+                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + 1 + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + ngh + "&groupChild=" + nhk + "&empCharge=" + phut + "&creater=" + tao;
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var request = httpClient.GetAsync(url);
 
@@ -669,6 +671,14 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 }
                 clsBien.DuLieuToiDa = "50 bản ghi trên trang";
             }
+            }
+            catch (Exception ex)
+            {
+                // A failed request or an unreadable reply is shown, and the grid and the filter
+                // panel stay as they were.
+                MessageBox.Show(ex.Message);
+                return;
+            }
 
             // ToList hands the grid a new list instance, so the binding refreshes even when the
             // contents look the same.
@@ -676,7 +686,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             // The filter panel closes once results are shown, and the main horizontal scrollbar is
             // turned on for the wide grid.
             pnlBoLoc.Visibility = Visibility.Collapsed;
-            Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Visible;
+            if (Main != null)
+                Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Visible;
         }
     }
 }

@@ -128,9 +128,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    // The limit in this URL must match the label tested above. Blank filters are
-                    // still sent as empty parameters.
-                    string uri = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + clsBien.Trang + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + NguoiPhuTrachSplitArray + "&creater=" + NguoiTaoArray + "";
+                    // The limit in this URL must match the label tested above. The search text is
+                    // URL-escaped, and blank filters are still sent as empty parameters.
+                    string uri = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + NguoiPhuTrachSplitArray + "&creater=" + NguoiTaoArray + "";
                     // The token is sent as the raw Authorization header value, with no scheme
                     // prefix added here.
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
@@ -246,7 +246,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string uri = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + clsBien.Trang + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + NguoiPhuTrachSplitArray + "&creater=" + NguoiTaoArray + "";
+                    string uri = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + NguoiPhuTrachSplitArray + "&creater=" + NguoiTaoArray + "";
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     Task<HttpResponseMessage> content = client.GetAsync(uri);
                     clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(content.Result.Content.ReadAsStringAsync().Result);
@@ -338,7 +338,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string uri = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + clsBien.Trang + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + NguoiPhuTrachSplitArray + "&creater=" + NguoiTaoArray + "";
+                    string uri = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + NguoiPhuTrachSplitArray + "&creater=" + NguoiTaoArray + "";
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     Task<HttpResponseMessage> content = client.GetAsync(uri);
                     clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(content.Result.Content.ReadAsStringAsync().Result);
@@ -431,7 +431,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string uri = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + clsBien.Trang + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + NguoiPhuTrachSplitArray + "&creater=" + NguoiTaoArray + "";
+                    string uri = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + NguoiPhuTrachSplitArray + "&creater=" + NguoiTaoArray + "";
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     Task<HttpResponseMessage> content = client.GetAsync(uri);
                     clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(content.Result.Content.ReadAsStringAsync().Result);
@@ -523,7 +523,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string uri = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + clsBien.Trang + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + NguoiPhuTrachSplitArray + "&creater=" + NguoiTaoArray + "";
+                    string uri = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + NguoiPhuTrachSplitArray + "&creater=" + NguoiTaoArray + "";
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     Task<HttpResponseMessage> content = client.GetAsync(uri);
                     clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(content.Result.Content.ReadAsStringAsync().Result);
@@ -629,8 +629,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             {
                 // On the last page the three buttons show the last three pages with the third one
                 // highlighted. For example, a total of 7 gives 5, 6 and 7. Next and last are
-                // hidden, and first and back are shown.
-                if (clsBien.Trang == clsBien.TongSoTrang)
+                // hidden, and first and back are shown. With fewer than three pages the branch
+                // below keeps 1, 2 and 3.
+                if (clsBien.Trang == clsBien.TongSoTrang && int.Parse(clsBien.TongSoTrang) >= 3)
                 {
                     textPage3.Text = clsBien.TongSoTrang;
                     textPage2.Text = (int.Parse(clsBien.TongSoTrang) - 1).ToString();
@@ -646,13 +647,15 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 else
                 {
                     // On any other page the current page sits in the middle button. For example,
-                    // page 4 gives 3, 4 and 5.
-                    textPage3.Text = (int.Parse(clsBien.Trang) + 1).ToString();
-                    textPage2.Text = clsBien.Trang;
-                    textPage1.Text = (int.Parse(clsBien.Trang) - 1).ToString();
+                    // page 4 gives 3, 4 and 5. Page 1 keeps 1, 2 and 3 with the left button
+                    // highlighted.
+                    int giua = Math.Max(int.Parse(clsBien.Trang), 2);
+                    textPage3.Text = (giua + 1).ToString();
+                    textPage2.Text = giua.ToString();
+                    textPage1.Text = (giua - 1).ToString();
                     btnPage3.Background = System.Windows.Media.Brushes.White;
-                    btnPage2.Background = System.Windows.Media.Brushes.BlueViolet;
-                    btnPage1.Background = System.Windows.Media.Brushes.White;
+                    btnPage2.Background = clsBien.Trang == "1" ? System.Windows.Media.Brushes.White : System.Windows.Media.Brushes.BlueViolet;
+                    btnPage1.Background = clsBien.Trang == "1" ? System.Windows.Media.Brushes.BlueViolet : System.Windows.Media.Brushes.White;
                     // First and back are shown only when the left button is not page 1. Otherwise
                     // their visibility is left as it was.
                     if (textPage1.Text != "1")

@@ -165,11 +165,11 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     }
 
                     dgv.ItemsSource = lst;
-                    // The loading timer and indicator are cleared only when the response parses to
-                    // a non-null root.
-                    dispatcherTimer.Stop();
-                    LoadKH.Visibility = Visibility.Hidden;
                 }
+                // The loading timer and indicator are cleared once a reply has been read, even one
+                // that parses to no root.
+                dispatcherTimer.Stop();
+                LoadKH.Visibility = Visibility.Hidden;
             }
         }
     }

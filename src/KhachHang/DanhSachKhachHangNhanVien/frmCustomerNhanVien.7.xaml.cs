@@ -126,21 +126,23 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             }
             catch (Exception ex)
             {
-                // Exceptions are swallowed; the grid keeps whatever was added to kh before the
-                // failure and txtTongSoDong may already show the new total.
-                var logerr = ex.Message;
+                // The failure is shown; kh keeps whatever was added before it and txtTongSoDong
+                // may already show the new total.
+                MessageBox.Show(ex.Message);
             }
         }
         #region --Popup--
         private void bd_Huy_MouseLeftButtonUp_1(object sender, MouseButtonEventArgs e)
         {
-            Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Visible;
+            if (Main != null)
+                Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Visible;
             pnlBoLoc.Visibility = Visibility.Hidden;
         }
         #endregion
         private void tb_SoDienThoai_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            Main.pnlShowPopup.Children.Add(new AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien.Popup.dialogCapNhatKhachHangTuKDNhanVien(this, MaKH, lstTT, lstNguonKH, lstNhomKH, lstNhomKHConMacDinh, dt));
+            // The popup updates the customer of the row whose phone was clicked.
+            Main.pnlShowPopup.Children.Add(new AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien.Popup.dialogCapNhatKhachHangTuKDNhanVien(this, ((clsKhachHang.KhachHang)((FrameworkElement)sender).DataContext).cus_id, lstTT, lstNguonKH, lstNhomKH, lstNhomKHConMacDinh, dt));
         }
         private void mnuChinhSua_Click(object sender, RoutedEventArgs e)
         {

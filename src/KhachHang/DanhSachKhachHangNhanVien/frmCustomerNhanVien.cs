@@ -149,13 +149,13 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     kh.Clear();
                     using (HttpClient client = new HttpClient())
                     {
-                        // Every filter goes into the query string as it stands, and every
-                        // parameter is sent even when empty. Each hour is built from two boxes, so
+                        // The search text is URL-escaped, every other filter goes into the query
+                        // string as it stands, and every parameter is sent even when empty. Each hour is built from two boxes, so
                         // textGio1 "08" and textPhut1 "30" give startHour=08:30. Dates go as the
                         // picker's displayed text. The page number is read from textPage1, the box
                         // for the first page button. The parameter names, including creater, are
                         // exactly what the request sends, so renaming one changes the request.
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage1.Text + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage1.Text + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
                         // Each request gets a new HttpClient, so this Add never stacks a second
                         // Authorization value. The token comes from dt, not from the data
                         // parameter, and is sent without a scheme prefix.
@@ -313,7 +313,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     {
                         // limit=20. The page still comes from textPage1, and every other parameter
                         // matches the 10-row query.
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage1.Text + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage1.Text + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = client.GetAsync(url);
                         // Same blocking read and null handling as the 10-row branch: a null reply
@@ -432,7 +432,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     using (HttpClient client = new HttpClient())
                     {
                         // limit=30, with the page from textPage1.
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage1.Text + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage1.Text + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = client.GetAsync(url);
                         // A null reply skips the fill and leaves kh empty.
@@ -548,7 +548,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     using (HttpClient client = new HttpClient())
                     {
                         // limit=40, with the page from textPage1.
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage1.Text + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage1.Text + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = client.GetAsync(url);
                         // Same blocking read; the status code is not checked here either.
@@ -666,7 +666,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     {
                         // limit=50, the largest size the combo offers here, with the page from
                         // textPage1.
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage1.Text + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage1.Text + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = client.GetAsync(url);
                         // A null reply skips the fill and leaves kh empty.
@@ -795,7 +795,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     {
                         // The page comes from textPage2, so "7" in that box gives page=7; the
                         // other filters match the page-1 query.
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = client.GetAsync(url);
                         // Same blocking read and null handling as the page-1 branches.
@@ -911,7 +911,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     using (HttpClient client = new HttpClient())
                     {
                         // limit=20 with the page from textPage2.
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = client.GetAsync(url);
                         clsKhachHang.Root data = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
@@ -1024,7 +1024,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     using (HttpClient client = new HttpClient())
                     {
                         // limit=30 with the page from textPage2.
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = client.GetAsync(url);
                         clsKhachHang.Root data = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
@@ -1138,7 +1138,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     using (HttpClient client = new HttpClient())
                     {
                         // limit=40 with the page from textPage2.
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = client.GetAsync(url);
                         clsKhachHang.Root data = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
@@ -1252,7 +1252,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     using (HttpClient client = new HttpClient())
                     {
                         // limit=50 with the page from textPage2.
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = client.GetAsync(url);
                         clsKhachHang.Root data = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
@@ -1375,7 +1375,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     using (HttpClient client = new HttpClient())
                     {
                         // The page comes from textPage3; the other filters match the page-1 query.
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage3.Text + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage3.Text + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = client.GetAsync(url);
                         // Same blocking read and null handling as the other branches.
@@ -1489,7 +1489,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     using (HttpClient client = new HttpClient())
                     {
                         // limit=20 with the page from textPage3.
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage3.Text + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage3.Text + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = client.GetAsync(url);
                         clsKhachHang.Root data = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
@@ -1602,7 +1602,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     using (HttpClient client = new HttpClient())
                     {
                         // limit=30 with the page from textPage3.
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage3.Text + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage3.Text + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = client.GetAsync(url);
                         clsKhachHang.Root data = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
@@ -1716,7 +1716,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     using (HttpClient client = new HttpClient())
                     {
                         // limit=40 with the page from textPage3.
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage3.Text + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage3.Text + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = client.GetAsync(url);
                         clsKhachHang.Root data = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
@@ -1830,7 +1830,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     using (HttpClient client = new HttpClient())
                     {
                         // limit=50 with the page from textPage3.
-                        string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage3.Text + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
+                        string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage3.Text + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrangKhachHang + "&source=" + nguonKH + "&groupParent=" + nhomId + "&groupChild=" + nhomIdCon + "&empCharge=" + emp_id + "&creater=" + creator;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = client.GetAsync(url);
                         clsKhachHang.Root data = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);

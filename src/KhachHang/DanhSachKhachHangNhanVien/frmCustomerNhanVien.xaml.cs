@@ -28,8 +28,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
         }
         public List<Views.KhachHang.DanhSachKhachHang.clsKhachHang.KhachHang> lstSearchKH
         {
-            get { return _lst; }
-            set { _lst = value; }
+            get { return _lstSearchKH; }
+            set { _lstSearchKH = value; }
         }
         public List<Views.KhachHang.TinhTrangKhachHang.clsTinhTrangKhachHang.Datum> lstTT
         {
@@ -262,7 +262,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
         /// <summary>
         /// Overload used without a menu frame. It leaves Main unset, fills the source filter
         /// through lstNguonKHBoLoc, shows only ep_name for position "3", and leaves the page-size
-        /// text unset.
+        /// text unset. Its scroll-bar steps are skipped while Main is unset.
         /// </summary>
         public frmCustomerNhanVien(DataLogin_Employee data,
             List<Views.KhachHang.DanhSachKhachHang.clsKhachHang.KhachHang> lstKhachHang,
@@ -292,11 +292,13 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             lstNguonKH = lstNguonKhachHang;
             foreach (Views.KhachHang.DanhSachKhachHang.clsNguonKhachHang.Datum item in lstNguonKhachHang)
             {
-                // lstNguonKHBoLoc holds only the display values, in the same order as
-                // lstNguonKhachHang.
+                // lstNguonKHBoLoc holds the display values, in the same order as
+                // lstNguonKhachHang, after a leading "Tất cả".
                 lstNguonKHBoLoc.Add(item.value);
             }
-            lsvNguonKH.Items.Add("Tất cả");
+            // "Tất cả" goes into the list itself, because Items must be empty before ItemsSource
+            // is set.
+            lstNguonKHBoLoc.Insert(0, "Tất cả");
             lsvNguonKH.ItemsSource = lstNguonKHBoLoc;
             /////////////
             lstNhomKH = lstNhomKhachHang;
@@ -389,6 +391,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 cboNhomKhachHangCha.Text = clsBien.GhimNhomKHCha;
                 chkGhimNhom.IsChecked = true;
             }
+            try
+            {
             if (clsBien.DanhSachKH)
             {
                 LocKhachHang();
@@ -398,9 +402,18 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 LoadDataKhachHang(dt);
 
             }
+            }
+            catch (Exception ex)
+            {
+                // A failed load stops the retries and the loading indicator, and is shown once.
+                dispatcherTimer.Stop();
+                LoadKH.Visibility = Visibility.Hidden;
+                MessageBox.Show(ex.Message);
+            }
             // Re-enables the horizontal scroll bar that the first constructor turned off once the
-            // page has had a tick to load.
-            Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Visible;
+            // page has had a tick to load. The overload without a menu frame has no scroll bar.
+            if (Main != null)
+                Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Visible;
         }
         List<Views.KhachHang.DanhSachKhachHang.clsKhachHang.KhachHang> lstKHTrang1 = new List<Views.KhachHang.DanhSachKhachHang.clsKhachHang.KhachHang>();
         List<string> test = new List<string>();
@@ -533,7 +546,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             }
             catch (Exception ex)
             {
-                string message = ex.Message;
+                MessageBox.Show(ex.Message);
             }
         }
     }
