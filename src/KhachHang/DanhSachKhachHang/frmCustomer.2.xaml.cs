@@ -155,11 +155,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (var client = new HttpClient())
                         {
                             // Every filter parameter is present in the query, even when its value
-                            // is empty. Values are placed exactly as they stand in the controls.
+                            // is empty. The search text is URL-escaped; the other values are placed
+                            // exactly as they stand in the controls.
                             // The hours are joined from two boxes, so textGio1 "08" and textPhut1
                             // "30" give startHour=08:30. The dates are the date pickers' displayed
                             // text.
-                            string urll = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                            string urll = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
                             // The token is used as the whole Authorization value; no scheme prefix
                             // is added here. Each call creates and disposes its own HttpClient, so
                             // the header is added once per client.
@@ -167,11 +168,11 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             var response = client.GetAsync(urll);
                         
                             // Both the request and the body read wait on .Result, so this thread
-                            // waits until the full body has arrived. The response status code is
-                            // not checked before parsing. An empty body or a literal null
+                            // waits until the full body has arrived. An error status code throws
+                            // before parsing and lands in the catch. An empty body or a literal null
                             // deserialises to null, so the block below is skipped. A body that
                             // does not fit Root throws and lands in the catch.
-                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (result != null)
                             {
                                 // Shows result.total as returned, not the number of rows in
@@ -298,10 +299,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        // Failures from the request, the parse and the row mapping all end here.
-                        // The page numbers and highlights set above are kept. dgv and
-                        // clsBien.Trang keep their earlier values.
-                        var s2 = ex.Message;
+                        // Failures from the request, the parse and the row mapping all end here
+                        // and are shown to the user. The page numbers and highlights set above are
+                        // kept. dgv and clsBien.Trang keep their earlier values.
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 else
@@ -309,7 +310,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     // Runs when the window already starts at 1. The page numbers are left
                     // untouched, page=1 is requested, the first button is highlighted, and the
                     // first and back buttons are hidden. Repeated calls keep reloading page 1.
-                    string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=1&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                    string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
                     btnDau.Visibility = Visibility.Hidden;
                     btnLui1.Visibility = Visibility.Hidden;
                     btnPage1.Background = Brushes.BlueViolet;
@@ -323,7 +324,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
                            
-                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
@@ -415,7 +416,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        var s2 = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
             }
@@ -437,11 +438,11 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (var client = new HttpClient())
                         {
                             // Requests the middle page number with limit=20.
-                            var urll = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                            var urll = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(urll);
                           
-                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
@@ -531,13 +532,13 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        var s2 = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 else
                 {
                     // Loads page 1 with limit=20 and leaves the window numbers unchanged.
-                    string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=1&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                    string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
                     btnDau.Visibility = Visibility.Hidden;
                     btnLui1.Visibility = Visibility.Hidden;
                     btnPage1.Background = Brushes.BlueViolet;
@@ -551,7 +552,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
                            
-                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
@@ -641,7 +642,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        var s2 = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
             }
@@ -663,11 +664,11 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (var client = new HttpClient())
                         {
                             // Requests the middle page number with limit=30.
-                            var urll = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                            var urll = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(urll);
                            
-                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
@@ -757,13 +758,13 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        var s2 = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 else
                 {
                     // Loads page 1 with limit=30 and leaves the window numbers unchanged.
-                    string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=1&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                    string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
                     btnDau.Visibility = Visibility.Hidden;
                     btnLui1.Visibility = Visibility.Hidden;
                     btnPage1.Background = Brushes.BlueViolet;
@@ -777,7 +778,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
                            
-                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
@@ -867,7 +868,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        var s2 = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
             }
@@ -889,11 +890,11 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (var client = new HttpClient())
                         {
                             // Requests the middle page number with limit=40.
-                            var urll = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                            var urll = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(urll);
                            
-                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
@@ -983,13 +984,13 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        var s2 = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 else
                 {
                     // Loads page 1 with limit=40 and leaves the window numbers unchanged.
-                    string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=1&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                    string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
                     btnDau.Visibility = Visibility.Hidden;
                     btnLui1.Visibility = Visibility.Hidden;
                     btnPage1.Background = Brushes.BlueViolet;
@@ -1003,7 +1004,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             client.DefaultRequestHeaders.Add("Authorization",dt.token);
                             var response = client.GetAsync(url);
                            
-                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
@@ -1093,7 +1094,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        var s2 = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
             }
@@ -1115,11 +1116,11 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (var client = new HttpClient())
                         {
                             // Requests the middle page number with limit=50.
-                            var urll = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                            var urll = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(urll);
                             
-                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
@@ -1209,13 +1210,13 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        var s2 = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 else
                 {
                     // Loads page 1 with limit=50 and leaves the window numbers unchanged.
-                    string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=1&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                    string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
                     btnDau.Visibility = Visibility.Hidden;
                     btnLui1.Visibility = Visibility.Hidden;
                     btnPage1.Background = Brushes.BlueViolet;
@@ -1227,7 +1228,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         {
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
-                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
@@ -1317,7 +1318,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        var s2 = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
             }

@@ -154,12 +154,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // minute boxes, so "08" and "30" give "08:30". The dates are sent as
                             // the pickers display them. Filters with no value are still sent as
                             // empty parameters, for example "&source=".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=10" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=10" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
                             // The token is added to this client's default headers. The client is
                             // new on every click, so the header appears once per request.
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
-                            var content = task3.Result.Content;
+                            var content = task3.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             // JsonConvert.DeserializeObject returns null for an empty body, which
                             // the check below handles. Malformed JSON throws and ends up in the
@@ -307,7 +307,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception k)
                     {
-                        string l = k.Message;
+                        MessageBox.Show(k.Message);
                     }
                 }
                 else
@@ -328,10 +328,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         {
                             // page=2 is fixed here, which equals the label text because this arm
                             // only runs when the label reads "2".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=2"  + "&limit=10" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2"  + "&limit=10" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
-                            var content = task3.Result.Content;
+                            var content = task3.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -434,7 +434,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception k)
                     {
-                        string l = k.Message;
+                        MessageBox.Show(k.Message);
                     }
                 }
             }
@@ -453,10 +453,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         {
                             // The page comes from the label and the limit is 20. The filters are
                             // the same values used in every other arm.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=20" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=20" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
-                            var content = task3.Result.Content;
+                            var content = task3.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -558,7 +558,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception k)
                     {
-                        string l = k.Message;
+                        MessageBox.Show(k.Message);
                     }
                 }
                 else
@@ -577,10 +577,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // page=2 with limit=20. This arm runs only when the label reads "2".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=2" + "&limit=20" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=20" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
-                            var content = task3.Result.Content;
+                            var content = task3.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -682,7 +682,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception k)
                     {
-                        string l = k.Message;
+                        MessageBox.Show(k.Message);
                     }
                 }
             }
@@ -700,10 +700,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // The page comes from the label and the limit is 30.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=30" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=30" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
-                            var content = task3.Result.Content;
+                            var content = task3.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -805,7 +805,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception k)
                     {
-                        string l = k.Message;
+                        MessageBox.Show(k.Message);
                     }
                 }
                 else
@@ -823,10 +823,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // page=2 with limit=30. This arm runs only when the label reads "2".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=2" + "&limit=30" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=30" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
-                            var content = task3.Result.Content;
+                            var content = task3.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -928,7 +928,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception k)
                     {
-                        string l = k.Message;
+                        MessageBox.Show(k.Message);
                     }
                 }
             }
@@ -946,10 +946,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // The page comes from the label and the limit is 40.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=40" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=40" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
-                            var content = task3.Result.Content;
+                            var content = task3.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -1051,7 +1051,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception k)
                     {
-                        string l = k.Message;
+                        MessageBox.Show(k.Message);
                     }
                 }
                 else
@@ -1069,10 +1069,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // page=2 with limit=40. This arm runs only when the label reads "2".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=2" + "&limit=40" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=40" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
-                            var content = task3.Result.Content;
+                            var content = task3.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -1174,7 +1174,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception k)
                     {
-                        string l = k.Message;
+                        MessageBox.Show(k.Message);
                     }
                 }
             }
@@ -1192,10 +1192,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // The page comes from the label and the limit is 50.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=50" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=50" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
-                            var content = task3.Result.Content;
+                            var content = task3.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -1297,7 +1297,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception k)
                     {
-                        string l = k.Message;
+                        MessageBox.Show(k.Message);
                     }
                 }
                 else
@@ -1315,10 +1315,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // page=2 with limit=50. This arm runs only when the label reads "2".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=2" + "&limit=50" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=50" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
-                            var content = task3.Result.Content;
+                            var content = task3.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -1420,7 +1420,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception k)
                     {
-                        string l = k.Message;
+                        MessageBox.Show(k.Message);
                     }
                 }
             }

@@ -111,8 +111,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 mangtinhtrang = mangtinhtrang.Remove(mangtinhtrang.Length - 1);
             }
             // Sets the pager for the last page: first and back are shown, last and next are
-            // hidden, and the third page button is highlighted. This runs before the request, so
-            // the pager changes even when the fetch fails.
+            // hidden, and the third page button is highlighted (under three pages the last page's
+            // own button is, at the end). This runs before the request, so the pager changes even
+            // when the fetch fails.
             btnDau.Visibility = Visibility.Visible;
             btnLui1.Visibility = Visibility.Visible;
             btnCuoi.Visibility = Visibility.Collapsed;
@@ -129,9 +130,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             {
                 // Rounds the page count up. For example 95 rows gives 9 whole pages plus a
                 // remainder of 5, so 10 pages. int.Parse sits outside the try, so a non-numeric
-                // total throws here. A total of 0 gives 0 pages and page labels 0, -1 and -2.
+                // total throws here. A total of 0 still gives 1 page.
                 TongSoTrang = int.Parse(txtTongSoDong.Text) / 10;
-                if (int.Parse(txtTongSoDong.Text) % 10 != 0)
+                if (int.Parse(txtTongSoDong.Text) % 10 != 0 || TongSoTrang == 0)
                 {
                     TongSoTrang = TongSoTrang + 1;
                 }
@@ -140,22 +141,22 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 clsBien.TongSoTrang = TongSoTrang.ToString();
                 clsBien.Trang = TongSoTrang.ToString();
                 // The three page buttons show the last three page numbers, with the last one in
-                // textPage3.
-                textPage3.Text = TongSoTrang.ToString();
-                textPage2.Text = (TongSoTrang - 1).ToString();
-                textPage1.Text = (TongSoTrang - 2).ToString();
+                // textPage3. Under three pages they show 1, 2 and 3.
+                textPage3.Text = Math.Max(3, TongSoTrang).ToString();
+                textPage2.Text = Math.Max(2, TongSoTrang - 1).ToString();
+                textPage1.Text = Math.Max(1, TongSoTrang - 2).ToString();
                 try
                 {
                     using (HttpClient httpClient = new HttpClient())
                     {
-                        // Values go into the query string as typed, with no URL escaping. Hour and
+                        // Only the search text is URL-escaped; the rest goes in as typed. Hour and
                         // minute are joined with ":", and dates are sent in the picker's display
                         // text. The limit must match the page size used in the division above, or
                         // the computed last page would be wrong.
                         string url = AppCRM.Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=10&startHour="
                                                     + "{2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source="
                                                     + "{9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}",
-                                                    tbSearch.Text, TongSoTrang, textGio1.Text,
+                                                    Uri.EscapeDataString(tbSearch.Text), TongSoTrang, textGio1.Text,
                                                     textPhut1.Text, dtpTuNgay.Text, textGio2.Text,
                                                     textPhut2.Text, dtpDenNgay.Text, mangtinhtrang,
                                                     nguon, nhomcha, nhomcon, nguoiphutrach, nguoitao);
@@ -167,7 +168,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         var response = httpClient.GetAsync(url);
                         // The result is null only when the body deserializes to nothing, for
                         // example an empty body or "null".
-                        clsKhachHang.Root khachHangs = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                        clsKhachHang.Root khachHangs = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                         if (khachHangs != null)
                         {
                             // Ids are overwritten in place with display names, so after this loop
@@ -272,8 +273,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 }
                 catch (Exception ex)
                 {
-                    // Exceptions are swallowed, and the user sees no message.
-                    string a = ex.Message;
+                    // The failure is shown to the user.
+                    MessageBox.Show(ex.Message);
                 }
             }
             else if (cboPhanTrang.Text == "20 bản ghi trên trang")
@@ -281,16 +282,16 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 // Same as the 10-row branch with a page size of 20. For example 45 rows gives 3
                 // pages.
                 TongSoTrang = int.Parse(txtTongSoDong.Text) / 20;
-                if (int.Parse(txtTongSoDong.Text) % 20 != 0)
+                if (int.Parse(txtTongSoDong.Text) % 20 != 0 || TongSoTrang == 0)
                 {
                     TongSoTrang = TongSoTrang + 1;
                 }
 
                 clsBien.TongSoTrang = TongSoTrang.ToString();
                 clsBien.Trang = TongSoTrang.ToString();
-                textPage3.Text = TongSoTrang.ToString();
-                textPage2.Text = (TongSoTrang - 1).ToString();
-                textPage1.Text = (TongSoTrang - 2).ToString();
+                textPage3.Text = Math.Max(3, TongSoTrang).ToString();
+                textPage2.Text = Math.Max(2, TongSoTrang - 1).ToString();
+                textPage1.Text = Math.Max(1, TongSoTrang - 2).ToString();
                 try
                 {
                     using (HttpClient httpClient = new HttpClient())
@@ -299,13 +300,13 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         string url = AppCRM.Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=20&startHour="
                                                     + "{2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source="
                                                     + "{9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}",
-                                                    tbSearch.Text, TongSoTrang, textGio1.Text,
+                                                    Uri.EscapeDataString(tbSearch.Text), TongSoTrang, textGio1.Text,
                                                     textPhut1.Text, dtpTuNgay.Text, textGio2.Text,
                                                     textPhut2.Text, dtpDenNgay.Text, mangtinhtrang,
                                                     nguon, nhomcha, nhomcon, nguoiphutrach, nguoitao);
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        clsKhachHang.Root khachHangs = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                        clsKhachHang.Root khachHangs = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                         if (khachHangs != null)
                         {
                             foreach (clsKhachHang.KhachHang item in khachHangs.data)
@@ -392,7 +393,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 }
                 catch (Exception ex)
                 {
-                    string a = ex.Message;
+                    MessageBox.Show(ex.Message);
                 }
             }
             else if (cboPhanTrang.Text == "30 bản ghi trên trang")
@@ -400,15 +401,15 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 // Same as the 10-row branch with a page size of 30. For example 61 rows gives 3
                 // pages.
                 TongSoTrang = int.Parse(txtTongSoDong.Text) / 30;
-                if (int.Parse(txtTongSoDong.Text) % 30 != 0)
+                if (int.Parse(txtTongSoDong.Text) % 30 != 0 || TongSoTrang == 0)
                 {
                     TongSoTrang = TongSoTrang + 1;
                 }
                 clsBien.TongSoTrang = TongSoTrang.ToString();
                 clsBien.Trang = TongSoTrang.ToString();
-                textPage3.Text = TongSoTrang.ToString();
-                textPage2.Text = (TongSoTrang - 1).ToString();
-                textPage1.Text = (TongSoTrang - 2).ToString();
+                textPage3.Text = Math.Max(3, TongSoTrang).ToString();
+                textPage2.Text = Math.Max(2, TongSoTrang - 1).ToString();
+                textPage1.Text = Math.Max(1, TongSoTrang - 2).ToString();
                 try
                 {
                     using (HttpClient httpClient = new HttpClient())
@@ -417,13 +418,13 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         string url = AppCRM.Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=30&startHour="
                                                     + "{2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source="
                                                     + "{9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}",
-                                                    tbSearch.Text, TongSoTrang, textGio1.Text,
+                                                    Uri.EscapeDataString(tbSearch.Text), TongSoTrang, textGio1.Text,
                                                     textPhut1.Text, dtpTuNgay.Text, textGio2.Text,
                                                     textPhut2.Text, dtpDenNgay.Text, mangtinhtrang,
                                                     nguon, nhomcha, nhomcon, nguoiphutrach, nguoitao);
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        clsKhachHang.Root khachHangs = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                        clsKhachHang.Root khachHangs = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                         if (khachHangs != null)
                         {
                             foreach (clsKhachHang.KhachHang item in khachHangs.data)
@@ -510,7 +511,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 }
                 catch (Exception ex)
                 {
-                    string a = ex.Message;
+                    MessageBox.Show(ex.Message);
                 }
             }
             else if (cboPhanTrang.Text == "40 bản ghi trên trang")
@@ -518,15 +519,15 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 // Same as the 10-row branch with a page size of 40. For example 80 rows gives
                 // exactly 2 pages, with no rounding up.
                 TongSoTrang = int.Parse(txtTongSoDong.Text) / 40;
-                if (int.Parse(txtTongSoDong.Text) % 40 != 0)
+                if (int.Parse(txtTongSoDong.Text) % 40 != 0 || TongSoTrang == 0)
                 {
                     TongSoTrang = TongSoTrang + 1;
                 }
                 clsBien.TongSoTrang = TongSoTrang.ToString();
                 clsBien.Trang = TongSoTrang.ToString();
-                textPage3.Text = TongSoTrang.ToString();
-                textPage2.Text = (TongSoTrang - 1).ToString();
-                textPage1.Text = (TongSoTrang - 2).ToString();
+                textPage3.Text = Math.Max(3, TongSoTrang).ToString();
+                textPage2.Text = Math.Max(2, TongSoTrang - 1).ToString();
+                textPage1.Text = Math.Max(1, TongSoTrang - 2).ToString();
                 try
                 {
                     using (HttpClient httpClient = new HttpClient())
@@ -535,13 +536,13 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         string url = AppCRM.Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=40&startHour="
                                                     + "{2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source="
                                                     + "{9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}",
-                                                    tbSearch.Text, TongSoTrang, textGio1.Text,
+                                                    Uri.EscapeDataString(tbSearch.Text), TongSoTrang, textGio1.Text,
                                                     textPhut1.Text, dtpTuNgay.Text, textGio2.Text,
                                                     textPhut2.Text, dtpDenNgay.Text, mangtinhtrang,
                                                     nguon, nhomcha, nhomcon, nguoiphutrach, nguoitao);
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        clsKhachHang.Root khachHangs = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                        clsKhachHang.Root khachHangs = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                         if (khachHangs != null)
                         {
                             foreach (clsKhachHang.KhachHang item in khachHangs.data)
@@ -628,23 +629,23 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 }
                 catch (Exception ex)
                 {
-                    string a = ex.Message;
+                    MessageBox.Show(ex.Message);
                 }
             }
             else if (cboPhanTrang.Text == "50 bản ghi trên trang")
             {
                 // Same as the 10-row branch with a page size of 50. For example 1 row gives 1
-                // page, with labels 1, 0 and -1.
+                // page, with labels 1, 2 and 3.
                 TongSoTrang = int.Parse(txtTongSoDong.Text) / 50;
-                if (int.Parse(txtTongSoDong.Text) % 50 != 0)
+                if (int.Parse(txtTongSoDong.Text) % 50 != 0 || TongSoTrang == 0)
                 {
                     TongSoTrang = TongSoTrang + 1;
                 }
                 clsBien.TongSoTrang = TongSoTrang.ToString();
                 clsBien.Trang = TongSoTrang.ToString();
-                textPage3.Text = TongSoTrang.ToString();
-                textPage2.Text = (TongSoTrang - 1).ToString();
-                textPage1.Text = (TongSoTrang - 2).ToString();
+                textPage3.Text = Math.Max(3, TongSoTrang).ToString();
+                textPage2.Text = Math.Max(2, TongSoTrang - 1).ToString();
+                textPage1.Text = Math.Max(1, TongSoTrang - 2).ToString();
                 try
                 {
                     using (HttpClient httpClient = new HttpClient())
@@ -653,13 +654,13 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         string url = AppCRM.Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=50&startHour="
                                                     + "{2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source="
                                                     + "{9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}",
-                                                    tbSearch.Text, TongSoTrang, textGio1.Text,
+                                                    Uri.EscapeDataString(tbSearch.Text), TongSoTrang, textGio1.Text,
                                                     textPhut1.Text, dtpTuNgay.Text, textGio2.Text,
                                                     textPhut2.Text, dtpDenNgay.Text, mangtinhtrang,
                                                     nguon, nhomcha, nhomcon, nguoiphutrach, nguoitao);
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        clsKhachHang.Root khachHangs = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                        clsKhachHang.Root khachHangs = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                         if (khachHangs != null)
                         {
                             foreach (clsKhachHang.KhachHang item in khachHangs.data)
@@ -746,8 +747,14 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 }
                 catch (Exception ex)
                 {
-                    string a = ex.Message;
+                    MessageBox.Show(ex.Message);
                 }
+            }
+            // Under three pages the labels stay 1 to 3, so the last page is on its own button.
+            if (TongSoTrang < 3)
+            {
+                btnPage3.Background = Brushes.White;
+                (TongSoTrang == 2 ? btnPage2 : btnPage1).Background = Brushes.BlueViolet;
             }
         }
 
@@ -761,21 +768,21 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             pnlBoLoc.Visibility = Visibility.Collapsed;
         }
         /// <summary>
-        /// Keeps the start hour between 0 and 23. If the first character is not a digit, the field
-        /// is cleared. Values above 23 are clamped to "23". Setting Text raises this handler again,
-        /// and it then stops because "23" and "" are both stable.
+        /// Keeps the start hour between 0 and 23. If the text is not a number starting with a
+        /// digit, such as "1a", the field is cleared. Values above 23 are clamped to "23". Setting
+        /// Text raises this handler again, and it then stops because "23" and "" are both stable.
         /// </summary>
         private void textGio1_TextChanged(object sender, TextChangedEventArgs e)
         {
             if (textGio1.Text != "")
             {
-                if (char.IsNumber(textGio1.Text, 0) == false)
+                if (char.IsNumber(textGio1.Text, 0) == false || int.TryParse(textGio1.Text, out int gio1) == false)
                 {
                     textGio1.Text = "";
                 }
                 else
                 {
-                    if (Convert.ToInt32(textGio1.Text) > 23)
+                    if (gio1 > 23)
                     {
                         textGio1.Text = "23";
                     }
@@ -790,13 +797,13 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
         {
             if (textPhut1.Text != "")
             {
-                if (char.IsNumber(textPhut1.Text, 0) == false)
+                if (char.IsNumber(textPhut1.Text, 0) == false || int.TryParse(textPhut1.Text, out int phut1) == false)
                 {
                     textPhut1.Text = "";
                 }
                 else
                 {
-                    if (Convert.ToInt32(textPhut1.Text) > 59)
+                    if (phut1 > 59)
                     {
                         textPhut1.Text = "59";
                     }
@@ -811,13 +818,13 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
         {
             if (textGio2.Text != "")
             {
-                if (char.IsNumber(textGio2.Text, 0) == false)
+                if (char.IsNumber(textGio2.Text, 0) == false || int.TryParse(textGio2.Text, out int gio2) == false)
                 {
                     textGio2.Text = "";
                 }
                 else
                 {
-                    if (Convert.ToInt32(textGio2.Text) > 23)
+                    if (gio2 > 23)
                     {
                         textGio2.Text = "23";
                     }
@@ -832,13 +839,13 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
         {
             if (textPhut2.Text != "")
             {
-                if (char.IsNumber(textPhut2.Text, 0) == false)
+                if (char.IsNumber(textPhut2.Text, 0) == false || int.TryParse(textPhut2.Text, out int phut2) == false)
                 {
                     textPhut2.Text = "";
                 }
                 else
                 {
-                    if (Convert.ToInt32(textPhut2.Text) > 59)
+                    if (phut2 > 59)
                     {
                         textPhut2.Text = "59";
                     }
@@ -872,7 +879,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     foreach (var item in lstNhomKH)
                     {
                         // The try sits inside the loop, so a failed request for one parent is
-                        // swallowed and the loop goes on. The child list keeps whatever was added
+                        // shown and the loop goes on. The child list keeps whatever was added
                         // before the failure.
                         try
                         {
@@ -886,7 +893,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                                     // Blocking on Result holds the UI thread during the request.
                                     var response = httpClient.GetAsync(url);
-                                    clsNhomKHConMacDinh.Root khachHangs = JsonConvert.DeserializeObject<clsNhomKHConMacDinh.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                                    clsNhomKHConMacDinh.Root khachHangs = JsonConvert.DeserializeObject<clsNhomKHConMacDinh.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                     if (khachHangs != null)
                                     {
                                         foreach (var item1 in khachHangs.data)
@@ -900,7 +907,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         }
                         catch (Exception ex)
                         {
-                            string b = ex.Message;
+                            MessageBox.Show(ex.Message);
                         }
 
                     }

@@ -175,6 +175,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             // The five branches differ only in the limit value and the text saved to
             // clsBien.DuLieuToiDa. Any change to the request or row mapping has to be made in
             // every branch.
+            try
+            {
             if (cboPhanTrang.Text == "10 bản ghi trên trang")
             {
                 using (var httpClient = new HttpClient())
@@ -191,7 +193,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     var task = httpClient.GetAsync(url4);
                     // .Result blocks the UI thread until the response body has been read. The
                     // window does not respond while the request runs.
-                    var response = JsonConvert.DeserializeObject<clsKhachHang.Root>(task.Result.Content.ReadAsStringAsync().Result);
+                    var response = JsonConvert.DeserializeObject<clsKhachHang.Root>(task.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (response != null)
                     {
                         // The total is the service's full match count, not the number of rows on
@@ -312,7 +314,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     var url5 = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + strTT + "&source=" + NguonKH + "&groupParent=" + NhomKhCha + "&groupChild=" + NhomKHCon + "&empCharge=" + NVPT3 + "&creater=" + NTKH3;
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var task = httpClient.GetAsync(url5);
-                    var response = JsonConvert.DeserializeObject<clsKhachHang.Root>(task.Result.Content.ReadAsStringAsync().Result);
+                    var response = JsonConvert.DeserializeObject<clsKhachHang.Root>(task.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (response != null)
                     {
                         txtTongSoDong.Text = response.total.ToString();
@@ -417,7 +419,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     var url6 = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + strTT + "&source=" + NguonKH + "&groupParent=" + NhomKhCha + "&groupChild=" + NhomKHCon + "&empCharge=" + NVPT3 + "&creater=" + NTKH3;
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var task = httpClient.GetAsync(url6);
-                    var response = JsonConvert.DeserializeObject<clsKhachHang.Root>(task.Result.Content.ReadAsStringAsync().Result);
+                    var response = JsonConvert.DeserializeObject<clsKhachHang.Root>(task.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (response != null)
                     {
                         txtTongSoDong.Text = response.total.ToString();
@@ -523,7 +525,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var task = httpClient.GetAsync(url7);
-                    var response = JsonConvert.DeserializeObject<clsKhachHang.Root>(task.Result.Content.ReadAsStringAsync().Result);
+                    var response = JsonConvert.DeserializeObject<clsKhachHang.Root>(task.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (response != null)
                     {
                         txtTongSoDong.Text = response.total.ToString();
@@ -629,7 +631,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var task = httpClient.GetAsync(url7);
-                    var response = JsonConvert.DeserializeObject<clsKhachHang.Root>(task.Result.Content.ReadAsStringAsync().Result);
+                    var response = JsonConvert.DeserializeObject<clsKhachHang.Root>(task.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (response != null)
                     {
                         txtTongSoDong.Text = response.total.ToString();
@@ -725,6 +727,13 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 }
 
                 clsBien.DuLieuToiDa = "50 bản ghi trên trang";
+            }
+            }
+            catch (Exception ex)
+            {
+                // A failed request or an unreadable reply is shown, and the filter panel stays open.
+                MessageBox.Show(ex.Message);
+                return;
             }
 
             // Binds a copy of kh, so later changes to kh do not change what the grid shows until

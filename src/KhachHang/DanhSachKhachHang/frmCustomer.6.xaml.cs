@@ -149,16 +149,16 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             {
                 using (var client = new HttpClient())
                 {
-                    // The query is built by plain concatenation, with the combo and text box
-                    // values inserted as they stand. The hours are sent as hour:minute, so empty
-                    // hour and minute boxes send a lone ":".
-                    var urlLoadKhachHang = AppCRM.Properties.Resources.URL + "listCustomer" + "?search=" + tbSearch.Text + "&page=" + clsBien.Trang + "&limit=" + "10" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + statuss + "&source=" + stt_id_nguonkh + "&groupParent=" + gr_id_nhomcha + "&groupChild=" + gr_id_nhomcon + "&empCharge=" + empCharge_ID + "&creater=" + creater_ID;
+                    // The query is built by plain concatenation, with the search text URL-escaped
+                    // and the other combo and text box values inserted as they stand. The hours are
+                    // sent as hour:minute, so empty hour and minute boxes send a lone ":".
+                    var urlLoadKhachHang = AppCRM.Properties.Resources.URL + "listCustomer" + "?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=" + "10" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + statuss + "&source=" + stt_id_nguonkh + "&groupParent=" + gr_id_nhomcha + "&groupChild=" + gr_id_nhomcon + "&empCharge=" + empCharge_ID + "&creater=" + creater_ID;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var responseTask = client.GetAsync(urlLoadKhachHang);
                     // .Result blocks the calling thread until the response body has been read. An
                     // empty or "null" body deserializes to null, and the null check below handles
                     // that case.
-                    var employee = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.Content.ReadAsStringAsync().Result);
+                    var employee = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
 
                     if (employee != null)
                     {
@@ -270,10 +270,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             {
                 using (var client = new HttpClient())
                 {
-                    var urlLoadKhachHang = AppCRM.Properties.Resources.URL + "listCustomer" + "?search=" + tbSearch.Text + "&page=" + clsBien.Trang + "&limit=" + "20" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + statuss + "&source=" + stt_id_nguonkh + "&groupParent=" + gr_id_nhomcha + "&groupChild=" + gr_id_nhomcon + "&empCharge=" + empCharge_ID + "&creater=" + creater_ID;
+                    var urlLoadKhachHang = AppCRM.Properties.Resources.URL + "listCustomer" + "?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=" + "20" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + statuss + "&source=" + stt_id_nguonkh + "&groupParent=" + gr_id_nhomcha + "&groupChild=" + gr_id_nhomcon + "&empCharge=" + empCharge_ID + "&creater=" + creater_ID;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var responseTask = client.GetAsync(urlLoadKhachHang);
-                    var employee = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.Content.ReadAsStringAsync().Result);
+                    var employee = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
 
                     if (employee != null)
                     {
@@ -370,10 +370,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             {
                 using (var client = new HttpClient())
                 {
-                    var urlLoadKhachHang = AppCRM.Properties.Resources.URL + "listCustomer" + "?search=" + tbSearch.Text + "&page=" + clsBien.Trang + "&limit=" + "30" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + statuss + "&source=" + stt_id_nguonkh + "&groupParent=" + gr_id_nhomcha + "&groupChild=" + gr_id_nhomcon + "&empCharge=" + empCharge_ID + "&creater=" + creater_ID;
+                    var urlLoadKhachHang = AppCRM.Properties.Resources.URL + "listCustomer" + "?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=" + "30" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + statuss + "&source=" + stt_id_nguonkh + "&groupParent=" + gr_id_nhomcha + "&groupChild=" + gr_id_nhomcon + "&empCharge=" + empCharge_ID + "&creater=" + creater_ID;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var responseTask = client.GetAsync(urlLoadKhachHang);
-                    var employee = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.Content.ReadAsStringAsync().Result);
+                    var employee = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
 
                     if (employee != null)
                     {
@@ -471,10 +471,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             {
                 using (var client = new HttpClient())
                 {
-                    var urlLoadKhachHang = AppCRM.Properties.Resources.URL + "listCustomer" + "?search=" + tbSearch.Text + "&page=" + clsBien.Trang + "&limit=" + "40" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + statuss + "&source=" + stt_id_nguonkh + "&groupParent=" + gr_id_nhomcha + "&groupChild=" + gr_id_nhomcon + "&empCharge=" + empCharge_ID + "&creater=" + creater_ID;
+                    var urlLoadKhachHang = AppCRM.Properties.Resources.URL + "listCustomer" + "?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=" + "40" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + statuss + "&source=" + stt_id_nguonkh + "&groupParent=" + gr_id_nhomcha + "&groupChild=" + gr_id_nhomcon + "&empCharge=" + empCharge_ID + "&creater=" + creater_ID;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var responseTask = client.GetAsync(urlLoadKhachHang);
-                    var employee = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.Content.ReadAsStringAsync().Result);
+                    var employee = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
 
                     if (employee != null)
                     {
@@ -572,10 +572,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             {
                 using (var client = new HttpClient())
                 {
-                    var urlLoadKhachHang = AppCRM.Properties.Resources.URL + "listCustomer" + "?search=" + tbSearch.Text + "&page=" + clsBien.Trang + "&limit=" + "50" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + statuss + "&source=" + stt_id_nguonkh + "&groupParent=" + gr_id_nhomcha + "&groupChild=" + gr_id_nhomcon + "&empCharge=" + empCharge_ID + "&creater=" + creater_ID;
+                    var urlLoadKhachHang = AppCRM.Properties.Resources.URL + "listCustomer" + "?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=" + "50" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + statuss + "&source=" + stt_id_nguonkh + "&groupParent=" + gr_id_nhomcha + "&groupChild=" + gr_id_nhomcon + "&empCharge=" + empCharge_ID + "&creater=" + creater_ID;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var responseTask = client.GetAsync(urlLoadKhachHang);
-                    var employee = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.Content.ReadAsStringAsync().Result);
+                    var employee = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
 
                     if (employee != null)
                     {
@@ -687,17 +687,17 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             // page count skips this layout entirely.
             if (clsBien.TongSoTrang != "")
             {
-                // On the last page the buttons show the final three pages with the third one
-                // highlighted. For example, a total of 5 shows 3, 4, 5. A total below 3 gives zero
-                // or negative labels.
+                // On the last page the buttons show the final three pages with the last one
+                // highlighted. For example, a total of 5 shows 3, 4, 5. A total below 3 shows 1,
+                // 2, 3 with the last page on its own button.
                 if (clsBien.Trang == clsBien.TongSoTrang)
                 {
-                    textPage3.Text = clsBien.TongSoTrang;
-                    textPage2.Text = (int.Parse(clsBien.TongSoTrang) - 1).ToString();
-                    textPage1.Text = (int.Parse(clsBien.TongSoTrang) - 2).ToString();
-                    btnPage3.Background = Brushes.BlueViolet;
-                    btnPage2.Background = Brushes.White;
-                    btnPage1.Background = Brushes.White;
+                    textPage3.Text = Math.Max(3, int.Parse(clsBien.TongSoTrang)).ToString();
+                    textPage2.Text = Math.Max(2, int.Parse(clsBien.TongSoTrang) - 1).ToString();
+                    textPage1.Text = Math.Max(1, int.Parse(clsBien.TongSoTrang) - 2).ToString();
+                    btnPage3.Background = textPage3.Text == clsBien.Trang ? Brushes.BlueViolet : Brushes.White;
+                    btnPage2.Background = textPage2.Text == clsBien.Trang ? Brushes.BlueViolet : Brushes.White;
+                    btnPage1.Background = textPage1.Text == clsBien.Trang ? Brushes.BlueViolet : Brushes.White;
                     btnLen1.Visibility = Visibility.Hidden;
                     btnCuoi.Visibility = Visibility.Hidden;
                     btnDau.Visibility = Visibility.Visible;
@@ -706,14 +706,15 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 else
                 {
                     // On any other page the current page sits in the middle button. For example,
-                    // page 4 shows 3, 4, 5. int.Parse throws if Trang is empty or not a number
-                    // while TongSoTrang is set.
-                    textPage3.Text = (int.Parse(clsBien.Trang) + 1).ToString();
-                    textPage2.Text = clsBien.Trang;
-                    textPage1.Text = (int.Parse(clsBien.Trang) - 1).ToString();
+                    // page 4 shows 3, 4, 5. Page 1 shows 1, 2, 3 with the first button
+                    // highlighted. int.Parse throws if Trang is empty or not a number while
+                    // TongSoTrang is set.
+                    textPage3.Text = (Math.Max(2, int.Parse(clsBien.Trang)) + 1).ToString();
+                    textPage2.Text = Math.Max(2, int.Parse(clsBien.Trang)).ToString();
+                    textPage1.Text = (Math.Max(2, int.Parse(clsBien.Trang)) - 1).ToString();
                     btnPage3.Background = Brushes.White;
-                    btnPage2.Background = Brushes.BlueViolet;
-                    btnPage1.Background = Brushes.White;
+                    btnPage2.Background = textPage2.Text == clsBien.Trang ? Brushes.BlueViolet : Brushes.White;
+                    btnPage1.Background = textPage1.Text == clsBien.Trang ? Brushes.BlueViolet : Brushes.White;
                     // The first-page and back buttons are shown only when page 1 is not already
                     // visible. They are never hidden on this branch.
                     if (textPage1.Text != "1")
@@ -770,7 +771,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 client.DefaultRequestHeaders.Add("Authorization", data.token);
 
                 var responseTask = client.GetAsync(url1);
-                var customer = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.Content.ReadAsStringAsync().Result);
+                var customer = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
 
                 // When the body deserializes to null, the grid is not rebound and the loading
                 // indicator stays visible.

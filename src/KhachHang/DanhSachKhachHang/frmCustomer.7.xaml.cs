@@ -166,7 +166,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         // limit is fixed to match the caption checked above. The creator id
                         // travels under the key "creater", spelled that way.
                         var url = Properties.Resources.URL + "listCustomer?search=" +
-                                    tbSearch.Text + "&page=" +
+                                    Uri.EscapeDataString(tbSearch.Text) + "&page=" +
                                     textPage1.Text + "&limit=10" + "&startHour=" +
                                      textGio1.Text + ":" +
                                     textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text +
@@ -178,13 +178,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         // front. A new client is made for each call, so the header is added
                         // exactly once per request.
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
-                        // GetAsync does not throw for an error status code. A 4xx or 5xx body is
-                        // read and passed to the deserializer like a normal reply. .Result blocks
-                        // the calling thread until the reply and body arrive. A network failure or
-                        // timeout surfaces here as an AggregateException, which nothing in this
-                        // method catches.
+                        // An error status code (4xx or 5xx) throws from EnsureSuccessStatusCode
+                        // before the body is read. .Result blocks the calling thread until the
+                        // reply and body arrive. A network failure or timeout surfaces here as an
+                        // AggregateException, which nothing in this method catches.
                         var response = httpClient.GetAsync(url);
-                        var content = response.Result.Content.ReadAsStringAsync().Result;
+                        var content = response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
 
                         // When the body deserializes to null, the count and rows are left as they
                         // were. kh was already cleared above, so the final ToList() binds an empty
@@ -337,7 +336,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     {
                         // This request matches the 10-row case, with limit=20.
                         var url = Properties.Resources.URL + "listCustomer?search=" +
-                                    tbSearch.Text + "&page=" +
+                                    Uri.EscapeDataString(tbSearch.Text) + "&page=" +
                                     textPage1.Text + "&limit=20" + "&startHour=" +
                                      textGio1.Text + ":" +
                                     textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text +
@@ -347,7 +346,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        var content = response.Result.Content.ReadAsStringAsync().Result;
+                        var content = response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
 
                         var data_listKhachHang = JsonConvert.DeserializeObject<Root>(content);
                         if (data_listKhachHang != null)
@@ -452,7 +451,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     {
                         // This request matches the 10-row case, with limit=30.
                         var url = Properties.Resources.URL + "listCustomer?search=" +
-                                    tbSearch.Text + "&page=" +
+                                    Uri.EscapeDataString(tbSearch.Text) + "&page=" +
                                     textPage1.Text + "&limit=30" + "&startHour=" +
                                      textGio1.Text + ":" +
                                     textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text +
@@ -462,7 +461,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        var content = response.Result.Content.ReadAsStringAsync().Result;
+                        var content = response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
 
                         var data_listKhachHang = JsonConvert.DeserializeObject<Root>(content);
                         if (data_listKhachHang != null)
@@ -567,7 +566,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     {
                         // This request matches the 10-row case, with limit=40.
                         var url = Properties.Resources.URL + "listCustomer?search=" +
-                                    tbSearch.Text + "&page=" +
+                                    Uri.EscapeDataString(tbSearch.Text) + "&page=" +
                                     textPage1.Text + "&limit=40" + "&startHour=" +
                                      textGio1.Text + ":" +
                                     textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text +
@@ -577,7 +576,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        var content = response.Result.Content.ReadAsStringAsync().Result;
+                        var content = response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
 
                         var data_listKhachHang = JsonConvert.DeserializeObject<Root>(content);
                         if (data_listKhachHang != null)
@@ -682,7 +681,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     {
                         // This request matches the 10-row case, with limit=50.
                         var url = Properties.Resources.URL + "listCustomer?search=" +
-                                    tbSearch.Text + "&page=" +
+                                    Uri.EscapeDataString(tbSearch.Text) + "&page=" +
                                     textPage1.Text + "&limit=50" + "&startHour=" +
                                      textGio1.Text + ":" +
                                     textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text +
@@ -692,7 +691,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        var content = response.Result.Content.ReadAsStringAsync().Result;
+                        var content = response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
 
                         var data_listKhachHang = JsonConvert.DeserializeObject<Root>(content);
                         if (data_listKhachHang != null)
@@ -814,7 +813,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     {
                         // page comes from textPage2; limit matches the caption checked above.
                         var url = Properties.Resources.URL + "listCustomer?search=" +
-                                    tbSearch.Text + "&page=" +
+                                    Uri.EscapeDataString(tbSearch.Text) + "&page=" +
                                     textPage2.Text + "&limit=10" + "&startHour=" +
                                      textGio1.Text + ":" +
                                     textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text +
@@ -824,7 +823,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        var content = response.Result.Content.ReadAsStringAsync().Result;
+                        var content = response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
 
                         var data_listKhachHang = JsonConvert.DeserializeObject<Root>(content);
                         if (data_listKhachHang != null)
@@ -925,7 +924,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     {
                         // The page comes from textPage2, with limit=20.
                         var url = Properties.Resources.URL + "listCustomer?search=" +
-                                    tbSearch.Text + "&page=" +
+                                    Uri.EscapeDataString(tbSearch.Text) + "&page=" +
                                     textPage2.Text + "&limit=20" + "&startHour=" +
                                      textGio1.Text + ":" +
                                     textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text +
@@ -935,7 +934,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        var content = response.Result.Content.ReadAsStringAsync().Result;
+                        var content = response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
 
                         var data_listKhachHang = JsonConvert.DeserializeObject<Root>(content);
                         if (data_listKhachHang != null)
@@ -1040,7 +1039,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     {
                         // The page comes from textPage2, with limit=30.
                         var url = Properties.Resources.URL + "listCustomer?search=" +
-                                    tbSearch.Text + "&page=" +
+                                    Uri.EscapeDataString(tbSearch.Text) + "&page=" +
                                     textPage2.Text + "&limit=30" + "&startHour=" +
                                      textGio1.Text + ":" +
                                     textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text +
@@ -1050,7 +1049,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        var content = response.Result.Content.ReadAsStringAsync().Result;
+                        var content = response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
 
                         var data_listKhachHang = JsonConvert.DeserializeObject<Root>(content);
                         if (data_listKhachHang != null)
@@ -1155,7 +1154,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     {
                         // The page comes from textPage2, with limit=40.
                         var url = Properties.Resources.URL + "listCustomer?search=" +
-                                    tbSearch.Text + "&page=" +
+                                    Uri.EscapeDataString(tbSearch.Text) + "&page=" +
                                     textPage2.Text + "&limit=40" + "&startHour=" +
                                      textGio1.Text + ":" +
                                     textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text +
@@ -1165,7 +1164,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        var content = response.Result.Content.ReadAsStringAsync().Result;
+                        var content = response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
 
                         var data_listKhachHang = JsonConvert.DeserializeObject<Root>(content);
                         if (data_listKhachHang != null)
@@ -1270,7 +1269,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     {
                         // The page comes from textPage2, with limit=50.
                         var url = Properties.Resources.URL + "listCustomer?search=" +
-                                    tbSearch.Text + "&page=" +
+                                    Uri.EscapeDataString(tbSearch.Text) + "&page=" +
                                     textPage2.Text + "&limit=50" + "&startHour=" +
                                      textGio1.Text + ":" +
                                     textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text +
@@ -1280,7 +1279,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        var content = response.Result.Content.ReadAsStringAsync().Result;
+                        var content = response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
 
                         var data_listKhachHang = JsonConvert.DeserializeObject<Root>(content);
                         if (data_listKhachHang != null)
@@ -1393,7 +1392,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     {
                         // page comes from textPage3; limit matches the caption checked above.
                         var url = Properties.Resources.URL + "listCustomer?search=" +
-                                    tbSearch.Text + "&page=" +
+                                    Uri.EscapeDataString(tbSearch.Text) + "&page=" +
                                     textPage3.Text + "&limit=10" + "&startHour=" +
                                      textGio1.Text + ":" +
                                     textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text +
@@ -1403,7 +1402,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        var content = response.Result.Content.ReadAsStringAsync().Result;
+                        var content = response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
 
                         var data_listKhachHang = JsonConvert.DeserializeObject<Root>(content);
                         if (data_listKhachHang != null)
@@ -1505,7 +1504,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     {
                         // The page comes from textPage3, with limit=20.
                         var url = Properties.Resources.URL + "listCustomer?search=" +
-                                    tbSearch.Text + "&page=" +
+                                    Uri.EscapeDataString(tbSearch.Text) + "&page=" +
                                     textPage3.Text + "&limit=20" + "&startHour=" +
                                      textGio1.Text + ":" +
                                     textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text +
@@ -1515,7 +1514,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        var content = response.Result.Content.ReadAsStringAsync().Result;
+                        var content = response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
 
                         var data_listKhachHang = JsonConvert.DeserializeObject<Root>(content);
                         if (data_listKhachHang != null)
@@ -1620,7 +1619,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     {
                         // The page comes from textPage3, with limit=30.
                         var url = Properties.Resources.URL + "listCustomer?search=" +
-                                    tbSearch.Text + "&page=" +
+                                    Uri.EscapeDataString(tbSearch.Text) + "&page=" +
                                     textPage3.Text + "&limit=30" + "&startHour=" +
                                      textGio1.Text + ":" +
                                     textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text +
@@ -1630,7 +1629,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        var content = response.Result.Content.ReadAsStringAsync().Result;
+                        var content = response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
 
                         var data_listKhachHang = JsonConvert.DeserializeObject<Root>(content);
                         if (data_listKhachHang != null)
@@ -1735,7 +1734,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     {
                         // The page comes from textPage3, with limit=40.
                         var url = Properties.Resources.URL + "listCustomer?search=" +
-                                    tbSearch.Text + "&page=" +
+                                    Uri.EscapeDataString(tbSearch.Text) + "&page=" +
                                     textPage3.Text + "&limit=40" + "&startHour=" +
                                      textGio1.Text + ":" +
                                     textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text +
@@ -1745,7 +1744,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        var content = response.Result.Content.ReadAsStringAsync().Result;
+                        var content = response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
 
                         var data_listKhachHang = JsonConvert.DeserializeObject<Root>(content);
                         if (data_listKhachHang != null)
@@ -1850,7 +1849,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     {
                         // The page comes from textPage3, with limit=50.
                         var url = Properties.Resources.URL + "listCustomer?search=" +
-                                    tbSearch.Text + "&page=" +
+                                    Uri.EscapeDataString(tbSearch.Text) + "&page=" +
                                     textPage3.Text + "&limit=50" + "&startHour=" +
                                      textGio1.Text + ":" +
                                     textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text +
@@ -1860,7 +1859,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                         httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response = httpClient.GetAsync(url);
-                        var content = response.Result.Content.ReadAsStringAsync().Result;
+                        var content = response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
 
                         var data_listKhachHang = JsonConvert.DeserializeObject<Root>(content);
                         if (data_listKhachHang != null)

@@ -30,8 +30,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
         #region Tải dữ liệu
         /// <summary>
         /// Loads customers created between the two picker dates and swaps code fields for display
-        /// names. Any failure (network, bad JSON, null data) is swallowed, leaving kh empty or
-        /// partly filled.
+        /// names. Any failure (network, bad JSON, null data) is shown to the user, leaving kh
+        /// empty or partly filled.
         /// </summary>
         private void LoadDataKhachHangFromDateToDate(DataLogin_Employee data)
         {
@@ -46,9 +46,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     string link = Properties.Resources.URL + "listCustomer?startDate=" + dtpTuNgay.Text + "&endDate=" + dtpDenNgay.Text;
                     client.DefaultRequestHeaders.Add("Authorization", data.token);
                     var result0 = client.GetAsync(link);
-                    // Blocks the calling thread until the response body is read; the status code
-                    // is not checked, so an error body is still handed to the deserializer.
-                    var a = result0.Result.Content.ReadAsStringAsync().Result;
+                    // Blocks the calling thread until the response body is read; an error status
+                    // code throws into the catch before the body is parsed.
+                    var a = result0.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
                     var myojb = JsonConvert.DeserializeObject<clsKhachHang.Root>(a);
                     if (myojb != null)
                     {
@@ -140,7 +140,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             }
             catch (Exception ex)
             {
-                var l = ex.Message;
+                MessageBox.Show(ex.Message);
             }
         }
         #endregion

@@ -143,6 +143,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 cboNhomKhachHangCha.Text = clsBien.GhimNhomKHCha;
                 chkGhimNhom.IsChecked = true;
             }
+            try
+            {
             if (clsBien.DanhSachKH)
             {
                 LocKhachHang();
@@ -150,6 +152,15 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             else
             {
                 LoadDataKhachHang(dt);
+            }
+            }
+            catch (Exception ex)
+            {
+                // The timer is stopped first, so a failed load is not retried and shown every
+                // second.
+                dispatcherTimer.Stop();
+                LoadKH.Visibility = Visibility.Hidden;
+                MessageBox.Show(ex.Message);
             }
             Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Visible;
         }
@@ -180,8 +191,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             ComboBox comboBox = sender as ComboBox;
             string value = comboBox.SelectedItem as string;
 
-            // Any exception thrown while building or starting the request is swallowed, so the
-            // user sees no message if it fails.
+            // Any exception thrown while building or starting the request is shown to the user.
             using (WebClient w = new WebClient())
             {
                 try
@@ -201,19 +211,23 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         }
                     }
 
-                    // The completion handler is empty, so the server's reply and any upload error
-                    // are ignored.
+                    // The server's reply is not read; an upload error is shown to the user.
                     w.UploadValuesCompleted += (sender1, e1) =>
                     {
-
-
+                        if (e1.Error != null)
+                        {
+                            MessageBox.Show(e1.Error.Message);
+                        }
                     };
                     // The QueryString collection is reused as the POST form body, so id and
                     // resoure arrive as form fields, not URL parameters.
                     w.UploadValuesAsync(new Uri(AppCRM.Properties.Resources.URL + "updateResouceCustomerList"), "POST", w.QueryString);
 
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
             }
 
 
@@ -351,20 +365,22 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             lstKH2 = new List<clsKhachHang.KhachHang>();
             // The page size is chosen by the combo's exact text. Any other text sends no request
             // and leaves the grid untouched.
+            try
+            {
             if (cboPhanTrang.Text == "10 bản ghi trên trang")
             {
                 using (HttpClient client = new HttpClient())//lay danh sach khách hàng
                 {
-                    // Filter values are inserted as typed, without URL encoding. Text containing
-                    // '&', '#' or '?' therefore changes how the server splits the query. Dates go
-                    // in as the date pickers display them.
-                    string productEntriesUrl = AppCRM.Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=1&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
+                    // The search text is URL-escaped, so '&', '#' or '?' in it reach the server as
+                    // part of the search. The other values are inserted as typed, and dates go in
+                    // as the date pickers display them.
+                    string productEntriesUrl = AppCRM.Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     // Reading .Result blocks the UI thread until the response arrives.
                     var response = client.GetAsync(productEntriesUrl);
                     // DeserializeObject returns null only for an empty body. A body that is not
-                    // JSON throws from here, and nothing in this method catches it.
-                    clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                    // JSON throws from here into the catch at the end, which shows it.
+                    clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (result != null)
                     {
                         // This is the row count across all pages, not just this page. It is also
@@ -477,10 +493,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 using (HttpClient client = new HttpClient())//lay danh sach khách hàng
                 {
                     // Same request and row mapping as the 10-row branch; only limit=20 differs.
-                    string productEntriesUrl = AppCRM.Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=1&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
+                    string productEntriesUrl = AppCRM.Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var response = client.GetAsync(productEntriesUrl);
-                    clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                    clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (result != null)
                     {
                         txtTongSoDong.Text = result.total.ToString();
@@ -572,10 +588,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 using (HttpClient client = new HttpClient())//lay danh sach khách hàng
                 {
                     // Same request and row mapping as the 10-row branch; only limit=30 differs.
-                    string productEntriesUrl = AppCRM.Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=1&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
+                    string productEntriesUrl = AppCRM.Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var response = client.GetAsync(productEntriesUrl);
-                    clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                    clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (result != null)
                     {
                         txtTongSoDong.Text = result.total.ToString();
@@ -667,10 +683,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 using (HttpClient client = new HttpClient())//lay danh sach khách hàng
                 {
                     // Same request and row mapping as the 10-row branch; only limit=40 differs.
-                    string productEntriesUrl = AppCRM.Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=1&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
+                    string productEntriesUrl = AppCRM.Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var response = client.GetAsync(productEntriesUrl);
-                    clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                    clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (result != null)
                     {
                         txtTongSoDong.Text = result.total.ToString();
@@ -762,10 +778,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 using (HttpClient client = new HttpClient())//lay danh sach khách hàng
                 {
                     // Same request and row mapping as the 10-row branch; only limit=50 differs.
-                    string productEntriesUrl = AppCRM.Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=1&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
+                    string productEntriesUrl = AppCRM.Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var response = client.GetAsync(productEntriesUrl);
-                    clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                    clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (result != null)
                     {
                         txtTongSoDong.Text = result.total.ToString();
@@ -851,6 +867,11 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                     }
                 }
+            }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
             }
         }
 

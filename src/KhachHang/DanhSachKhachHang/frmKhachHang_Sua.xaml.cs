@@ -152,7 +152,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // startHour and endHour join the hour and minute boxes with a colon.
                             // The status, source, group and staff values are the ones computed at
                             // the top of the handler.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=1&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status="+ taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status="+ taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
 
                             // A new client is made for each request, so the header is added
                             // exactly once. The token is sent as the full header value, with no
@@ -164,10 +164,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // case handles.
                             var response = client.GetAsync(url);
 
-                            // The body is parsed whatever the HTTP status code. If Json.NET
+                            // An error HTTP status code throws into the catch. If Json.NET
                             // returns null, the guard below skips every update and the grid keeps
                             // its earlier rows.
-                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (returnValues != null)
                             {
                                 // This total is what the page-3 cases later divide to count pages,
@@ -300,11 +300,11 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        // Any failure in the call, the parsing or the mapping ends here, and only
-                        // the message is read. By then txtTongSoDong may already hold the new
+                        // Any failure in the call, the parsing or the mapping ends here and is
+                        // shown to the user. By then txtTongSoDong may already hold the new
                         // total, while the grid keeps its earlier ItemsSource because line 205 was
                         // never reached.
-                        var a = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 else if (btnPage2.Background == Brushes.BlueViolet)
@@ -323,7 +323,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             {
                                 // Page number comes from textPage2, with limit=10 and the same
                                 // filters as the other cases.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
 
                                 // The header is set on this short-lived client just before the
                                 // only call it makes.
@@ -332,7 +332,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
                                 // Parsing waits on .Result twice, once for the response and once
                                 // for the body. Both run on the calling thread.
-                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
                                     // The shown total is updated before the rows are mapped. If
@@ -436,9 +436,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         }
                         catch (Exception ex)
                         {
-                            // The failure is swallowed. The button colours set above stay even
+                            // The failure is shown. The button colours set above stay even
                             // though no new rows arrived.
-                            var a = ex.Message;
+                            MessageBox.Show(ex.Message);
                         }
                     }
                     else
@@ -459,12 +459,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             {
                                 // Page is fixed at 2 because the label confirmed the buttons are
                                 // not shifted.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=2&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
 
-                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
                                     // This total feeds the page count the next time page 3 is
@@ -562,7 +562,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         catch (Exception ex)
                         {
                             // On failure, the nav buttons made visible above stay visible.
-                            var a = ex.Message;
+                            MessageBox.Show(ex.Message);
                         }
                     }
                 }
@@ -572,20 +572,20 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     // load, not the one about to arrive. Pages round up: 95 rows at 10 per page
                     // give 9 full pages plus a remainder of 5, so 10 pages. int.Parse sits outside
                     // the try block, so txtTongSoDong must already hold a plain integer or the
-                    // exception leaves this handler.
+                    // exception leaves this handler. A total of 0 still gives 1 page.
                     TongSoTrang = int.Parse(txtTongSoDong.Text) / 10;
 
 
-                    if (int.Parse(txtTongSoDong.Text) % 10 != 0)
+                    if (int.Parse(txtTongSoDong.Text) % 10 != 0 || TongSoTrang == 0)
                     {
                         TongSoTrang = TongSoTrang + 1;
                     }
                     // The three page labels become the last three pages, ending at the new total.
-                    // With 95 rows at 10 per page they read 8, 9 and 10. With 15 rows they read 0,
-                    // 1 and 2. Button colours are not touched, so btnPage3 stays highlighted.
-                    textPage3.Text = TongSoTrang.ToString();
-                    textPage2.Text = (TongSoTrang - 1).ToString();
-                    textPage1.Text = (TongSoTrang - 2).ToString();
+                    // With 95 rows at 10 per page they read 8, 9 and 10. With 15 rows they read 1,
+                    // 2 and 3, and the end of this handler highlights the last page's own button.
+                    textPage3.Text = Math.Max(3, TongSoTrang).ToString();
+                    textPage2.Text = Math.Max(2, TongSoTrang - 1).ToString();
+                    textPage1.Text = Math.Max(1, TongSoTrang - 2).ToString();
                     try
                     {
                         using (HttpClient client = new HttpClient())
@@ -594,12 +594,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // TongSoTrang under the new limit rather than the number the button
                             // showed before. Placeholders {2}:{3} and {5}:{6} join each hour box
                             // and minute box into one hour value. Example: 08 and 30 give 08:30.
-                            string url=Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=10&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", tbSearch.Text,TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2) ;
+                            string url=Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=10&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2) ;
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
 
-                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (returnValues != null)
                             {
                                 // The labels above were worked out from the earlier total. This
@@ -702,7 +702,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     {
                         // A failure here leaves the relabelled buttons showing the new page
                         // numbers over the old rows.
-                        var a = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 // The chosen size is stored after the page cases and outside every try. It is
@@ -727,12 +727,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Page 1 at 20 rows, with the filters computed at the top.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=1&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
 
-                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (returnValues != null)
                             {
                                 // The total from the server; the page-3 case divides it by 20.
@@ -830,7 +830,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        var a = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 else if (btnPage2.Background == Brushes.BlueViolet)
@@ -846,12 +846,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page taken from the label, limit=20.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
 
-                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
                                     txtTongSoDong.Text = returnValues.total.ToString() + "";
@@ -942,7 +942,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         }
                         catch (Exception ex)
                         {
-                            var a = ex.Message;
+                            MessageBox.Show(ex.Message);
                         }
                     }
                     else
@@ -957,12 +957,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page is fixed at 2 with limit=20.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=2&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
 
-                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
                                     txtTongSoDong.Text = returnValues.total.ToString() + "";
@@ -1053,7 +1053,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         }
                         catch (Exception ex)
                         {
-                            var a = ex.Message;
+                            MessageBox.Show(ex.Message);
                         }
                     }
                 }
@@ -1065,27 +1065,28 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     TongSoTrang = int.Parse(txtTongSoDong.Text) / 20;
 
 
-                    if (int.Parse(txtTongSoDong.Text) % 20 != 0)
+                    if (int.Parse(txtTongSoDong.Text) % 20 != 0 || TongSoTrang == 0)
                     {
                         TongSoTrang = TongSoTrang + 1;
                     }
                     // Labels become the last three pages: 3, 4 and 5 for 95 rows.
-                    textPage3.Text = TongSoTrang.ToString();
-                    textPage2.Text = (TongSoTrang - 1).ToString();
-                    textPage1.Text = (TongSoTrang - 2).ToString();
+                    textPage3.Text = Math.Max(3, TongSoTrang).ToString();
+                    textPage2.Text = Math.Max(2, TongSoTrang - 1).ToString();
+                    textPage1.Text = Math.Max(1, TongSoTrang - 2).ToString();
                     try
                     {
                         using (HttpClient client = new HttpClient())
                         {
                             // Last page under limit=20, numbered from the count above.
-                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=20&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", tbSearch.Text,TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2);
+                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=20&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2);
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
 
-                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (returnValues != null)
                             {
+                                txtTongSoDong.Text = returnValues.total.ToString() + "";
                                 foreach (var item in returnValues.data)
                                 {
                                     foreach (var item2 in lstNhomKHConMacDinh)
@@ -1152,6 +1153,18 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                             item.emp_id = itemnv.ep_name;
                                         }
                                     }
+                                    if (item.user_create_id == "0" || item.user_create_id == null)
+                                    {
+                                        item.user_create_id = "Chưa cập nhật";
+                                    }
+                                    if (item.user_handing_over_work == "0" || item.user_handing_over_work == null)
+                                    {
+                                        item.user_handing_over_work = "Chưa cập nhật";
+                                    }
+                                    if (item.emp_id == "0" || item.emp_id == null)
+                                    {
+                                        item.emp_id = "Chưa cập nhật";
+                                    }
                                     lstKH2.Add(item);
                                 }
 
@@ -1161,7 +1174,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        var a = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 clsBien.DuLieuToiDa = "20 bản ghi trên trang";
@@ -1183,12 +1196,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Page 1 at 30 rows.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=1&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
 
-                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (returnValues != null)
                             {
                                 // This total is divided by 30 when page 3 is next chosen.
@@ -1284,7 +1297,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        var a = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 else if (btnPage2.Background == Brushes.BlueViolet)
@@ -1300,12 +1313,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page from the label, limit=30.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
 
-                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
                                     txtTongSoDong.Text = returnValues.total.ToString() + "";
@@ -1396,7 +1409,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         }
                         catch (Exception ex)
                         {
-                            var a = ex.Message;
+                            MessageBox.Show(ex.Message);
                         }
                     }
                     else
@@ -1411,12 +1424,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page fixed at 2, limit=30.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=2&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
 
-                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
                                     txtTongSoDong.Text = returnValues.total.ToString() + "";
@@ -1507,7 +1520,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         }
                         catch (Exception ex)
                         {
-                            var a = ex.Message;
+                            MessageBox.Show(ex.Message);
                         }
                     }
                 }
@@ -1518,25 +1531,25 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     TongSoTrang = int.Parse(txtTongSoDong.Text) / 30;
 
 
-                    if (int.Parse(txtTongSoDong.Text) % 30 != 0)
+                    if (int.Parse(txtTongSoDong.Text) % 30 != 0 || TongSoTrang == 0)
                     {
                         TongSoTrang = TongSoTrang + 1;
                     }
                     // Labels become 2, 3 and 4 for 95 rows.
-                    textPage3.Text = TongSoTrang.ToString();
-                    textPage2.Text = (TongSoTrang - 1).ToString();
-                    textPage1.Text = (TongSoTrang - 2).ToString();
+                    textPage3.Text = Math.Max(3, TongSoTrang).ToString();
+                    textPage2.Text = Math.Max(2, TongSoTrang - 1).ToString();
+                    textPage1.Text = Math.Max(1, TongSoTrang - 2).ToString();
                     try
                     {
                         using (HttpClient client = new HttpClient())
                         {
                             // Last page under limit=30.
-                            string url =Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=30&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", tbSearch.Text,TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2);
+                            string url =Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=30&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2);
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
 
-                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (returnValues != null)
                             {
                                 // Replaces the total that the labels were derived from.
@@ -1628,7 +1641,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        var a = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 // The size label is stored even if the reload failed.
@@ -1651,12 +1664,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Page 1 at 40 rows.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=1&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
 
-                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (returnValues != null)
                             {
                                 // This total is divided by 40 in the page-3 case.
@@ -1750,7 +1763,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        var a = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 else if (btnPage2.Background == Brushes.BlueViolet)
@@ -1766,12 +1779,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page from the label, limit=40.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
 
-                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
                                     txtTongSoDong.Text = returnValues.total.ToString() + "";
@@ -1862,7 +1875,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         }
                         catch (Exception ex)
                         {
-                            var a = ex.Message;
+                            MessageBox.Show(ex.Message);
                         }
                     }
                     else
@@ -1876,12 +1889,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page fixed at 2, limit=40.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=2&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
 
-                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
                                     txtTongSoDong.Text = returnValues.total.ToString() + "";
@@ -1971,7 +1984,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         }
                         catch (Exception ex)
                         {
-                            var a = ex.Message;
+                            MessageBox.Show(ex.Message);
                         }
                     }
                 }
@@ -1982,25 +1995,25 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     TongSoTrang = int.Parse(txtTongSoDong.Text) / 40;
 
 
-                    if (int.Parse(txtTongSoDong.Text) % 40 != 0)
+                    if (int.Parse(txtTongSoDong.Text) % 40 != 0 || TongSoTrang == 0)
                     {
                         TongSoTrang = TongSoTrang + 1;
                     }
                     // Labels become 1, 2 and 3 for 95 rows.
-                    textPage3.Text = TongSoTrang.ToString();
-                    textPage2.Text = (TongSoTrang - 1).ToString();
-                    textPage1.Text = (TongSoTrang - 2).ToString();
+                    textPage3.Text = Math.Max(3, TongSoTrang).ToString();
+                    textPage2.Text = Math.Max(2, TongSoTrang - 1).ToString();
+                    textPage1.Text = Math.Max(1, TongSoTrang - 2).ToString();
                     try
                     {
                         using (HttpClient client = new HttpClient())
                         {
                             // Last page under limit=40.
-                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=40&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", tbSearch.Text, TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2);
+                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=40&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text), TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2);
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
 
-                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (returnValues != null)
                             {
                                 txtTongSoDong.Text = returnValues.total.ToString() + "";
@@ -2091,7 +2104,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        var a = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 // The size label is stored whatever the outcome of the reload.
@@ -2114,12 +2127,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Page 1 at 50 rows.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=1&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
 
-                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (returnValues != null)
                             {
                                 // This total is divided by 50 in the page-3 case.
@@ -2213,7 +2226,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        var a = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 else if (btnPage2.Background == Brushes.BlueViolet)
@@ -2229,12 +2242,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page from the label, limit=50.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=" + textPage2.Text + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
 
-                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
                                     txtTongSoDong.Text = returnValues.total.ToString() + "";
@@ -2325,7 +2338,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         }
                         catch (Exception ex)
                         {
-                            var a = ex.Message;
+                            MessageBox.Show(ex.Message);
                         }
                     }
                     else
@@ -2339,12 +2352,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page fixed at 2, limit=50.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + tbSearch.Text + "&page=2&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
 
-                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                                clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
                                     txtTongSoDong.Text = returnValues.total.ToString() + "";
@@ -2435,7 +2448,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         }
                         catch (Exception ex)
                         {
-                            var a = ex.Message;
+                            MessageBox.Show(ex.Message);
                         }
                     }
                 }
@@ -2446,25 +2459,25 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     TongSoTrang = int.Parse(txtTongSoDong.Text) / 50;
 
 
-                    if (int.Parse(txtTongSoDong.Text) % 50 != 0)
+                    if (int.Parse(txtTongSoDong.Text) % 50 != 0 || TongSoTrang == 0)
                     {
                         TongSoTrang = TongSoTrang + 1;
                     }
-                    // With only 2 pages the labels become 0, 1 and 2; 95 rows show this case.
-                    textPage3.Text = TongSoTrang.ToString();
-                    textPage2.Text = (TongSoTrang - 1).ToString();
-                    textPage1.Text = (TongSoTrang - 2).ToString();
+                    // With only 2 pages the labels stay 1, 2 and 3; 95 rows show this case.
+                    textPage3.Text = Math.Max(3, TongSoTrang).ToString();
+                    textPage2.Text = Math.Max(2, TongSoTrang - 1).ToString();
+                    textPage1.Text = Math.Max(1, TongSoTrang - 2).ToString();
                     try
                     {
                         using (HttpClient client = new HttpClient())
                         {
                             // Last page under limit=50.
-                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=50&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", tbSearch.Text,TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2);
+                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=50&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2);
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
 
-                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
+                            clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (returnValues != null)
                             {
                                 // Replaces the total that the labels were derived from.
@@ -2556,12 +2569,18 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     }
                     catch (Exception ex)
                     {
-                        var a = ex.Message;
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 // The size label is stored even when the reload failed or no page button was
                 // highlighted.
                 clsBien.DuLieuToiDa = "50 bản ghi trên trang";
+            }
+            // Under three pages the labels stay 1 to 3, so the last page is on its own button.
+            if (btnPage3.Background == Brushes.BlueViolet && TongSoTrang < 3)
+            {
+                btnPage3.Background = Brushes.White;
+                (TongSoTrang == 2 ? btnPage2 : btnPage1).Background = Brushes.BlueViolet;
             }
         }
         #endregion
