@@ -102,7 +102,7 @@ namespace AppCRM
         public List<clsHopDong.Datum> LstHopDong { get { return lstHopDong; } set { lstHopDong = value; } }
         List<clsHopDong.Datum> lstHopDong = new List<clsHopDong.Datum>();
         List<clsNhomKHConMacDinh.Datum> lstNhomKHConMD = new List<clsNhomKHConMacDinh.Datum>();
-        List<object> _test = new List<object>();
+        List<object> _lstThongBaoMoi = new List<object>();
         string SoDienThoaiKH = "";
         List<string> lstDSLS = new List<string>();
 
@@ -275,8 +275,8 @@ namespace AppCRM
                         this.Dispatcher.Invoke(() =>
                         {
                             lsvThongBao.Visibility = Visibility.Visible;
-                            test.Insert(0, nof);
-                            test = test.ToList();
+                            LstThongBaoMoi.Insert(0, nof);
+                            LstThongBaoMoi = LstThongBaoMoi.ToList();
                         });
                     }
                     catch
@@ -306,30 +306,30 @@ namespace AppCRM
             Socket.LoginSuccess(Convert.ToInt32(DataCompany.com_id), Convert.ToInt32(DataCompany.com_id), "CRM");
             Socket.UserDisconnect(DataCompany.com_id);
         }
-        public List<object> test
+        public List<object> LstThongBaoMoi
         {
-            get { return _test; }
+            get { return _lstThongBaoMoi; }
             set
             {
-                _test = value;
-                OnPropertyChanged("test");
+                _lstThongBaoMoi = value;
+                OnPropertyChanged("LstThongBaoMoi");
             }
         }
 
         private void lsvThongBao_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            notifile = (APINotification)(lsvThongBao.SelectedItem);
-            if (notifile != null)
+            ThongBaoChon = (APINotification)lsvThongBao.SelectedItem;
+            if (ThongBaoChon != null)
             {
-                SoDienThoaiKH = notifile.phone;
+                SoDienThoaiKH = ThongBaoChon.phone;
             }
         }
 
         private void btnThoatThongBao_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            test.Remove(notifile);
-            test = test.ToList();
-            if (test.Count == 0)
+            LstThongBaoMoi.Remove(ThongBaoChon);
+            LstThongBaoMoi = LstThongBaoMoi.ToList();
+            if (LstThongBaoMoi.Count == 0)
             {
                 lsvThongBao.Visibility = Visibility.Hidden;
             }
@@ -937,7 +937,7 @@ namespace AppCRM
 
         private void btnTrangChu2_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            test.Clear();
+            LstThongBaoMoi.Clear();
             if (this.Width <= 1000)
             {
                 pnlMenuDoc.Visibility = Visibility.Hidden;
@@ -1180,7 +1180,7 @@ namespace AppCRM
 
         private void menuHopDong_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            test = new List<object>();
+            LstThongBaoMoi = new List<object>();
             if (this.Width <= 1000)
             {
                 pnlMenuDoc.Visibility = Visibility.Hidden;
@@ -1418,7 +1418,7 @@ namespace AppCRM
         private void btnDanhSachKhachHang_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             clsBien.DanhSachKH = false;
-            test = new List<object>();
+            LstThongBaoMoi = new List<object>();
             lsvThongBao.Visibility = Visibility.Hidden;
             if (this.Width <= 1000)
             {
@@ -1438,7 +1438,7 @@ namespace AppCRM
             if (e.Key == Key.F5)
             {
                 clsBien.DanhSachKH = true;
-                test = new List<object>();
+                LstThongBaoMoi = new List<object>();
                 lsvThongBao.Visibility = Visibility.Hidden;
                 if (this.Width <= 1000)
                 {
@@ -1455,7 +1455,7 @@ namespace AppCRM
         }
         private void btnNhomKhachHang_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            test = new List<object>();
+            LstThongBaoMoi = new List<object>();
             lsvThongBao.Visibility = Visibility.Hidden;
             lsvThongBao.Visibility = Visibility.Hidden;
             if (this.Width <= 1000)
@@ -1473,7 +1473,7 @@ namespace AppCRM
 
         private void btnTinhTrangKhachHang_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            test = new List<object>();
+            LstThongBaoMoi = new List<object>();
             lsvThongBao.Visibility = Visibility.Hidden;
             LoadFormTinhTrangKhachHang();
         }
@@ -1494,7 +1494,7 @@ namespace AppCRM
 
         private void menuNhapLieu_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            test = new List<object>();
+            LstThongBaoMoi = new List<object>();
             lsvThongBao.Visibility = Visibility.Hidden;
             if (this.Width <= 1000)
             {
@@ -1636,7 +1636,7 @@ namespace AppCRM
 
         private void cboNhomKHCha_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            string zZ = "";
+            string IdNhomCha = "";
             if (cboNhomKHCha.SelectedValue == null || cboNhomKHCha.SelectedValue.ToString() == "Chọn nhóm khách hàng")
             {
                 cboNhomKHCon.Items.Clear();
@@ -1652,10 +1652,10 @@ namespace AppCRM
                     {
                         if (cboNhomKHCha.SelectedValue.ToString() == item.gr_name)
                         {
-                            zZ = item.gr_id;
+                            IdNhomCha = item.gr_id;
                             using (HttpClient client = new HttpClient())
                             {
-                                string URI = Properties.Resources.URL + "listGroup?groupId=" + zZ;
+                                string URI = Properties.Resources.URL + "listGroup?groupId=" + IdNhomCha;
                                 client.DefaultRequestHeaders.Add("Authorization", DataCompany.token);
                                 Task<HttpResponseMessage> response = client.GetAsync(URI);
                                 string strReturnData = response.Result.Content.ReadAsStringAsync().Result;
@@ -1703,7 +1703,7 @@ namespace AppCRM
                 }
             }
         }
-        APINotification notifile;
+        APINotification ThongBaoChon;
         private void tb_SoDienThoai_TextChanged(object sender, TextChangedEventArgs e)
         {
             lsvSDT.Visibility = Visibility.Visible;
