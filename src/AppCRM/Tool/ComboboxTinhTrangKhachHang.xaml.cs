@@ -25,12 +25,12 @@ namespace AppCRM.Tool
         }
 
         private List<clsTinhTrangKhachHang.Datum> _listTinhTrang = new List<clsTinhTrangKhachHang.Datum>();
-        private List<object> _test = new List<object>();
+        private List<object> _lstTinhTrangChon = new List<object>();
 
         public ComboboxTinhTrangKhachHang()
         {
             InitializeComponent();
-            // Lets the XAML bind straight to this control's own properties, such as test.
+            // Lets the XAML bind straight to this control's own properties, such as LstTinhTrangChon.
             DataContext = this;
             // Items are filled once, when the control is created.
             LoadDataTinhTrangKhachHang();
@@ -83,16 +83,16 @@ namespace AppCRM.Tool
             }
         }
 
-        public List<object> test
+        public List<object> LstTinhTrangChon
         {
             get
             {
-                return _test;
+                return _lstTinhTrangChon;
             }
             set
             {
-                _test = value;
-                OnPropertyChanged("test");
+                _lstTinhTrangChon = value;
+                OnPropertyChanged("LstTinhTrangChon");
             }
         }
 
@@ -102,20 +102,20 @@ namespace AppCRM.Tool
             // gives "y".
             string[] parts = cbx.SelectedItem.ToString().Split(Convert.ToChar(":"));
             string tinhTrang = parts[parts.Length-1];
-            test.Add(tinhTrang);
+            LstTinhTrangChon.Add(tinhTrang);
             // Assigning a fresh copy raises PropertyChanged. Adding to the list alone does not
             // notify the bindings, so the tags would not refresh.
-            test = test.ToList();
-            // clsBien.listTinhTrang is kept in step with test, so both hold the same picks.
+            LstTinhTrangChon = LstTinhTrangChon.ToList();
+            // clsBien.listTinhTrang is kept in step with LstTinhTrangChon, so both hold the same picks.
             clsBien.listTinhTrang.Add(tinhTrang);
         }
 
         private void btnXoaPB_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            // Each tag's DataContext is its string from test.
+            // Each tag's DataContext is its string from LstTinhTrangChon.
             string selectedItem = (sender as TextBlock).DataContext as string;
-            test.Remove(selectedItem);
-            test = test.ToList();
+            LstTinhTrangChon.Remove(selectedItem);
+            LstTinhTrangChon = LstTinhTrangChon.ToList();
             // List.Remove drops only the first match, so a status picked twice loses one copy per
             // click.
             clsBien.listTinhTrang.Remove(selectedItem);

@@ -17,27 +17,27 @@ namespace AppCRM.Tool
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
-        private List<object> _test = new List<object>();
+        private List<object> _lstFile = new List<object>();
 
         public DanhSachTaiLieuDinhKem()
         {
             InitializeComponent();
-            // Bindings resolve against this control's test property.
+            // Bindings resolve against this control's LstFile property.
             DataContext = this;
             // Takes clsBien.listFile as it is now. A later reassignment of that member is not
             // picked up, and items added to it raise no change notice.
-            test = clsBien.listFile;
+            LstFile = clsBien.listFile;
         }
-        public List<object> test
+        public List<object> LstFile
         {
             get
             {
-                return _test;
+                return _lstFile;
             }
             set
             {
-                _test = value;
-                OnPropertyChanged("test");
+                _lstFile = value;
+                OnPropertyChanged("LstFile");
             }
         }
 
