@@ -10,12 +10,12 @@ namespace AppCRM.Views
     /// </summary>
     public partial class Home : Window
     {
-        public Home(String TongSoSong)
+        public Home(String TongSoDong)
         {
             InitializeComponent();
             // Must follow InitializeComponent, which creates textTongSoKhachHang; earlier access
             // throws.
-            textTongSoKhachHang.Text = TongSoSong;
+            textTongSoKhachHang.Text = TongSoDong;
         }
     }
 }
