@@ -132,7 +132,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             }
         }
         #region --Popup--
-        private void bd_Huy_MouseLeftButtonUp_1(object sender, MouseButtonEventArgs e)
+        private void bd_Huy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             if (Main != null)
                 Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Visible;

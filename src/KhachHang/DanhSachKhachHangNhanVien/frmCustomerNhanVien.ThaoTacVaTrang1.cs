@@ -257,10 +257,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
 
         private void btnDau_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            // perPage is whatever precedes the first 'b' in name; if name were "20b...", the limit
-            // sent to the server is "20". With no 'b' in name, the whole string becomes the limit.
-            string[] temp = name.Split(Convert.ToChar("b"));
-            string perPage = temp[0];
+            // perPage is whatever precedes the first 'b' in BanGhiTrenTrang; if it were "20b...", the limit
+            // sent to the server is "20". With no 'b' in it, the whole string becomes the limit.
+            string[] soBanGhi = BanGhiTrenTrang.Split(Convert.ToChar("b"));
+            string perPage = soBanGhi[0];
 
             kh.Clear();
             // Returning to the first page also resets the shared page number, so other code
@@ -505,8 +505,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
         /// </summary>
         private void LoadDLTrang1()
         {
-            string[] temp = name.Split(Convert.ToChar("b"));
-            string perPage = temp[0];
+            string[] soBanGhi = BanGhiTrenTrang.Split(Convert.ToChar("b"));
+            string perPage = soBanGhi[0];
 
             //Get Thông Tin
             var tuSplit = dtpTuNgay.Text.Split(System.Convert.ToChar("/"));

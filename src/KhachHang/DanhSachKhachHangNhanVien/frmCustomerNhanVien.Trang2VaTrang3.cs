@@ -17,10 +17,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
     {
         private void btnPage2_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            // The page size is the part of name before the first 'b'. For "10bx" the limit is
-            // "10". If name has no 'b', the whole string is used.
-            string[] name1 = name.Split(Convert.ToChar("b"));
-            string limit = name1[0];
+            // The page size is the part of BanGhiTrenTrang before the first 'b'. For "10bx" the limit is
+            // "10". If it has no 'b', the whole string is used.
+            string[] soBanGhi = BanGhiTrenTrang.Split(Convert.ToChar("b"));
+            string limit = soBanGhi[0];
             string[] tungay = dtpTuNgay.Text.Split(Convert.ToChar("/"));
             string[] denngay = dtpDenNgay.Text.Split(Convert.ToChar("/"));
 
@@ -357,8 +357,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
        
         private void btnPage3_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            string[] name1 = name.Split(Convert.ToChar("b"));
-            string limit = name1[0];
+            string[] soBanGhi = BanGhiTrenTrang.Split(Convert.ToChar("b"));
+            string limit = soBanGhi[0];
             string[] tungay = dtpTuNgay.Text.Split(Convert.ToChar("/"));
             string[] denngay = dtpDenNgay.Text.Split(Convert.ToChar("/"));
 

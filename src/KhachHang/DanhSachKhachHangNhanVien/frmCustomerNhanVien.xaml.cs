@@ -242,9 +242,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             btnCuoi.Visibility = Visibility.Visible;
             /////
             cboPhanTrang.Text = "10 bản ghi trên trang";
-            // name holds the label of the current page size and starts at the 10-row choice shown
+            // BanGhiTrenTrang holds the label of the current page size and starts at the 10-row choice shown
             // in the combo box.
-            name = "10 bản ghi trên trang";
+            BanGhiTrenTrang = "10 bản ghi trên trang";
             cboPhanTrang.Items.Add("10 bản ghi trên trang");
             cboPhanTrang.Items.Add("20 bản ghi trên trang");
             cboPhanTrang.Items.Add("30 bản ghi trên trang");
@@ -416,9 +416,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Visible;
         }
         List<Views.KhachHang.DanhSachKhachHang.clsKhachHang.KhachHang> lstKHTrang1 = new List<Views.KhachHang.DanhSachKhachHang.clsKhachHang.KhachHang>();
-        List<string> test = new List<string>();
         List < Views.KhachHang.DanhSachKhachHang.clsKhachHang.KhachHang > kh = new List<Views.KhachHang.DanhSachKhachHang.clsKhachHang.KhachHang>();
-        string name = "";
+        string BanGhiTrenTrang = "";
         /// <summary>
         /// Searches customers on the server by the text in tbSearch. It turns the ids in each
         /// result into readable names and binds the results to the grid.
