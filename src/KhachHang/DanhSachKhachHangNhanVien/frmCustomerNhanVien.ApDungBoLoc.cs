@@ -48,15 +48,15 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             }
 
             //Nhóm khách hàng
-            var ngh = "";
-            var nhk = "";
-            // Parent and child groups are looked up by display name. An unmatched name leaves ngh
-            // or nhk empty, so that group filter is not applied.
+            var nhomCha = "";
+            var nhomCon = "";
+            // Parent and child groups are looked up by display name. An unmatched name leaves nhomCha
+            // or nhomCon empty, so that group filter is not applied.
             foreach (var item in lstNhomKH)
             {
                 if(cboNhomKhachHangCha.Text == item.gr_name)
                 {
-                    ngh = item.gr_id;
+                    nhomCha = item.gr_id;
                     clsBien.NhomKhCha = item.gr_name;
                 }                    
             }
@@ -65,7 +65,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             {
                 if (cboNhomKhachHangCon.Text == item.gr_name)
                 {
-                    nhk = item.gr_id;
+                    nhomCon = item.gr_id;
                     clsBien.NhomKHCon = item.gr_name;
                 }                    
             }
@@ -74,12 +74,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             var nvpt = cboNhanVienPhuTrach.Text.Split(Convert.ToChar(")"));
             var part1 = nvpt[0];
             var lstpt = part1.Split(Convert.ToChar("("));
-            var phut = lstpt[lstpt.Length - 1];
+            var phuTrach = lstpt[lstpt.Length - 1];
             // "Tất cả" means no filter, so an empty empCharge is sent. clsBien.NhanVienPT is
             // overwritten further down with the full combo text either way.
-            if (phut == "Tất cả")
+            if (phuTrach == "Tất cả")
             {
-                phut = "";
+                phuTrach = "";
                 clsBien.NhanVienPT = "Tất cả";
             }
             //Nhân viên tạo khách hàng
@@ -167,7 +167,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     // page is fixed to 1 because a new filter always starts on the first page.
                     // The search text is URL-escaped, hour and minute boxes are joined as
                     // "hour:minute", and the date pickers' text is passed unchanged.
-                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page="+ 1 +"&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + ngh + "&groupChild=" + nhk + "&empCharge=" + phut + "&creater=" + tao;
+                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page="+ 1 +"&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + nhomCha + "&groupChild=" + nhomCon + "&empCharge=" + phuTrach + "&creater=" + tao;
                     // The token is sent as the raw Authorization value with no scheme prefix.
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                     // The call is awaited through .Result, so the UI thread waits for the whole
@@ -284,7 +284,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 using (var httpClient = new HttpClient())
                 {
                     // Same as the 10-per-page branch except limit=20.
-                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + 1 + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + ngh + "&groupChild=" + nhk + "&empCharge=" + phut + "&creater=" + tao;
+                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + 1 + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + nhomCha + "&groupChild=" + nhomCon + "&empCharge=" + phuTrach + "&creater=" + tao;
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var request = httpClient.GetAsync(url);
 
@@ -382,7 +382,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 using (var httpClient = new HttpClient())
                 {
                     // Same as the 10-per-page branch except limit=30.
-                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + 1 + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + ngh + "&groupChild=" + nhk + "&empCharge=" + phut + "&creater=" + tao;
+                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + 1 + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + nhomCha + "&groupChild=" + nhomCon + "&empCharge=" + phuTrach + "&creater=" + tao;
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var request = httpClient.GetAsync(url);
 
@@ -480,7 +480,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 using (var httpClient = new HttpClient())
                 {
                     // Same as the 10-per-page branch except limit=40.
-                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + 1 + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + ngh + "&groupChild=" + nhk + "&empCharge=" + phut + "&creater=" + tao;
+                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + 1 + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + nhomCha + "&groupChild=" + nhomCon + "&empCharge=" + phuTrach + "&creater=" + tao;
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var request = httpClient.GetAsync(url);
 
@@ -578,7 +578,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 using (var httpClient = new HttpClient())
                 {
                     // Same as the 10-per-page branch except limit=50.
-                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + 1 + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + ngh + "&groupChild=" + nhk + "&empCharge=" + phut + "&creater=" + tao;
+                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + 1 + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + ttt + "&source=" + nguon_kh + "&groupParent=" + nhomCha + "&groupChild=" + nhomCon + "&empCharge=" + phuTrach + "&creater=" + tao;
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var request = httpClient.GetAsync(url);
 

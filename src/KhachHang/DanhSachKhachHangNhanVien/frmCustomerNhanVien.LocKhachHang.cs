@@ -80,22 +80,22 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             string[] NguoiPhuTrachs = cboNhanVienPhuTrach.Text.Split(Convert.ToChar(")"));
             string NguoiPhuTrach = NguoiPhuTrachs[0];
             string[] NguoiPhuTrachSplitArrays = NguoiPhuTrach.Split(Convert.ToChar("("));
-            string NguoiPhuTrachSplitArray = NguoiPhuTrachSplitArrays[NguoiPhuTrachSplitArrays.Length - 1];
+            string IdNguoiPhuTrach = NguoiPhuTrachSplitArrays[NguoiPhuTrachSplitArrays.Length - 1];
             // "Tất cả" is the all-staff choice and is sent as an empty empCharge value, so the
             // server does not filter on the person in charge.
-            if (NguoiPhuTrachSplitArray == "Tất cả")
+            if (IdNguoiPhuTrach == "Tất cả")
             {
-                NguoiPhuTrachSplitArray = "";
+                IdNguoiPhuTrach = "";
             }
             // This uses the same "Name (id)" parsing as the person-in-charge combo. "Tất cả"
             // becomes an empty creater value.
             string[] NguoiTaos = cboNhanVienTaoKhachHang.Text.Split(Convert.ToChar(")"));
             string NguoiTao = NguoiTaos[0];
             string[] NguoiTaoArrays = NguoiTao.Split(Convert.ToChar("("));
-            string NguoiTaoArray = NguoiTaoArrays[NguoiTaoArrays.Length - 1];
-            if (NguoiTaoArray == "Tất cả")
+            string IdNguoiTao = NguoiTaoArrays[NguoiTaoArrays.Length - 1];
+            if (IdNguoiTao == "Tất cả")
             {
-                NguoiTaoArray = "";
+                IdNguoiTao = "";
             }
             // The status ids are collected in the order of lstTT, not the order of the saved
             // names. A saved name that matches no status adds nothing. A status name that appears
@@ -130,7 +130,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 {
                     // The limit in this URL must match the label tested above. The search text is
                     // URL-escaped, and blank filters are still sent as empty parameters.
-                    string uri = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + NguoiPhuTrachSplitArray + "&creater=" + NguoiTaoArray + "";
+                    string uri = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + IdNguoiPhuTrach + "&creater=" + IdNguoiTao + "";
                     // The token is sent as the raw Authorization header value, with no scheme
                     // prefix added here.
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
@@ -246,7 +246,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string uri = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + NguoiPhuTrachSplitArray + "&creater=" + NguoiTaoArray + "";
+                    string uri = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + IdNguoiPhuTrach + "&creater=" + IdNguoiTao + "";
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     Task<HttpResponseMessage> content = client.GetAsync(uri);
                     clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(content.Result.Content.ReadAsStringAsync().Result);
@@ -338,7 +338,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string uri = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + NguoiPhuTrachSplitArray + "&creater=" + NguoiTaoArray + "";
+                    string uri = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + IdNguoiPhuTrach + "&creater=" + IdNguoiTao + "";
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     Task<HttpResponseMessage> content = client.GetAsync(uri);
                     clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(content.Result.Content.ReadAsStringAsync().Result);
@@ -431,7 +431,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string uri = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + NguoiPhuTrachSplitArray + "&creater=" + NguoiTaoArray + "";
+                    string uri = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + IdNguoiPhuTrach + "&creater=" + IdNguoiTao + "";
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     Task<HttpResponseMessage> content = client.GetAsync(uri);
                     clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(content.Result.Content.ReadAsStringAsync().Result);
@@ -523,7 +523,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             {
                 using (HttpClient client = new HttpClient())
                 {
-                    string uri = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + NguoiPhuTrachSplitArray + "&creater=" + NguoiTaoArray + "";
+                    string uri = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + id_tinhtrang + "&source=" + valueSource + "&groupParent=" + gr_id + "&groupChild=" + grchi_id + "&empCharge=" + IdNguoiPhuTrach + "&creater=" + IdNguoiTao + "";
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     Task<HttpResponseMessage> content = client.GetAsync(uri);
                     clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(content.Result.Content.ReadAsStringAsync().Result);

@@ -303,22 +303,22 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             var temp1 = cboNhanVienPhuTrach.Text.Split(System.Convert.ToChar(")"));
             var temp2 = temp1[0];
             var temp3 = temp2.Split(Convert.ToChar("("));
-            var temp4 = temp3[temp3.Length - 1];
+            var phuTrach = temp3[temp3.Length - 1];
             // "Tất cả" means no employee filter, so an empty value is sent and the server applies
             // no restriction.
-            if (temp4 == "Tất cả")
+            if (phuTrach == "Tất cả")
             {
-                temp4 = "";
+                phuTrach = "";
             }
             // This uses the same parenthesis parsing as the responsible employee, here for the
             // creator filter.
             var temp11 = cboNhanVienTaoKhachHang.Text.Split(System.Convert.ToChar(")"));
             var temp21 = temp11[0];
             var temp31 = temp21.Split(Convert.ToChar("("));
-            var temp41 = temp31[temp31.Length - 1];
-            if (temp41 == "Tất cả")
+            var nguoiTao = temp31[temp31.Length - 1];
+            if (nguoiTao == "Tất cả")
             {
-                temp41 = "";
+                nguoiTao = "";
             }
 
             // Selected status names in clsBien.listTinhTrang are mapped to ids through lstTT. The
@@ -369,7 +369,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             {
             using (var httpClient = new HttpClient())
             {
-                var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1" + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + temp4 + "&creater=" + temp41;
+                var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1" + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + phuTrach + "&creater=" + nguoiTao;
                 httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                 var response = httpClient.GetAsync(url);
                 var responseCode = response.Result;
@@ -540,18 +540,18 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             var temp1 = cboNhanVienPhuTrach.Text.Split(System.Convert.ToChar(")"));
             var temp2 = temp1[0];
             var temp3 = temp2.Split(Convert.ToChar("("));
-            var temp4 = temp3[temp3.Length - 1];
-            if (temp4 == "Tất cả")
+            var phuTrach = temp3[temp3.Length - 1];
+            if (phuTrach == "Tất cả")
             {
-                temp4 = "";
+                phuTrach = "";
             }
             var temp11 = cboNhanVienTaoKhachHang.Text.Split(System.Convert.ToChar(")"));
             var temp21 = temp11[0];
             var temp31 = temp21.Split(Convert.ToChar("("));
-            var temp41 = temp31[temp31.Length - 1];
-            if (temp41 == "Tất cả")
+            var nguoiTao = temp31[temp31.Length - 1];
+            if (nguoiTao == "Tất cả")
             {
-                temp41 = "";
+                nguoiTao = "";
             }
 
             var tinh_trang1 = new List<string>();
@@ -602,7 +602,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     {
                         // The page number comes from textPage2 after the shift, so the highlighted
                         // middle slot and the loaded page agree.
-                        var url2 = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + temp4 + "&creater=" + temp41;
+                        var url2 = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + phuTrach + "&creater=" + nguoiTao;
                         httpClient2.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response2 = httpClient2.GetAsync(url2);
                         var responseCode2 = response2.Result;
@@ -701,9 +701,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                         }
                     }
                 }
-                catch (Exception exx)
+                catch (Exception ex)
                 {
-                    MessageBox.Show(exx.Message);
+                    MessageBox.Show(ex.Message);
                 }
             }
             else
@@ -717,7 +717,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 {
                     using (var httpClient2 = new HttpClient())
                     {
-                        var url2 = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1" + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + temp4 + "&creater=" + temp41;
+                        var url2 = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1" + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + phuTrach + "&creater=" + nguoiTao;
                         httpClient2.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response2 = httpClient2.GetAsync(url2);
                         var responseCode2 = response2.Result;
@@ -816,9 +816,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                         }
                     }
                 }
-                catch (Exception exx)
+                catch (Exception ex)
                 {
-                    MessageBox.Show(exx.Message);
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
