@@ -40,26 +40,26 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     // Blocks on .Result for both the request and the body read, so the calling
                     // thread waits until the server answers; any HTTP or JSON failure lands in the
                     // catch below.
-                    var a = JsonConvert.DeserializeObject<clsKhachHang.Root>(results.Result.Content.ReadAsStringAsync().Result);
-                    if (a != null)
+                    var root = JsonConvert.DeserializeObject<clsKhachHang.Root>(results.Result.Content.ReadAsStringAsync().Result);
+                    if (root != null)
                     {
-                        txtTongSoDong.Text = a.total.ToString();
-                        foreach (var item in a.data)
+                        txtTongSoDong.Text = root.total.ToString();
+                        foreach (var item in root.data)
                         {
-                            foreach (var sd in lstNhomKHConMacDinh)
+                            foreach (var nhom in lstNhomKHConMacDinh)
                             {
-                                if (item.group_id == sd.gr_id)
+                                if (item.group_id == nhom.gr_id)
                                 {
-                                    item.group_id = sd.gr_name;
+                                    item.group_id = nhom.gr_name;
                                 }
                             }
-                            foreach (var sdd in lstTT)
+                            foreach (var tt in lstTT)
                             {
                                 // The "0" branch only runs while lstTT is non-empty; with an empty
                                 // lstTT a "0" status stays as "0".
-                                if (item.status == sdd.stt_id)
+                                if (item.status == tt.stt_id)
                                 {
-                                    item.status = sdd.stt_name;
+                                    item.status = tt.stt_name;
                                 }
                                 else if (item.status == "0")
                                 {
@@ -85,17 +85,17 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                             item.DanhSachTinhTrang = new List<string>();
                             // Only statuses with status == 1 are offered as choices, while the
                             // name lookup above uses every entry in lstTT.
-                            foreach (var sd in lstTT)
+                            foreach (var tt in lstTT)
                             {
-                                if (sd.status == 1)
+                                if (tt.status == 1)
                                 {
-                                    item.DanhSachTinhTrang.Add(sd.stt_name);
+                                    item.DanhSachTinhTrang.Add(tt.stt_name);
                                 }
 
                             }
-                            foreach (var sd in lstNhomKHConMacDinh)
+                            foreach (var nhom in lstNhomKHConMacDinh)
                             {
-                                item.DanhSachNhomKH.Add(sd.gr_name);
+                                item.DanhSachNhomKH.Add(nhom.gr_name);
 
                             }
                             foreach (var nkh in lstNguonKH)

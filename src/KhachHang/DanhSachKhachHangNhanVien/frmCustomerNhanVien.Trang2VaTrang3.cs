@@ -116,8 +116,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                         // .Result blocks the UI thread until the response arrives. Any failure,
                         // including bad JSON, ends in the catch below, which shows it, so the grid
                         // and total stay as they were.
-                        var varag = client.GetAsync(url);
-                        var data = Newtonsoft.Json.JsonConvert.DeserializeObject<clsKhachHang.Root>(varag.Result.Content.ReadAsStringAsync().Result);
+                        var response = client.GetAsync(url);
+                        var data = Newtonsoft.Json.JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
                         if (data != null)
                         {
                             // The total from the response overwrites the shared count. The page-3
@@ -251,8 +251,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     {
                         string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=" + limit + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + status + "&source=" + nguonkhachhang + "&groupParent=" + NhomKhachHangCha + "&groupChild=" + NhomKhachHangCon + "&empCharge=" + nv_phutrach2 + "&creater=" + nv_taokh3;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                        var varag = client.GetAsync(url);
-                        var data = Newtonsoft.Json.JsonConvert.DeserializeObject<clsKhachHang.Root>(varag.Result.Content.ReadAsStringAsync().Result);
+                        var response = client.GetAsync(url);
+                        var data = Newtonsoft.Json.JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
                         if (data != null)
                         {
                             txtTongSoDong.Text = data.total.ToString();
@@ -455,8 +455,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                         {
                             string url = Properties.Resources.URL + $"listCustomer?search={Uri.EscapeDataString(tbSearch.Text)}&page={TongSoTrang}&limit={limit}&startHour={textGio1.Text}:{textPhut1.Text}&startDate={dtpTuNgay.Text}&endHour={textGio2.Text}:{textPhut2.Text}&endDate={dtpDenNgay.Text}&status={status}&source={nguonkhachhang}&groupParent={NhomKhachHangCha}&groupChild={NhomKhachHangCon}&empCharge={nv_phutrach2}&creater={nv_taokh3}";
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var varag = client.GetAsync(url);
-                            var data = Newtonsoft.Json.JsonConvert.DeserializeObject<clsKhachHang.Root>(varag.Result.Content.ReadAsStringAsync().Result);
+                            var response = client.GetAsync(url);
+                            var data = Newtonsoft.Json.JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
                             if (data != null)
                             {
                                 txtTongSoDong.Text = data.total.ToString();
@@ -577,8 +577,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                         {
                             string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=" + limit + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + status + "&source=" + nguonkhachhang + "&groupParent=" + NhomKhachHangCha + "&groupChild=" + NhomKhachHangCon + "&empCharge=" + nv_phutrach2 + "&creater=" + nv_taokh3;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var varag = client.GetAsync(url);
-                            var data = Newtonsoft.Json.JsonConvert.DeserializeObject<clsKhachHang.Root>(varag.Result.Content.ReadAsStringAsync().Result);
+                            var response = client.GetAsync(url);
+                            var data = Newtonsoft.Json.JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
                             if (data != null)
                             {
                                 txtTongSoDong.Text = data.total.ToString();
@@ -690,8 +690,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     {
                         string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=3&limit=" + limit + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + status + "&source=" + nguonkhachhang + "&groupParent=" + NhomKhachHangCha + "&groupChild=" + NhomKhachHangCon + "&empCharge=" + nv_phutrach2 + "&creater=" + nv_taokh3;
                         client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                        var varag = client.GetAsync(url);
-                        var data = Newtonsoft.Json.JsonConvert.DeserializeObject<clsKhachHang.Root>(varag.Result.Content.ReadAsStringAsync().Result);
+                        var response = client.GetAsync(url);
+                        var data = Newtonsoft.Json.JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.Content.ReadAsStringAsync().Result);
                         if (data != null)
                         {
                             txtTongSoDong.Text = data.total.ToString();
