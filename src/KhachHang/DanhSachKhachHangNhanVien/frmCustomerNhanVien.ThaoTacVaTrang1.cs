@@ -113,8 +113,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
             // The detail view opens for the row whose name was clicked, which need not be the
             // grid's selected row when several rows are selected.
-            DanhSachKhachHang.clsKhachHang.KhachHang tmp = (DanhSachKhachHang.clsKhachHang.KhachHang)((FrameworkElement)sender).DataContext;
-            frmChiTietKhachHangNhanVien frmChiTietKhachHang = new frmChiTietKhachHangNhanVien(Main, tmp, dt, LstNV, lstPhongBan);
+            DanhSachKhachHang.clsKhachHang.KhachHang khachHang = (DanhSachKhachHang.clsKhachHang.KhachHang)((FrameworkElement)sender).DataContext;
+            frmChiTietKhachHangNhanVien frmChiTietKhachHang = new frmChiTietKhachHangNhanVien(Main, khachHang, dt, LstNV, lstPhongBan);
 
             pnlHienThi.Children.Clear();
             var page = frmChiTietKhachHang.Content;
