@@ -37,7 +37,7 @@ namespace AppCRM.Views.KhachHang.TinhTrangKhachHangNhanVien
                 // The id travels as a form field because the query string collection is the post
                 // body.
                 w.QueryString.Add("id", MaTinhTrang);
-                var result = w.UploadValues(new Uri(AppCRM.Properties.Resources.URL + "deleteStatusCustomer"), "POST", w.QueryString);
+                w.UploadValues(new Uri(AppCRM.Properties.Resources.URL + "deleteStatusCustomer"), "POST", w.QueryString);
             }
             this.Close();
         }
