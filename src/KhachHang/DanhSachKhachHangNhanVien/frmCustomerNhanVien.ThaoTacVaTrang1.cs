@@ -113,8 +113,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
             // The detail view opens for the row whose name was clicked, which need not be the
             // grid's selected row when several rows are selected.
-            DanhSachKhachHang.clsKhachHang.KhachHang tmp = (DanhSachKhachHang.clsKhachHang.KhachHang)((FrameworkElement)sender).DataContext;
-            frmChiTietKhachHangNhanVien frmChiTietKhachHang = new frmChiTietKhachHangNhanVien(Main, tmp, dt, LstNV, lstPhongBan);
+            DanhSachKhachHang.clsKhachHang.KhachHang khachHang = (DanhSachKhachHang.clsKhachHang.KhachHang)((FrameworkElement)sender).DataContext;
+            frmChiTietKhachHangNhanVien frmChiTietKhachHang = new frmChiTietKhachHangNhanVien(Main, khachHang, dt, LstNV, lstPhongBan);
 
             pnlHienThi.Children.Clear();
             var page = frmChiTietKhachHang.Content;
@@ -257,10 +257,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
 
         private void btnDau_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            // perPage is whatever precedes the first 'b' in name; if name were "20b...", the limit
-            // sent to the server is "20". With no 'b' in name, the whole string becomes the limit.
-            string[] temp = name.Split(Convert.ToChar("b"));
-            string perPage = temp[0];
+            // perPage is whatever precedes the first 'b' in BanGhiTrenTrang; if it were "20b...", the limit
+            // sent to the server is "20". With no 'b' in it, the whole string becomes the limit.
+            string[] soBanGhi = BanGhiTrenTrang.Split(Convert.ToChar("b"));
+            string perPage = soBanGhi[0];
 
             kh.Clear();
             // Returning to the first page also resets the shared page number, so other code
@@ -303,22 +303,22 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             var temp1 = cboNhanVienPhuTrach.Text.Split(System.Convert.ToChar(")"));
             var temp2 = temp1[0];
             var temp3 = temp2.Split(Convert.ToChar("("));
-            var temp4 = temp3[temp3.Length - 1];
+            var phuTrach = temp3[temp3.Length - 1];
             // "Tất cả" means no employee filter, so an empty value is sent and the server applies
             // no restriction.
-            if (temp4 == "Tất cả")
+            if (phuTrach == "Tất cả")
             {
-                temp4 = "";
+                phuTrach = "";
             }
             // This uses the same parenthesis parsing as the responsible employee, here for the
             // creator filter.
             var temp11 = cboNhanVienTaoKhachHang.Text.Split(System.Convert.ToChar(")"));
             var temp21 = temp11[0];
             var temp31 = temp21.Split(Convert.ToChar("("));
-            var temp41 = temp31[temp31.Length - 1];
-            if (temp41 == "Tất cả")
+            var nguoiTao = temp31[temp31.Length - 1];
+            if (nguoiTao == "Tất cả")
             {
-                temp41 = "";
+                nguoiTao = "";
             }
 
             // Selected status names in clsBien.listTinhTrang are mapped to ids through lstTT. The
@@ -369,7 +369,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             {
             using (var httpClient = new HttpClient())
             {
-                var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1" + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + temp4 + "&creater=" + temp41;
+                var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1" + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + phuTrach + "&creater=" + nguoiTao;
                 httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                 var response = httpClient.GetAsync(url);
                 var responseCode = response.Result;
@@ -505,8 +505,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
         /// </summary>
         private void LoadDLTrang1()
         {
-            string[] temp = name.Split(Convert.ToChar("b"));
-            string perPage = temp[0];
+            string[] soBanGhi = BanGhiTrenTrang.Split(Convert.ToChar("b"));
+            string perPage = soBanGhi[0];
 
             //Get Thông Tin
             var tuSplit = dtpTuNgay.Text.Split(System.Convert.ToChar("/"));
@@ -540,18 +540,18 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
             var temp1 = cboNhanVienPhuTrach.Text.Split(System.Convert.ToChar(")"));
             var temp2 = temp1[0];
             var temp3 = temp2.Split(Convert.ToChar("("));
-            var temp4 = temp3[temp3.Length - 1];
-            if (temp4 == "Tất cả")
+            var phuTrach = temp3[temp3.Length - 1];
+            if (phuTrach == "Tất cả")
             {
-                temp4 = "";
+                phuTrach = "";
             }
             var temp11 = cboNhanVienTaoKhachHang.Text.Split(System.Convert.ToChar(")"));
             var temp21 = temp11[0];
             var temp31 = temp21.Split(Convert.ToChar("("));
-            var temp41 = temp31[temp31.Length - 1];
-            if (temp41 == "Tất cả")
+            var nguoiTao = temp31[temp31.Length - 1];
+            if (nguoiTao == "Tất cả")
             {
-                temp41 = "";
+                nguoiTao = "";
             }
 
             var tinh_trang1 = new List<string>();
@@ -602,7 +602,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                     {
                         // The page number comes from textPage2 after the shift, so the highlighted
                         // middle slot and the loaded page agree.
-                        var url2 = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + temp4 + "&creater=" + temp41;
+                        var url2 = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + phuTrach + "&creater=" + nguoiTao;
                         httpClient2.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response2 = httpClient2.GetAsync(url2);
                         var responseCode2 = response2.Result;
@@ -701,9 +701,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                         }
                     }
                 }
-                catch (Exception exx)
+                catch (Exception ex)
                 {
-                    MessageBox.Show(exx.Message);
+                    MessageBox.Show(ex.Message);
                 }
             }
             else
@@ -717,7 +717,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                 {
                     using (var httpClient2 = new HttpClient())
                     {
-                        var url2 = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1" + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + temp4 + "&creater=" + temp41;
+                        var url2 = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1" + "&limit=" + perPage + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinh_trang + "&source=" + resoure + "&groupParent=" + group_id_cha + "&groupChild=" + group_id_con + "&empCharge=" + phuTrach + "&creater=" + nguoiTao;
                         httpClient2.DefaultRequestHeaders.Add("Authorization", dt.token);
                         var response2 = httpClient2.GetAsync(url2);
                         var responseCode2 = response2.Result;
@@ -816,9 +816,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHangNhanVien
                         }
                     }
                 }
-                catch (Exception exx)
+                catch (Exception ex)
                 {
-                    MessageBox.Show(exx.Message);
+                    MessageBox.Show(ex.Message);
                 }
             }
         }
