@@ -59,7 +59,7 @@ namespace AppCRM.Views.HopDong
         public string TuTimKiem = "";
         public List<AppCRM.Class.HopDong.clsViTri> lstVT = new List<AppCRM.Class.HopDong.clsViTri>();
         public List<AppCRM.Class.HopDong.clsDanhSachViTri> lstDSVT = new List<AppCRM.Class.HopDong.clsDanhSachViTri>();
-        private List<Object> _test = new List<Object>();
+        private List<Object> _lstViTriHienThi = new List<Object>();
 
         public List<String> lstTuTimKiem = new List<String>();
 
@@ -104,10 +104,10 @@ namespace AppCRM.Views.HopDong
                     DuongDanFile = openFileDialog.FileName;
                     textTimKiem.Text = "";
  
-                    // Going through the test setter raises PropertyChanged; lsvTest is then
-                    // cleared of the previous file's matches.
-                    test = new List<Object>();
-                    lsvTest.ItemsSource = test;
+                    // Going through the LstViTriHienThi setter raises PropertyChanged; lsvTuTimKiem
+                    // is then cleared of the previous file's matches.
+                    LstViTriHienThi = new List<Object>();
+                    lsvTuTimKiem.ItemsSource = LstViTriHienThi;
                     pnlHienThiAnhHD.Visibility = Visibility.Visible;
                     pnlThietLapThongTinThayDoi.Visibility = Visibility.Visible;
                     pnlTimKiemThongTinThayDoi.Visibility = Visibility.Visible;
@@ -506,7 +506,7 @@ namespace AppCRM.Views.HopDong
                
                 TuTimKiem = textTimKiem.Text;
                 pnlHienThiAnhHD.Visibility = Visibility.Visible;
-                test = new List<object>();
+                LstViTriHienThi = new List<object>();
                 lstTuTimKiem = new List<string>();
                 lstBI = new List<BitmapImage>();
                 using (var restclient = new RestSharp.RestClient(Properties.Resources.URL + "findFileContract"))
@@ -561,20 +561,20 @@ namespace AppCRM.Views.HopDong
                         }
                     }
                 }
-                lsvTest.ItemsSource = lstVT;
+                lsvTuTimKiem.ItemsSource = lstVT;
             }
         }
 
-        public List<Object> test
+        public List<Object> LstViTriHienThi
         {
             get
             {
-                return _test;
+                return _lstViTriHienThi;
             }
             set
             {
-                _test = value;
-                OnPropertyChanged("test");
+                _lstViTriHienThi = value;
+                OnPropertyChanged("LstViTriHienThi");
             }
         }
 
@@ -640,7 +640,7 @@ namespace AppCRM.Views.HopDong
             // this field's positions. If no row is selected, the search reruns with the text
             // already in the box.
             lstTuTimKiem = new List<string>();
-            test = new List<object>();
+            LstViTriHienThi = new List<object>();
             btnTaoTruong.Visibility = Visibility.Collapsed;
             btnSuaTruong.Visibility = Visibility.Visible;
             btnHuy.Visibility =Visibility.Visible;
@@ -718,7 +718,7 @@ namespace AppCRM.Views.HopDong
                     }
                 }
             }
-            lsvTest.ItemsSource = lstVT;
+            lsvTuTimKiem.ItemsSource = lstVT;
         }
 
         private void btnSuaTruong_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)

@@ -61,7 +61,7 @@ namespace AppCRM.Views.HopDong
         public string TuTimKiem = "";
         public List<clsViTri> lstVT = new List<clsViTri>();
         public List<clsDanhSachViTri> lstDSVT = new List<clsDanhSachViTri>();
-        private List<object> _test = new List<object>();
+        private List<object> _lstViTriHienThi = new List<object>();
         public List<string> lstTuTimKiem = new List<string>();
 
         private string IdTruongTD = "";
@@ -104,8 +104,8 @@ namespace AppCRM.Views.HopDong
                     textTimKiem.Text = "";
                     // A new file makes earlier search results meaningless, so the search box and
                     // the occurrence list are cleared first.
-                    test = new List<object>();
-                    lsvTest.ItemsSource = test;
+                    LstViTriHienThi = new List<object>();
+                    lsvTuTimKiem.ItemsSource = LstViTriHienThi;
                     pnlHienThiAnhHD.Visibility = Visibility.Visible;
                     pnlThietLapThongTinThayDoi.Visibility = Visibility.Visible;
                     pnlTimKiemThongTinThayDoi.Visibility = Visibility.Visible;
@@ -501,7 +501,7 @@ namespace AppCRM.Views.HopDong
             {
                 TuTimKiem = textTimKiem.Text;
                 pnlHienThiAnhHD.Visibility = Visibility.Visible;
-                test = new List<object>();
+                LstViTriHienThi = new List<object>();
 
                 lstTuTimKiem = new List<string>();
 
@@ -556,23 +556,23 @@ namespace AppCRM.Views.HopDong
                         }
                     }
                 }
-                lsvTest.ItemsSource = lstVT;
+                lsvTuTimKiem.ItemsSource = lstVT;
             }
         }
         
 
 
         /// <summary>
-        /// Setting this raises PropertyChanged under the name "test" so that bindings to it
-        /// refresh. Assigning to the backing field would not notify.
+        /// Setting this raises PropertyChanged under the name "LstViTriHienThi" so that bindings
+        /// to it refresh. Assigning to the backing field would not notify.
         /// </summary>
-        public List<object> test
+        public List<object> LstViTriHienThi
         {
-            get { return _test; }
+            get { return _lstViTriHienThi; }
             set
             {
-                _test = value;
-                OnPropertyChanged("test");
+                _lstViTriHienThi = value;
+                OnPropertyChanged("LstViTriHienThi");
             }
         }
 
@@ -658,7 +658,7 @@ namespace AppCRM.Views.HopDong
             // The ticked list is cleared before the occurrences are rebuilt, so only the boxes
             // ticked for this field count.
             lstTuTimKiem = new List<string>();
-            test = new List<object>();
+            LstViTriHienThi = new List<object>();
             btnTaoTruong.Visibility = Visibility.Collapsed;
             btnSuaTruong.Visibility = Visibility.Visible;
             btnHuy.Visibility = Visibility.Visible;
@@ -740,7 +740,7 @@ namespace AppCRM.Views.HopDong
                 }
             }
               
-            lsvTest.ItemsSource = lstVT;
+            lsvTuTimKiem.ItemsSource = lstVT;
         }
 
         private void btnSuaTruong_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
