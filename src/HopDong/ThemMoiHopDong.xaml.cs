@@ -140,17 +140,17 @@ namespace AppCRM.Views.HopDong
                 request.AlwaysMultipartFormData = true;
                 request.AddHeader("Authorization", dt.token);
                 request.AddParameter("id_contract", Id, true);
-                var resAlbum = restclient.Execute(request); 
-                var organizationContent = resAlbum.Content;
-                if (!resAlbum.IsSuccessful)
+                var response = restclient.Execute(request); 
+                var content = response.Content;
+                if (!response.IsSuccessful)
                 {
-                    MessageBox.Show(resAlbum.ErrorException.Message);
+                    MessageBox.Show(response.ErrorException.Message);
                 }
-                AppCRM.Class.HopDong.clsChiTietHopDong.Root listHopDongTrongCT = resAlbum.IsSuccessful ? JsonConvert.DeserializeObject<AppCRM.Class.HopDong.clsChiTietHopDong.Root>(organizationContent) : null;
-                if (listHopDongTrongCT?.data != null)
+                AppCRM.Class.HopDong.clsChiTietHopDong.Root chiTietHopDong = response.IsSuccessful ? JsonConvert.DeserializeObject<AppCRM.Class.HopDong.clsChiTietHopDong.Root>(content) : null;
+                if (chiTietHopDong?.data != null)
                 {
-                    PathFile = listHopDongTrongCT.data.path;
-                    foreach (var base64 in listHopDongTrongCT.data.img_org_base64)
+                    PathFile = chiTietHopDong.data.path;
+                    foreach (var base64 in chiTietHopDong.data.img_org_base64)
                     {
 
                         string[] ChiTiet = base64.Split(new string[] { "data:image/png;base64," }, StringSplitOptions.None);
@@ -170,7 +170,7 @@ namespace AppCRM.Views.HopDong
 
                     lsvImageHD.ItemsSource = lstBI;
                     var detailFormContract = new clsTruongThayDoi.Data();
-                    foreach (var data in listHopDongTrongCT.data.detail_form_contract)
+                    foreach (var data in chiTietHopDong.data.detail_form_contract)
                     {
                         detailFormContract = new clsTruongThayDoi.Data();
                         // The loop runs Count+1 times but writes the same values each pass, so the
@@ -203,7 +203,7 @@ namespace AppCRM.Views.HopDong
         /// <summary>
         /// Runs synchronously, so its exceptions reach the caller's catch.
         /// </summary>
-        private void LoadDLAnhHopDong(string str)
+        private void LoadDLAnhHopDong(string duongDan)
         {
             lstBI = new List<BitmapImage>();
             using (var restclient = new RestSharp.RestClient(Properties.Resources.URL + "readFileContract"))
@@ -212,10 +212,10 @@ namespace AppCRM.Views.HopDong
                 request.Method = RestSharp.Method.Post;
                 request.AlwaysMultipartFormData = true;
                 request.AddHeader("Authorization", dt.token);
-                request.AddFile("file", str);
-                var resAlbum = restclient.Execute(request);
-                var organizationContent = resAlbum.Content;
-               clsDanhSachAnhHopDong.RootDanhSachAnhHopDong receivedInfo = JsonConvert.DeserializeObject<clsDanhSachAnhHopDong.RootDanhSachAnhHopDong>(organizationContent);
+                request.AddFile("file", duongDan);
+                var response = restclient.Execute(request);
+                var content = response.Content;
+               clsDanhSachAnhHopDong.RootDanhSachAnhHopDong receivedInfo = JsonConvert.DeserializeObject<clsDanhSachAnhHopDong.RootDanhSachAnhHopDong>(content);
                 if (receivedInfo.data != null)
                 {
                     IdFile = receivedInfo.data.id_file;
@@ -324,21 +324,20 @@ namespace AppCRM.Views.HopDong
                         DefaultField = DefaultField.Remove(DefaultField.Length - 1);
                         request.AddParameter("default_field", DefaultField, true);
 
-                        var resAlbum = restclient.Execute(request);
-                        resAlbum.ThrowIfError();
-                        var organizationContent = resAlbum.Content;
+                        var response = restclient.Execute(request);
+                        response.ThrowIfError();
 
                         // The list reload uses the blocking HttpClient below. LstHD and TongSoDong
                         // must be filled before PageDSHopDong is built, because both are passed
                         // into its constructor.
                         LoadDLHopDong();
-                        PageDSHopDong Page = new PageDSHopDong(frm, LstHD, dt, TongSoDong);
+                        PageDSHopDong danhSach = new PageDSHopDong(frm, LstHD, dt, TongSoDong);
                         pnlHienThi.Children.Clear();
                         // The list page's content is detached from its Page before it is added
                         // here, because a UIElement can only have one visual parent at a time.
-                        var objContent = Page.Content as Object;
-                        Page.Content = null;
-                        pnlHienThi.Children.Add(objContent as UIElement);
+                        var uiElement = danhSach.Content as UIElement;
+                        danhSach.Content = null;
+                        pnlHienThi.Children.Add(uiElement);
                     }
                     catch (Exception ex)
                     {
@@ -428,15 +427,14 @@ namespace AppCRM.Views.HopDong
                         DefaultField = DefaultField.Remove(DefaultField.Length - 1);
                         request.AddParameter("default_field", DefaultField, true);
 
-                        var resAlbum = restclient.Execute(request);
-                        resAlbum.ThrowIfError();
-                        var organizationContent = resAlbum.Content;
+                        var response = restclient.Execute(request);
+                        response.ThrowIfError();
                         LoadDLHopDong();
-                        PageDSHopDong Page = new PageDSHopDong(frm, LstHD, dt, TongSoDong);
+                        PageDSHopDong danhSach = new PageDSHopDong(frm, LstHD, dt, TongSoDong);
                         pnlHienThi.Children.Clear();
-                        var objContent = Page.Content as Object;
-                        Page.Content = null;
-                        pnlHienThi.Children.Add(objContent as UIElement);
+                        var uiElement = danhSach.Content as UIElement;
+                        danhSach.Content = null;
+                        pnlHienThi.Children.Add(uiElement);
                     }
                     catch (Exception ex)
                     {
@@ -456,9 +454,9 @@ namespace AppCRM.Views.HopDong
 
                 using (var httpClient = new HttpClient())
                 {
-                    var versionUrl = Properties.Resources.URL + "listContract";
+                    var url = Properties.Resources.URL + "listContract";
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
-                    var response = httpClient.GetAsync(versionUrl);
+                    var response = httpClient.GetAsync(url);
 
                     // .Result blocks the UI thread until the response arrives. A null body
                     // deserializes to null and is skipped; any exception is caught below and its
@@ -466,7 +464,7 @@ namespace AppCRM.Views.HopDong
                     clsHopDong.Root listHopDong = JsonConvert.DeserializeObject<clsHopDong.Root>(response.Result.Content.ReadAsStringAsync().Result);
                     if (listHopDong != null)
                     {
-                        TongSoDong = (listHopDong.total).ToString();
+                        TongSoDong = listHopDong.total.ToString();
                         foreach (var item in listHopDong.data)
                         {
                             LstHD.Add(item);
@@ -475,7 +473,7 @@ namespace AppCRM.Views.HopDong
                             // in server order.
                             for (int j = 1; j <= LstHD.Count; j++)
                             {
-                                item.stt = (j).ToString();
+                                item.stt = j.ToString();
                             }
                         }
 
@@ -518,18 +516,18 @@ namespace AppCRM.Views.HopDong
                     request.AddParameter("id_file", IdFile, true);
                     request.AddParameter("path_file", PathFile, true);
                     request.AddParameter("find_text", textTimKiem.Text, true);
-                    var resAlbum = restclient.Execute(request);
-                    var organizationContent = resAlbum.Content;
-                    if (!resAlbum.IsSuccessful)
+                    var response = restclient.Execute(request);
+                    var content = response.Content;
+                    if (!response.IsSuccessful)
                     {
-                        MessageBox.Show(resAlbum.ErrorException.Message);
+                        MessageBox.Show(response.ErrorException.Message);
                     }
-                    clsTimKiemTu.Root ViTri = resAlbum.IsSuccessful ? JsonConvert.DeserializeObject<clsTimKiemTu.Root>(organizationContent) : null;
-                    if (ViTri?.data != null)
+                    clsTimKiemTu.Root ketQuaTimKiem = response.IsSuccessful ? JsonConvert.DeserializeObject<clsTimKiemTu.Root>(content) : null;
+                    if (ketQuaTimKiem?.data != null)
                     {
-                        if (ViTri.data.image!=null)
+                        if (ketQuaTimKiem.data.image!=null)
                         {
-                            foreach (var base64 in ViTri.data.image)
+                            foreach (var base64 in ketQuaTimKiem.data.image)
                             {
 
                                 string[] ChiTiet = base64.Split(new string[] { "data:image/png;base64," }, StringSplitOptions.None);
@@ -549,7 +547,7 @@ namespace AppCRM.Views.HopDong
                         pnlTaoTruong.Visibility = Visibility.Visible; 
                         // number_text is the number of matches the server reports. If it is 0, the
                         // list is empty but the create-field buttons still appear.
-                        for (int i = 1; i <= ViTri.data.number_text; i++)
+                        for (int i = 1; i <= ketQuaTimKiem.data.number_text; i++)
                         {
                             AppCRM.Class.HopDong.clsViTri vt = new AppCRM.Class.HopDong.clsViTri();
                             // Each occurrence is shown as "word(n)" with n starting at 1. The
@@ -589,19 +587,18 @@ namespace AppCRM.Views.HopDong
         }
         private void chkTuTimKiem_Unchecked(object sender, RoutedEventArgs e)
         {
-            var checkboxrb = (sender as CheckBox);
-            var rb = checkboxrb.DataContext as AppCRM.Class.HopDong.clsViTri;
+            var vt = (sender as CheckBox).DataContext as AppCRM.Class.HopDong.clsViTri;
             // The last "(" marks the start of the occurrence number, so "a(b)(3)" yields "3". The
             // number is kept as a string in lstTuTimKiem, the same form that btnSuaTruongTimKiem
             // reads from ViTriThayDoi.
-            String[] lstvt = rb.TenVT.Split(Convert.ToChar("("));
-            string viTri = lstvt[lstvt.Length - 1];
-            String[] lstvt2 = viTri.Split(Convert.ToChar(")"));
-            string viTri2 = lstvt2[0];
-            lstTuTimKiem.Remove(viTri2);
+            String[] tachMoNgoac = vt.TenVT.Split('(');
+            string sauMoNgoac = tachMoNgoac[tachMoNgoac.Length - 1];
+            String[] tachDongNgoac = sauMoNgoac.Split(')');
+            string soViTri = tachDongNgoac[0];
+            lstTuTimKiem.Remove(soViTri);
             foreach (var item in lstVT)
             {
-                if (rb.TenVT == item.TenVT)
+                if (vt.TenVT == item.TenVT)
                 {
                     item.Check = "0";
                 }
@@ -613,10 +610,10 @@ namespace AppCRM.Views.HopDong
             // SelectedItem, not the clicked row, decides what is removed, so clicking Xóa on a row
             // that is not selected removes the selected one. ToList gives ItemsSource a new
             // instance so the ListView refreshes.
-            var rb =(clsTruongThayDoi.Data) lsvTruongThayDoi.SelectedItem;
-            if(rb!=null)
+            var truong =(clsTruongThayDoi.Data) lsvTruongThayDoi.SelectedItem;
+            if(truong!=null)
             {
-                lstTruongThayDoi.Remove(rb);
+                lstTruongThayDoi.Remove(truong);
                 lstTruongThayDoi = lstTruongThayDoi.ToList();
             }
             lsvTruongThayDoi.ItemsSource = lstTruongThayDoi;
@@ -665,19 +662,19 @@ namespace AppCRM.Views.HopDong
                 request.AddParameter("id_file", IdFile, true);
                 request.AddParameter("path_file", PathFile, true);
                 request.AddParameter("find_text", textTimKiem.Text, true);
-                var resAlbum = restclient.Execute(request);
-                var organizationContent = resAlbum.Content;
-                if (!resAlbum.IsSuccessful)
+                var response = restclient.Execute(request);
+                var content = response.Content;
+                if (!response.IsSuccessful)
                 {
-                    MessageBox.Show(resAlbum.ErrorException.Message);
+                    MessageBox.Show(response.ErrorException.Message);
                 }
-                clsTimKiemTu.Root ViTri = resAlbum.IsSuccessful ? JsonConvert.DeserializeObject<clsTimKiemTu.Root>(organizationContent) : null;
-                if (ViTri?.data != null)
+                clsTimKiemTu.Root ketQuaTimKiem = response.IsSuccessful ? JsonConvert.DeserializeObject<clsTimKiemTu.Root>(content) : null;
+                if (ketQuaTimKiem?.data != null)
                 {
-                    TongSoTuTK = (ViTri.data.number_text).ToString();
-                    if (ViTri.data.image != null)
+                    TongSoTuTK = ketQuaTimKiem.data.number_text.ToString();
+                    if (ketQuaTimKiem.data.image != null)
                     {
-                        foreach (var base64 in ViTri.data.image)
+                        foreach (var base64 in ketQuaTimKiem.data.image)
                         {
 
                             string[] ChiTiet = base64.Split(new string[] { "data:image/png;base64," }, StringSplitOptions.None);
@@ -699,7 +696,7 @@ namespace AppCRM.Views.HopDong
                     // ViTriThayDoi is a comma list of occurrence numbers such as "1,3". The matching
                     // "word(n)" boxes below start with Check "1"; the DataTrigger ticks them, and
                     // Checked puts each number back into lstTuTimKiem.
-                    String[] demo2 = ViTriTD.Split(Convert.ToChar(","));
+                    String[] lstViTriDaLuu = ViTriTD.Split(',');
                     // TongSoTuTK is set above from number_text and parsed back here, so it always
                     // holds an integer string at this point.
                     for (int i = 1; i <= Int32.Parse(TongSoTuTK); i++)
@@ -707,7 +704,7 @@ namespace AppCRM.Views.HopDong
                         AppCRM.Class.HopDong.clsViTri vt = new AppCRM.Class.HopDong.clsViTri();
                         vt.Check = "0";
                         vt.TenVT = textTimKiem.Text + '(' + i + ')';
-                        foreach (var item in demo2)
+                        foreach (var item in lstViTriDaLuu)
                         {
                             if (item == i.ToString()) {
                                 vt.Check = "1";
@@ -742,18 +739,17 @@ namespace AppCRM.Views.HopDong
 
         private void chkTuTimKiem_Checked(object sender, RoutedEventArgs e)
         {
-            var checkboxrb = (sender as CheckBox);
-            var rb = checkboxrb.DataContext as AppCRM.Class.HopDong.clsViTri;
-            String[] lstvt = rb.TenVT.Split(Convert.ToChar("("));
-            string viTri = lstvt[lstvt.Length - 1];
-            String[] lstvt2 = viTri.Split(Convert.ToChar(")"));
-            string viTri2 = lstvt2[0];
+            var vt = (sender as CheckBox).DataContext as AppCRM.Class.HopDong.clsViTri;
+            String[] tachMoNgoac = vt.TenVT.Split('(');
+            string sauMoNgoac = tachMoNgoac[tachMoNgoac.Length - 1];
+            String[] tachDongNgoac = sauMoNgoac.Split(')');
+            string soViTri = tachDongNgoac[0];
             // The same number can be added twice if Checked fires again without Unchecked, because
             // List.Add does not check for duplicates. Unchecked's Remove then drops only one copy.
-            lstTuTimKiem.Add(viTri2);
+            lstTuTimKiem.Add(soViTri);
             foreach (var item in lstVT)
             {
-                if (rb.TenVT == item.TenVT)
+                if (vt.TenVT == item.TenVT)
                 {
                     item.Check = "1";
                 }
