@@ -138,7 +138,7 @@ namespace AppCRM.Views.HopDong
                 request.AddHeader("Authorization", dt.token);
                 request.AddParameter("id_contract", Id);
                 RestResponse response = client.Execute(request);
-                string a = response.Content;
+                string content = response.Content;
 
                 // A failed request is shown to the user and leaves receivedInfo null, as does an
                 // empty response, and then nothing is loaded.
@@ -146,7 +146,7 @@ namespace AppCRM.Views.HopDong
                 {
                     MessageBox.Show(response.ErrorException.Message);
                 }
-                clsChiTietHopDong.Root receivedInfo = response.IsSuccessful ? JsonConvert.DeserializeObject<clsChiTietHopDong.Root>(a) : null;
+                clsChiTietHopDong.Root receivedInfo = response.IsSuccessful ? JsonConvert.DeserializeObject<clsChiTietHopDong.Root>(content) : null;
 
                 if (receivedInfo?.data != null)
                 {
@@ -170,11 +170,11 @@ namespace AppCRM.Views.HopDong
 
                     lsvImageHD.ItemsSource = lstBI;
 
-                    clsTruongThayDoi.Data dt = new clsTruongThayDoi.Data();
+                    clsTruongThayDoi.Data detailFormContract = new clsTruongThayDoi.Data();
 
                     foreach (var data in receivedInfo.data.detail_form_contract)
                     {
-                        dt = new clsTruongThayDoi.Data();
+                        detailFormContract = new clsTruongThayDoi.Data();
 
                         // Each pass writes the same values, so only the last pass counts. IdTruong
                         // ends up as the current Count, which is the index this entry takes when
@@ -183,13 +183,13 @@ namespace AppCRM.Views.HopDong
                         for (int i = 0; i <= lstTruongThayDoi.Count; i++)
                         {
 
-                            dt.IdTruong = i.ToString();
-                            dt.TenTruong = data.new_field;
-                            dt.TuTK = data.old_field;
-                            dt.ViTriThayDoi = data.index_field;
-                            dt.TruongMacDinh = data.default_field;
+                            detailFormContract.IdTruong = i.ToString();
+                            detailFormContract.TenTruong = data.new_field;
+                            detailFormContract.TuTK = data.old_field;
+                            detailFormContract.ViTriThayDoi = data.index_field;
+                            detailFormContract.TruongMacDinh = data.default_field;
                         }
-                        lstTruongThayDoi.Add(dt);
+                        lstTruongThayDoi.Add(detailFormContract);
 
                         // These are overwritten on each detail row, so the last row's id_file and
                         // path_file replace the path taken from data.path above.
@@ -204,7 +204,7 @@ namespace AppCRM.Views.HopDong
         /// The upload and decoding run synchronously on the UI thread before the click handler
         /// returns, so their exceptions reach the handler's catch.
         /// </summary>
-        private void LoadDLAnhHopDong(string str)
+        private void LoadDLAnhHopDong(string duongDan)
         {
             lstBI = new List<BitmapImage>();
             using (var restclient = new RestClient(Properties.Resources.URL + "readFileContract"))
@@ -213,12 +213,12 @@ namespace AppCRM.Views.HopDong
                 request.Method = Method.Post;
                 request.AlwaysMultipartFormData = true;
                 request.AddHeader("Authorization", dt.token);
-                request.AddFile("file", str);
+                request.AddFile("file", duongDan);
 
 
-                RestResponse resAlbum = restclient.Execute(request);
-                string res = resAlbum.Content;
-                clsDanhSachAnhHopDong.RootDanhSachAnhHopDong receivedInfo = JsonConvert.DeserializeObject<clsDanhSachAnhHopDong.RootDanhSachAnhHopDong>(res);
+                RestResponse response = restclient.Execute(request);
+                string content = response.Content;
+                clsDanhSachAnhHopDong.RootDanhSachAnhHopDong receivedInfo = JsonConvert.DeserializeObject<clsDanhSachAnhHopDong.RootDanhSachAnhHopDong>(content);
 
                 if (receivedInfo.data != null)
                 {
@@ -248,7 +248,7 @@ namespace AppCRM.Views.HopDong
             // one is updated with the same field strings plus id_contract.
             if (IdHD == "")
             {
-                using (var clientDuDoanKQ = new RestClient(Properties.Resources.URL + "addContract"))
+                using (var restclient = new RestClient(Properties.Resources.URL + "addContract"))
                 {
                     try
                     {
@@ -294,14 +294,14 @@ namespace AppCRM.Views.HopDong
                         Ten = Ten.Remove(Ten.Length - 1);
                         request.AddParameter("new_field", Ten);
 
-                        List<string> lstVT = new List<string>();
+                        List<string> lstViTriThayDoi = new List<string>();
                         foreach (var vt in lstTruongThayDoi)
                         {
-                            lstVT.Add(vt.ViTriThayDoi);
+                            lstViTriThayDoi.Add(vt.ViTriThayDoi);
                         }
 
                         string ViTri = "";
-                        foreach (var v in lstVT)
+                        foreach (var v in lstViTriThayDoi)
                         {
                             // Positions are joined with "|" because each ViTriThayDoi is itself a
                             // comma-separated list of occurrence numbers (it is split on "," when
@@ -325,9 +325,8 @@ namespace AppCRM.Views.HopDong
                         MD = MD.Remove(MD.Length - 1);
                         request.AddParameter("default_field", MD);
                         
-                        RestResponse resCheckADD = clientDuDoanKQ.Execute(request);
-                        resCheckADD.ThrowIfError();
-                        string resADD = resCheckADD.Content;
+                        RestResponse response = restclient.Execute(request);
+                        response.ThrowIfError();
                         // The contract list is reloaded first so the list page is built from data
                         // that includes this save, along with the new total.
                         LoadDLHopDong();
@@ -349,7 +348,7 @@ namespace AppCRM.Views.HopDong
             }
             else
             {
-                using (var clientDuDoanKQ = new RestClient(Properties.Resources.URL + "updateContract"))
+                using (var restclient = new RestClient(Properties.Resources.URL + "updateContract"))
                 {
                     try
                     {
@@ -374,13 +373,13 @@ namespace AppCRM.Views.HopDong
                             lstOF.Add(ttdoi.TuTK);
                         }
 
-                        string recevieOF = "";
+                        string receiveOF = "";
                         foreach (var t in lstOF)
                         {
-                            recevieOF += t + ",";
+                            receiveOF += t + ",";
                         }
-                        recevieOF = recevieOF.Remove(recevieOF.Length - 1);
-                        request.AddParameter("old_field", recevieOF);
+                        receiveOF = receiveOF.Remove(receiveOF.Length - 1);
+                        request.AddParameter("old_field", receiveOF);
 
                         List<string> lstNF = new List<string>();
                         foreach (var ttdoi in lstTruongThayDoi)
@@ -396,14 +395,14 @@ namespace AppCRM.Views.HopDong
                         receiveNF = receiveNF.Remove(receiveNF.Length - 1);
                         request.AddParameter("new_field", receiveNF);
 
-                        List<string> lstVT = new List<string>();
+                        List<string> lstViTriThayDoi = new List<string>();
                         foreach (var ttdoi in lstTruongThayDoi)
                         {
-                            lstVT.Add(ttdoi.ViTriThayDoi);
+                            lstViTriThayDoi.Add(ttdoi.ViTriThayDoi);
                         }
 
                         string receiveVT = "";
-                        foreach (var t in lstVT)
+                        foreach (var t in lstViTriThayDoi)
                         {
                             receiveVT += t + "|";
                         }
@@ -425,9 +424,8 @@ namespace AppCRM.Views.HopDong
                         request.AddParameter("default_field", receiveDF);
 
 
-                        RestResponse resCheckADD = clientDuDoanKQ.Execute(request);
-                        resCheckADD.ThrowIfError();
-                        string resADD = resCheckADD.Content;
+                        RestResponse response = restclient.Execute(request);
+                        response.ThrowIfError();
                         LoadDLHopDong();
                         PageDSHopDongNhanVien danhsach = new PageDSHopDongNhanVien(frm, LstHD, dt, TongSoDong);
                         pnlHienThi.Children.Clear();
@@ -457,11 +455,11 @@ namespace AppCRM.Views.HopDong
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     Task<HttpResponseMessage> Res = client.GetAsync(Baseurl);
                     // .Result blocks the calling UI thread until the response body is read.
-                    clsHopDong.Root ttuc = JsonConvert.DeserializeObject<clsHopDong.Root>(Res.Result.Content.ReadAsStringAsync().Result);
-                    if (ttuc != null)
+                    clsHopDong.Root listHopDong = JsonConvert.DeserializeObject<clsHopDong.Root>(Res.Result.Content.ReadAsStringAsync().Result);
+                    if (listHopDong != null)
                     {
-                        TongSoDong = ttuc.total.ToString();
-                        foreach (var item in ttuc.data)
+                        TongSoDong = listHopDong.total.ToString();
+                        foreach (var item in listHopDong.data)
                         {
                             LstHD.Add(item);
 
@@ -516,12 +514,12 @@ namespace AppCRM.Views.HopDong
                     request.AddParameter("path_file", PathFile);
                     request.AddParameter("find_text", textTimKiem.Text);
                     RestResponse response = restclient.Execute(request);
-                    string a = response.Content;
+                    string content = response.Content;
                     if (!response.IsSuccessful)
                     {
                         MessageBox.Show(response.ErrorException.Message);
                     }
-                    clsTimKiemTu.Root receivedInfo = response.IsSuccessful ? JsonConvert.DeserializeObject<clsTimKiemTu.Root>(a) : null;
+                    clsTimKiemTu.Root receivedInfo = response.IsSuccessful ? JsonConvert.DeserializeObject<clsTimKiemTu.Root>(content) : null;
                     if (receivedInfo?.data != null)
                     {
                         if(receivedInfo.data.image != null)
@@ -549,10 +547,10 @@ namespace AppCRM.Views.HopDong
                         // "abc(1)", "abc(2)" and "abc(3)".
                         for (int i = 1; i <= receivedInfo.data.number_text; i++)
                         {
-                            clsViTri dt = new clsViTri();
-                            dt.TenVT = textTimKiem.Text + "(" + i.ToString() + ")";
-                            dt.Check = "0";
-                            lstVT.Add(dt);
+                            clsViTri vt = new clsViTri();
+                            vt.TenVT = textTimKiem.Text + "(" + i.ToString() + ")";
+                            vt.Check = "0";
+                            lstVT.Add(vt);
                         }
                     }
                 }
@@ -593,25 +591,25 @@ namespace AppCRM.Views.HopDong
 
         private void chkTuTimKiem_Unchecked(object sender, RoutedEventArgs e)
         {
-            clsViTri dt = (clsViTri)((System.Windows.Controls.CheckBox)sender).DataContext;
+            clsViTri vt = (clsViTri)((System.Windows.Controls.CheckBox)sender).DataContext;
 
             // This recovers the occurrence number from a label of the form "text(n)". It takes the
             // piece after the last "(" and then the part before ")". "Lương (cơ bản)(2)" gives
             // "2", even when the search text itself contains parentheses.
-            string[] ViTri = dt.TenVT.Split(Convert.ToChar("("));
-            string ViTriTimKiem = ViTri[ViTri.Length - 1];
+            string[] tachMoNgoac = vt.TenVT.Split('(');
+            string sauMoNgoac = tachMoNgoac[tachMoNgoac.Length - 1];
 
-            string[] Vt = ViTriTimKiem.Split(Convert.ToChar(")"));
-            string Vitri = Vt[0];
+            string[] tachDongNgoac = sauMoNgoac.Split(')');
+            string soViTri = tachDongNgoac[0];
             // lstTuTimKiem holds occurrence numbers as strings. List.Remove removes only the first
             // matching entry.
-            lstTuTimKiem.Remove(Vitri);
+            lstTuTimKiem.Remove(soViTri);
 
 
             // Check is set back to "0" so the DataTrigger no longer forces the box to stay ticked.
             foreach (var item in lstVT)
             {
-                if (dt.TenVT == item.TenVT)
+                if (vt.TenVT == item.TenVT)
                 {
                     item.Check = "0";
                 }
@@ -622,11 +620,11 @@ namespace AppCRM.Views.HopDong
         {
             // SelectedItem is the row selected in the list. If nothing is selected, nothing is
             // removed and the list is only rebound.
-            var dt = (clsTruongThayDoi.Data)lsvTruongThayDoi.SelectedItem;
+            var truong = (clsTruongThayDoi.Data)lsvTruongThayDoi.SelectedItem;
 
-            if (dt != null)
+            if (truong != null)
             {
-                lstTruongThayDoi.Remove(dt);
+                lstTruongThayDoi.Remove(truong);
                 // ToList creates a new list instance. Assigning the same reference to ItemsSource
                 // would not change the property, and the ListView would not show the removal.
                 lstTruongThayDoi = lstTruongThayDoi.ToList();
@@ -662,14 +660,14 @@ namespace AppCRM.Views.HopDong
             btnTaoTruong.Visibility = Visibility.Collapsed;
             btnSuaTruong.Visibility = Visibility.Visible;
             btnHuy.Visibility = Visibility.Visible;
-            var dt = (clsTruongThayDoi.Data)lsvTruongThayDoi.SelectedItem;
+            var truong = (clsTruongThayDoi.Data)lsvTruongThayDoi.SelectedItem;
 
-            if (dt != null)
+            if (truong != null)
             {
-                textTimKiem.Text = dt.TuTK;
-                TenTruongTD = dt.TenTruong;
-                IdTruongTD = dt.IdTruong;
-                ViTriTD = dt.ViTriThayDoi;
+                textTimKiem.Text = truong.TuTK;
+                TenTruongTD = truong.TenTruong;
+                IdTruongTD = truong.IdTruong;
+                ViTriTD = truong.ViTriThayDoi;
             }
             lstVT = new List<clsViTri>();
 
@@ -682,17 +680,17 @@ namespace AppCRM.Views.HopDong
                 var request = new RestRequest();
                 request.Method = Method.Post;
                 request.AlwaysMultipartFormData = true;
-                request.AddHeader("Authorization", this.dt.token);
+                request.AddHeader("Authorization", dt.token);
                 request.AddParameter("id_file", IdFile);
                 request.AddParameter("path_file", PathFile);
                 request.AddParameter("find_text", textTimKiem.Text);
                 RestResponse response = restclient.Execute(request);
-                string a = response.Content;
+                string content = response.Content;
                 if (!response.IsSuccessful)
                 {
                     MessageBox.Show(response.ErrorException.Message);
                 }
-                clsTimKiemTu.Root receivedInfo = response.IsSuccessful ? JsonConvert.DeserializeObject<clsTimKiemTu.Root>(a) : null;
+                clsTimKiemTu.Root receivedInfo = response.IsSuccessful ? JsonConvert.DeserializeObject<clsTimKiemTu.Root>(content) : null;
                 if (receivedInfo?.data != null)
                 {
                     // The occurrence count is kept as text and parsed again for the loop below.
@@ -721,21 +719,21 @@ namespace AppCRM.Views.HopDong
                     // ViTriTD holds the saved comma-separated occurrence numbers, and matching
                     // occurrences start with Check "1". Through the DataTrigger, that ticks the
                     // box, which raises Checked and adds the number to lstTuTimKiem.
-                    string[] terx = ViTriTD.Split(Convert.ToChar(","));
+                    string[] lstViTriDaLuu = ViTriTD.Split(',');
                     for (int i = 1; i <= int.Parse(TongSoTuTK); i++)
                     {
-                        clsViTri dt1 = new clsViTri();
-                        dt1.Check = "0";
-                        dt1.TenVT = textTimKiem.Text + "(" + i.ToString() + ")";
+                        clsViTri vt = new clsViTri();
+                        vt.Check = "0";
+                        vt.TenVT = textTimKiem.Text + "(" + i.ToString() + ")";
                         
-                        foreach(var terRs in terx)
+                        foreach(var viTriDaLuu in lstViTriDaLuu)
                         {
-                            if (terRs == i.ToString())
+                            if (viTriDaLuu == i.ToString())
                             {
-                                dt1.Check = "1";
+                                vt.Check = "1";
                             }
                         }
-                        lstVT.Add(dt1);
+                        lstVT.Add(vt);
                     }
                 }
             }
@@ -766,18 +764,18 @@ namespace AppCRM.Views.HopDong
         /// </summary>
         private void chkTuTimKiem_Checked(object sender, RoutedEventArgs e)
         {
-            clsViTri dt = (clsViTri)((System.Windows.Controls.CheckBox)sender).DataContext;
+            clsViTri vt = (clsViTri)((System.Windows.Controls.CheckBox)sender).DataContext;
 
-            string[] ViTri = dt.TenVT.Split(Convert.ToChar("("));
-            string ViTriTimKiem = ViTri[ViTri.Length - 1];
+            string[] tachMoNgoac = vt.TenVT.Split('(');
+            string sauMoNgoac = tachMoNgoac[tachMoNgoac.Length - 1];
 
-            string[] Vt = ViTriTimKiem.Split(Convert.ToChar(")"));
-            string Vitri = Vt[0];
-            lstTuTimKiem.Add(Vitri);
+            string[] tachDongNgoac = sauMoNgoac.Split(')');
+            string soViTri = tachDongNgoac[0];
+            lstTuTimKiem.Add(soViTri);
 
             foreach (var item in lstVT)
             {
-                if (dt.TenVT == item.TenVT)
+                if (vt.TenVT == item.TenVT)
                 {
                     item.Check = "1";
                 }
