@@ -264,32 +264,32 @@ namespace AppCRM.Views.HopDong
                         {
                             lstOldField.Add(item.TuTK);
                         }
-                        string OldFiled = "";
+                        string OldField = "";
 
                         foreach (var item in lstOldField)
                         {
                             // A comma inside a search word or field name is not escaped, so it
                             // splits into an extra entry and shifts every later pairing.
-                            OldFiled += item + ",";
+                            OldField += item + ",";
                         }
-                        // Remove(Length - 1) strips the trailing comma. With no fields, OldFiled
+                        // Remove(Length - 1) strips the trailing comma. With no fields, OldField
                         // is empty and Remove(-1) throws ArgumentOutOfRangeException, which the
                         // catch shows, so nothing is sent and the page stays open.
-                        OldFiled = OldFiled.Remove(OldFiled.Length - 1);
-                        request.AddParameter("old_field", OldFiled, true);
+                        OldField = OldField.Remove(OldField.Length - 1);
+                        request.AddParameter("old_field", OldField, true);
                         List<String> lstNewField = new List<String>();
                         foreach (var item in lstTruongThayDoi)
                         {
                             lstNewField.Add(item.TenTruong);
                         }
-                        string NewFiled = "";
+                        string NewField = "";
 
                         foreach (var item in lstNewField)
                         {
-                            NewFiled += item + ",";
+                            NewField += item + ",";
                         }
-                        NewFiled = NewFiled.Remove(NewFiled.Length - 1);
-                        request.AddParameter("new_field", NewFiled, true);
+                        NewField = NewField.Remove(NewField.Length - 1);
+                        request.AddParameter("new_field", NewField, true);
 
 
                         List<String> lstIndexField = new List<String>();
@@ -297,17 +297,17 @@ namespace AppCRM.Views.HopDong
                         {
                             lstIndexField.Add(item.ViTriThayDoi);
                         }
-                        string IdexFiled = "";
+                        string IndexField = "";
 
                         foreach (var item in lstIndexField)
                         {
                             // index_field uses "|" between fields because one field's ViTriThayDoi
                             // can itself be a comma list such as "1,3". For two fields with "1,3"
                             // and "2" this sends "1,3|2".
-                            IdexFiled += item + "|";
+                            IndexField += item + "|";
                         }
-                        IdexFiled = IdexFiled.Remove(IdexFiled.Length - 1);
-                        request.AddParameter("index_field", IdexFiled, true);
+                        IndexField = IndexField.Remove(IndexField.Length - 1);
+                        request.AddParameter("index_field", IndexField, true);
 
 
                         List<String> lstDefaultField = new List<String>();
@@ -375,27 +375,27 @@ namespace AppCRM.Views.HopDong
                         {
                             lstOldField.Add(item.TuTK);
                         }
-                        string OldFiled = "";
+                        string OldField = "";
 
                         foreach (var item in lstOldField)
                         {
-                            OldFiled += item + ",";
+                            OldField += item + ",";
                         }
-                        OldFiled = OldFiled.Remove(OldFiled.Length - 1);
-                        request.AddParameter("old_field", OldFiled, true);
+                        OldField = OldField.Remove(OldField.Length - 1);
+                        request.AddParameter("old_field", OldField, true);
                         List<String> lstNewField = new List<String>();
                         foreach (var item in lstTruongThayDoi)
                         {
                             lstNewField.Add(item.TenTruong);
                         }
-                        string NewFiled = "";
+                        string NewField = "";
 
                         foreach (var item in lstNewField)
                         {
-                            NewFiled += item + ",";
+                            NewField += item + ",";
                         }
-                        NewFiled = NewFiled.Remove(NewFiled.Length - 1);
-                        request.AddParameter("new_field", NewFiled, true);
+                        NewField = NewField.Remove(NewField.Length - 1);
+                        request.AddParameter("new_field", NewField, true);
 
 
                         List<String> lstIndexField = new List<String>();
@@ -403,14 +403,14 @@ namespace AppCRM.Views.HopDong
                         {
                             lstIndexField.Add(item.ViTriThayDoi);
                         }
-                        string IdexFiled = "";
+                        string IndexField = "";
 
                         foreach (var item in lstIndexField)
                         {
-                            IdexFiled += item + "|";
+                            IndexField += item + "|";
                         }
-                        IdexFiled = IdexFiled.Remove(IdexFiled.Length - 1);
-                        request.AddParameter("index_field", IdexFiled, true);
+                        IndexField = IndexField.Remove(IndexField.Length - 1);
+                        request.AddParameter("index_field", IndexField, true);
 
 
                         List<String> lstDefaultField = new List<String>();
