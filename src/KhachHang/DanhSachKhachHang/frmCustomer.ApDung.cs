@@ -28,7 +28,6 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
         {
             // A new list is created so that rows from an earlier search are not kept.
             kh = new List<clsKhachHang.KhachHang>();
-            kh.Clear();
             // Resets the pager to show pages 1–3 with page 1 highlighted, and hides the first/back
             // buttons, because results restart from page 1.
             textPage1.Text = "1";
@@ -39,8 +38,6 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             btnPage3.Background = Brushes.White;
             btnDau.Visibility = Visibility.Collapsed;
             btnLui1.Visibility = Visibility.Collapsed;
-            string[] a = dtpTuNgay.Text.Split(Convert.ToChar("/"));
-            string[] b = dtpDenNgay.Text.Split(Convert.ToChar("/"));
 
 
             string NguonKH = "";

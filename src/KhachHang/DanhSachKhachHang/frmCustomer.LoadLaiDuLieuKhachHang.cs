@@ -36,9 +36,6 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
         /// </summary>
         public void LoadLaiDuLieuKhachHang(DataLogin_Company data)
         {
-            string[] tuNgay = dtpTuNgay.Text.Split(Convert.ToChar("/"));
-            string[] denNgay = dtpDenNgay.Text.Split(Convert.ToChar("/"));
-
             // TÌM ID NGUỒN KHÁCH HÀNG
             string resoure = "";
             // Matching is by exact displayed text against item.value. The loop does not stop at a

@@ -56,9 +56,6 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
             tbSearch.Text = clsBien.TimKiem;
 
-            string[] tungay = dtpTuNgay.Text.Split(Convert.ToChar("/"));
-            string[] denngay = dtpDenNgay.Text.Split(Convert.ToChar("/"));
-
             string stt_id_nguonkh = "";
             // When several sources share a display value, the last match wins. No match leaves the
             // id empty, and an empty id sends no source filter.

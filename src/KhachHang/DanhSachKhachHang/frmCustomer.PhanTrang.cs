@@ -30,10 +30,6 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             // null, and the next line throws outside any try.
             var comboxItem = sender as ComboBox;
             var devUsesItem = comboxItem.SelectedItem as string;
-            var date = dtpTuNgay.Text;
-            var chuoitachkyt = date.Split(Convert.ToChar("/"));
-            var date2 = dtpDenNgay.Text;
-            var chuoitachkyt2 = date2.Split(Convert.ToChar("/"));
             // Source filter. It keeps the id of the lstNguonKH entry whose value equals the
             // combobox text. It stays empty when nothing matches. The loop does not stop at the
             // first hit, so if two entries share a value the last one wins.
@@ -42,10 +38,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             {
                 if (cboNguonKhachHang.Text == item.value)
                 {
-                    var temp = item.id;
                     // The id is turned into text so it can go straight into the query string. An
                     // id of 7 becomes "7".
-                    kiemtranguon = temp.ToString();
+                    kiemtranguon = item.id.ToString();
                 }
             }
             // Parent and child group filters work alike. Each keeps the gr_id of the last entry
@@ -172,7 +167,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             {
                                 // This total is what the page-3 cases later divide to count pages,
                                 // so it must stay a plain integer string.
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                
 
                                 // Each row's ids are replaced in place by display names before the
@@ -212,8 +207,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     // only when lstNguonKH has at least one entry.
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -338,7 +332,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     // The shown total is updated before the rows are mapped. If
                                     // the mapping throws, the new total stays next to the old
                                     // rows.
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -366,8 +360,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         // only while lstNguonKH has entries.
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -469,7 +462,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 {
                                     // This total feeds the page count the next time page 3 is
                                     // chosen.
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -493,8 +486,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3=items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -604,7 +596,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             {
                                 // The labels above were worked out from the earlier total. This
                                 // replaces it with the total from this response.
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     foreach (var item2 in lstNhomKHConMacDinh)
@@ -630,8 +622,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -736,7 +727,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (returnValues != null)
                             {
                                 // The total from the server; the page-3 case divides it by 20.
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     // Group ids become child-group names. Unmatched ids stay raw.
@@ -763,8 +754,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -854,7 +844,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -878,8 +868,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -965,7 +954,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -989,8 +978,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -1086,7 +1074,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (returnValues != null)
                             {
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     foreach (var item2 in lstNhomKHConMacDinh)
@@ -1110,8 +1098,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -1205,7 +1192,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (returnValues != null)
                             {
                                 // This total is divided by 30 when page 3 is next chosen.
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     foreach (var item2 in lstNhomKHConMacDinh)
@@ -1231,8 +1218,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -1321,7 +1307,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -1345,8 +1331,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -1432,7 +1417,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -1456,8 +1441,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -1553,7 +1537,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (returnValues != null)
                             {
                                 // Replaces the total that the labels were derived from.
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     foreach (var item2 in lstNhomKHConMacDinh)
@@ -1577,8 +1561,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -1673,7 +1656,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (returnValues != null)
                             {
                                 // This total is divided by 40 in the page-3 case.
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     foreach (var item2 in lstNhomKHConMacDinh)
@@ -1698,8 +1681,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -1787,7 +1769,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -1811,8 +1793,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -1897,7 +1878,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -1921,8 +1902,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -2016,7 +1996,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (returnValues != null)
                             {
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     foreach (var item2 in lstNhomKHConMacDinh)
@@ -2040,8 +2020,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -2136,7 +2115,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (returnValues != null)
                             {
                                 // This total is divided by 50 in the page-3 case.
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     foreach (var item2 in lstNhomKHConMacDinh)
@@ -2161,8 +2140,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -2250,7 +2228,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -2274,8 +2252,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -2360,7 +2337,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -2384,8 +2361,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -2481,7 +2457,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (returnValues != null)
                             {
                                 // Replaces the total that the labels were derived from.
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     foreach (var item2 in lstNhomKHConMacDinh)
@@ -2505,8 +2481,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }

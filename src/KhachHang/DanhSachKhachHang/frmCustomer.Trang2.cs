@@ -29,8 +29,6 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
         /// </summary>
         private void btnPage2_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            string[] string1 = dtpTuNgay.Text.Split(Convert.ToChar("/"));
-            string[] string2 = dtpDenNgay.Text.Split(Convert.ToChar("/"));
             string aaa = "";
 
             // The source id is found by matching the combo text against value. If several entries

@@ -34,8 +34,6 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
         /// </summary>
         private void btnCuoi_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            string[] ngay1 = dtpTuNgay.Text.Split(Convert.ToChar("/"));
-            string[] ngay2 = dtpDenNgay.Text.Split(Convert.ToChar("/"));
             // Stays empty when no source name matches the combo text, for example "Tất cả", so the
             // request sends an empty source filter. If two sources share a name, the last match
             // wins.

@@ -262,8 +262,6 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             // The shared page number is reset so that the other paging handlers continue from page
             // 1.
             clsBien.Trang = "1";
-            string[] strTuNgay = dtpTuNgay.Text.Split(Convert.ToChar("/"));
-            string[] strDenNgay = dtpDenNgay.Text.Split(Convert.ToChar("/"));
 
             string nguon = "";
             // Maps the source combo's text to its id. The last match wins. With no match (e.g. an
