@@ -46,12 +46,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
             // The source is matched by its display text. If nothing matches, the source filter is
             // sent empty. If several entries share the text, the last one wins.
-            foreach (var zx in lstNguonKH)
+            foreach (var nguon in lstNguonKH)
             {
-                if (cboNguonKhachHang.Text == zx.value)
+                if (cboNguonKhachHang.Text == nguon.value)
                 {
-                    NguonKH = zx.id.ToString();
-                    clsBien.NguonKH = zx.value;
+                    NguonKH = nguon.id.ToString();
+                    clsBien.NguonKH = nguon.value;
                 }
             }
 
@@ -85,21 +85,21 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             string[] NVPT = cboNhanVienPhuTrach.Text.Split(Convert.ToChar(")"));
             string NVPT1 = NVPT[0];
             string[] NVPT2 = NVPT1.Split(Convert.ToChar("("));
-            string NVPT3 = NVPT2[NVPT2.Length - 1];
-            // "Tất cả" means no staff filter, so the empPerson parameter is sent empty.
-            if (NVPT3 == "Tất cả")
+            string idNVPT = NVPT2[NVPT2.Length - 1];
+            // "Tất cả" means no staff filter, so the empCharge parameter is sent empty.
+            if (idNVPT == "Tất cả")
             {
-                NVPT3 = "";
+                idNVPT = "";
                 clsBien.NhanVienPT = "Tất cả";
             }
 
             string[] NTKH = cboNhanVienTaoKhachHang.Text.Split(Convert.ToChar(")"));
             string NTKH1 = NTKH[0];
             string[] NTKH2 = NTKH1.Split(Convert.ToChar("("));
-            string NTKH3 = NTKH2[NTKH2.Length - 1];
-            if (NTKH3 == "Tất cả")
+            string idNTKH = NTKH2[NTKH2.Length - 1];
+            if (idNTKH == "Tất cả")
             {
-                NTKH3 = "";
+                idNTKH = "";
                 clsBien.NhanVienTao = "Tất cả";
             }
 
@@ -182,12 +182,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     // comma-joined status list go in exactly as typed or shown. Dates keep the
                     // picker's display format, including its '/' separators. The page is fixed at
                     // 1 because applying filters restarts paging.
-                    var url4 = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + strTT + "&source=" + NguonKH + "&groupParent=" + NhomKhCha + "&groupChild=" + NhomKHCon + "&empCharge=" + NVPT3 + "&creater=" + NTKH3;
+                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + strTT + "&source=" + NguonKH + "&groupParent=" + NhomKhCha + "&groupChild=" + NhomKHCon + "&empCharge=" + idNVPT + "&creater=" + idNTKH;
 
                     // The token is sent as the whole Authorization value, with no scheme prefix
                     // added here.
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
-                    var task = httpClient.GetAsync(url4);
+                    var task = httpClient.GetAsync(url);
                     // .Result blocks the UI thread until the response body has been read. The
                     // window does not respond while the request runs.
                     var response = JsonConvert.DeserializeObject<clsKhachHang.Root>(task.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
@@ -308,9 +308,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             {
                 using (var httpClient = new HttpClient())
                 {
-                    var url5 = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + strTT + "&source=" + NguonKH + "&groupParent=" + NhomKhCha + "&groupChild=" + NhomKHCon + "&empCharge=" + NVPT3 + "&creater=" + NTKH3;
+                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + strTT + "&source=" + NguonKH + "&groupParent=" + NhomKhCha + "&groupChild=" + NhomKHCon + "&empCharge=" + idNVPT + "&creater=" + idNTKH;
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
-                    var task = httpClient.GetAsync(url5);
+                    var task = httpClient.GetAsync(url);
                     var response = JsonConvert.DeserializeObject<clsKhachHang.Root>(task.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (response != null)
                     {
@@ -413,9 +413,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             {
                 using (var httpClient = new HttpClient())
                 {
-                    var url6 = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + strTT + "&source=" + NguonKH + "&groupParent=" + NhomKhCha + "&groupChild=" + NhomKHCon + "&empCharge=" + NVPT3 + "&creater=" + NTKH3;
+                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + strTT + "&source=" + NguonKH + "&groupParent=" + NhomKhCha + "&groupChild=" + NhomKHCon + "&empCharge=" + idNVPT + "&creater=" + idNTKH;
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
-                    var task = httpClient.GetAsync(url6);
+                    var task = httpClient.GetAsync(url);
                     var response = JsonConvert.DeserializeObject<clsKhachHang.Root>(task.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (response != null)
                     {
@@ -518,10 +518,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             {
                 using (var httpClient = new HttpClient())
                 {
-                    var url7 = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + strTT + "&source=" + NguonKH + "&groupParent=" + NhomKhCha + "&groupChild=" + NhomKHCon + "&empCharge=" + NVPT3 + "&creater=" + NTKH3;
+                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + strTT + "&source=" + NguonKH + "&groupParent=" + NhomKhCha + "&groupChild=" + NhomKHCon + "&empCharge=" + idNVPT + "&creater=" + idNTKH;
 
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
-                    var task = httpClient.GetAsync(url7);
+                    var task = httpClient.GetAsync(url);
                     var response = JsonConvert.DeserializeObject<clsKhachHang.Root>(task.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (response != null)
                     {
@@ -624,10 +624,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             {
                 using (var httpClient = new HttpClient())
                 {
-                    var url7 = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + strTT + "&source=" + NguonKH + "&groupParent=" + NhomKhCha + "&groupChild=" + NhomKHCon + "&empCharge=" + NVPT3 + "&creater=" + NTKH3;
+                    var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + strTT + "&source=" + NguonKH + "&groupParent=" + NhomKhCha + "&groupChild=" + NhomKHCon + "&empCharge=" + idNVPT + "&creater=" + idNTKH;
 
                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
-                    var task = httpClient.GetAsync(url7);
+                    var task = httpClient.GetAsync(url);
                     var response = JsonConvert.DeserializeObject<clsKhachHang.Root>(task.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (response != null)
                     {

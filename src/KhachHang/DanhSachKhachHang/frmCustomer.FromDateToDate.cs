@@ -38,24 +38,24 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             try
             {
                 // A fresh list each call, so a reload never keeps rows from an earlier range.
-                kh = new List<Views.KhachHang.DanhSachKhachHang.clsKhachHang.KhachHang>();
+                kh = new List<clsKhachHang.KhachHang>();
                 using (var client = new HttpClient())
                 {
                     // The picker text is appended as typed, so the date format the service
                     // receives is whatever the pickers display.
                     string link = Properties.Resources.URL + "listCustomer?startDate=" + dtpTuNgay.Text + "&endDate=" + dtpDenNgay.Text;
                     client.DefaultRequestHeaders.Add("Authorization", data.token);
-                    var result0 = client.GetAsync(link);
+                    var response = client.GetAsync(link);
                     // Blocks the calling thread until the response body is read; an error status
                     // code throws into the catch before the body is parsed.
-                    var a = result0.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
-                    var myojb = JsonConvert.DeserializeObject<clsKhachHang.Root>(a);
-                    if (myojb != null)
+                    var content = response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
+                    var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(content);
+                    if (result != null)
                     {
                         // Shows the total reported by the service, which need not equal the number
                         // of rows added to kh.
-                        txtTongSoDong.Text = myojb.total.ToString();
-                        foreach (var item in myojb.data)
+                        txtTongSoDong.Text = result.total.ToString();
+                        foreach (var item in result.data)
                         {
                             // Each match overwrites group_id with a name, so later comparisons see
                             // the name instead of the id; a code with no match stays as the raw
@@ -154,7 +154,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
         }
         #endregion
 
-        #region contrmenustrip
+        #region ContextMenu
         private void tb_SoDienThoai_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             // Opens the quick-update popup for the customer currently held in MaKH, passing the
@@ -175,9 +175,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 pnlHienThi.Children.Clear();
                 // The window is never shown. Its content is detached and put into pnlHienThi,
                 // because a UIElement can have only one parent.
-                object obj = frm.Content;
+                object content = frm.Content;
                 frm.Content = null;
-                pnlHienThi.Children.Add(obj as UIElement);
+                pnlHienThi.Children.Add(content as UIElement);
             }
         }
         #endregion

@@ -91,9 +91,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             // (57" and then "57". Text with no parentheses passes through whole, so the "Tất cả"
             // option arrives here unchanged.
             string[] empCharge = cboNhanVienPhuTrach.Text.Split(Convert.ToChar(")"));
-            string f = empCharge[0];
-            string[] get = f.Split(Convert.ToChar("("));
-            string empCharge_ID = get[get.Length - 1];
+            string empChargeFirst = empCharge[0];
+            string[] empChargeParts = empChargeFirst.Split(Convert.ToChar("("));
+            string empCharge_ID = empChargeParts[empChargeParts.Length - 1];
             // "Tất cả" means no staff filter, and an empty value leaves the empCharge parameter
             // blank in the query.
             if (empCharge_ID == "Tất cả")
@@ -103,9 +103,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             // This uses the same "Name (ID)" parsing as the staff-in-charge combo above, applied
             // to the creator combo.
             string[] creater = cboNhanVienTaoKhachHang.Text.Split(Convert.ToChar(")"));
-            string b = creater[0];
-            string[] get2 = b.Split(Convert.ToChar("("));
-            string creater_ID = get2[get2.Length - 1];
+            string createrFirst = creater[0];
+            string[] createrParts = createrFirst.Split(Convert.ToChar("("));
+            string creater_ID = createrParts[createrParts.Length - 1];
             // "Tất cả" means no creator filter, and an empty value leaves the creater parameter
             // blank.
             if (creater_ID == "Tất cả")
@@ -155,12 +155,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     // .Result blocks the calling thread until the response body has been read. An
                     // empty or "null" body deserializes to null, and the null check below handles
                     // that case.
-                    var employee = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
+                    var customer = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
 
-                    if (employee != null)
+                    if (customer != null)
                     {
-                        txtTongSoDong.Text = employee.total.ToString();
-                        foreach (var item in employee.data)
+                        txtTongSoDong.Text = customer.total.ToString();
+                        foreach (var item in customer.data)
                         {
                             // The id fields are overwritten with display names in place, so from
                             // here on group_id, status, resoure and the employee fields hold names
@@ -270,12 +270,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     var urlLoadKhachHang = AppCRM.Properties.Resources.URL + "listCustomer" + "?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=" + "20" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + statuss + "&source=" + stt_id_nguonkh + "&groupParent=" + gr_id_nhomcha + "&groupChild=" + gr_id_nhomcon + "&empCharge=" + empCharge_ID + "&creater=" + creater_ID;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var responseTask = client.GetAsync(urlLoadKhachHang);
-                    var employee = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
+                    var customer = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
 
-                    if (employee != null)
+                    if (customer != null)
                     {
-                        txtTongSoDong.Text = employee.total.ToString();
-                        foreach (var item in employee.data)
+                        txtTongSoDong.Text = customer.total.ToString();
+                        foreach (var item in customer.data)
                         {
                             foreach (var item3 in lstNhomKHConMacDinh)
                             {
@@ -370,12 +370,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     var urlLoadKhachHang = AppCRM.Properties.Resources.URL + "listCustomer" + "?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=" + "30" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + statuss + "&source=" + stt_id_nguonkh + "&groupParent=" + gr_id_nhomcha + "&groupChild=" + gr_id_nhomcon + "&empCharge=" + empCharge_ID + "&creater=" + creater_ID;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var responseTask = client.GetAsync(urlLoadKhachHang);
-                    var employee = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
+                    var customer = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
 
-                    if (employee != null)
+                    if (customer != null)
                     {
-                        txtTongSoDong.Text = employee.total.ToString();
-                        foreach (var item in employee.data)
+                        txtTongSoDong.Text = customer.total.ToString();
+                        foreach (var item in customer.data)
                         {
                             foreach (var item3 in lstNhomKHConMacDinh)
                             {
@@ -471,12 +471,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     var urlLoadKhachHang = AppCRM.Properties.Resources.URL + "listCustomer" + "?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=" + "40" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + statuss + "&source=" + stt_id_nguonkh + "&groupParent=" + gr_id_nhomcha + "&groupChild=" + gr_id_nhomcon + "&empCharge=" + empCharge_ID + "&creater=" + creater_ID;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var responseTask = client.GetAsync(urlLoadKhachHang);
-                    var employee = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
+                    var customer = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
 
-                    if (employee != null)
+                    if (customer != null)
                     {
-                        txtTongSoDong.Text = employee.total.ToString();
-                        foreach (var item in employee.data)
+                        txtTongSoDong.Text = customer.total.ToString();
+                        foreach (var item in customer.data)
                         {
                             foreach (var item3 in lstNhomKHConMacDinh)
                             {
@@ -572,12 +572,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     var urlLoadKhachHang = AppCRM.Properties.Resources.URL + "listCustomer" + "?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + clsBien.Trang + "&limit=" + "50" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + statuss + "&source=" + stt_id_nguonkh + "&groupParent=" + gr_id_nhomcha + "&groupChild=" + gr_id_nhomcon + "&empCharge=" + empCharge_ID + "&creater=" + creater_ID;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     var responseTask = client.GetAsync(urlLoadKhachHang);
-                    var employee = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
+                    var customer = JsonConvert.DeserializeObject<clsKhachHang.Root>(responseTask.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
 
-                    if (employee != null)
+                    if (customer != null)
                     {
-                        txtTongSoDong.Text = employee.total.ToString();
-                        foreach (var item in employee.data)
+                        txtTongSoDong.Text = customer.total.ToString();
+                        foreach (var item in customer.data)
                         {
                             foreach (var item3 in lstNhomKHConMacDinh)
                             {

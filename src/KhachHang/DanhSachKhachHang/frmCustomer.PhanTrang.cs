@@ -29,29 +29,29 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             // sender is expected to be the page-size ComboBox. Any other sender makes comboxItem
             // null, and the next line throws outside any try.
             var comboxItem = sender as ComboBox;
-            var devUsesItem = comboxItem.SelectedItem as string;
+            var soBanGhi = comboxItem.SelectedItem as string;
             // Source filter. It keeps the id of the lstNguonKH entry whose value equals the
             // combobox text. It stays empty when nothing matches. The loop does not stop at the
             // first hit, so if two entries share a value the last one wins.
-            string kiemtranguon = "";
+            string idNguon = "";
             foreach (var item in lstNguonKH)
             {
                 if (cboNguonKhachHang.Text == item.value)
                 {
                     // The id is turned into text so it can go straight into the query string. An
                     // id of 7 becomes "7".
-                    kiemtranguon = item.id.ToString();
+                    idNguon = item.id.ToString();
                 }
             }
             // Parent and child group filters work alike. Each keeps the gr_id of the last entry
             // whose gr_name equals the combobox text, or stays empty when none does.
-            string kygrap = "";
-            string kygrap2 = "";
+            string idNhomCha = "";
+            string idNhomCon = "";
             foreach (var item in lstNhomKH)
             {
                 if (cboNhomKhachHangCha.Text == item.gr_name)
                 {
-                    kygrap = item.gr_id;
+                    idNhomCha = item.gr_id;
                 }
             }
             // The child lookup uses lstNhomKHConMacDinh, the same list later used to turn each
@@ -61,33 +61,33 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             {
                 if (cboNhomKhachHangCon.Text == item.gr_name)
                 {
-                    kygrap2 = item.gr_id;
+                    idNhomCon = item.gr_id;
                 }
             }
             // The staff text is read as name (id). Splitting on ')' and keeping the first piece
             // drops the closing bracket and everything after it. The last piece after '(' is then
             // the id. Example: "Staff (25)" gives "Staff (25" and then "25". If the name holds
             // brackets before the id, the first ')' wins: "A (b) (25)" gives "b".
-            var kynv = cboNhanVienPhuTrach.Text.Split(Convert.ToChar(")"));
-            var kynm = kynv[0];
-            var kynmchuoitach = kynm.Split(Convert.ToChar("("));
-            var idnv = kynmchuoitach[kynmchuoitach.Length - 1];
+            var mangNVPT = cboNhanVienPhuTrach.Text.Split(Convert.ToChar(")"));
+            var chuoiNVPT = mangNVPT[0];
+            var mangIdNVPT = chuoiNVPT.Split(Convert.ToChar("("));
+            var idNVPT = mangIdNVPT[mangIdNVPT.Length - 1];
             // Text without brackets, such as the "Tất cả" entry, passes through the split
             // unchanged. It is then replaced by an empty value, so empCharge goes out blank.
-            if (idnv == "Tất cả")
+            if (idNVPT == "Tất cả")
             {
-                idnv = "";
+                idNVPT = "";
             }
             // Creator filter, parsed the same way as the staff in charge and sent as the creater
             // parameter.
-            var kynv2 = cboNhanVienTaoKhachHang.Text.Split(Convert.ToChar(")"));
-            var kynm2 = kynv2[0];
-            var kynmchuoitach2 = kynm2.Split(Convert.ToChar("("));
-            var id2nv2 = kynmchuoitach2[kynmchuoitach2.Length - 1];
+            var mangNVTao = cboNhanVienTaoKhachHang.Text.Split(Convert.ToChar(")"));
+            var chuoiNVTao = mangNVTao[0];
+            var mangIdNVTao = chuoiNVTao.Split(Convert.ToChar("("));
+            var idNVTao = mangIdNVTao[mangIdNVTao.Length - 1];
             // "Tất cả" again means no creator filter: the parameter is sent blank.
-            if (id2nv2 == "Tất cả")
+            if (idNVTao == "Tất cả")
             {
-                id2nv2 = "";
+                idNVTao = "";
             }
             // Status filter. For each status in lstTT whose name appears in clsBien.listTinhTrang,
             // its stt_id is collected. Order follows lstTT, and a name listed twice in
@@ -118,7 +118,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             // SelectedItem must be a plain string equal to one of the five labels exactly. If the
             // items were ComboBoxItem objects, the as-cast would give null and no branch would
             // run. Each branch repeats the same three page cases with only the limit changed.
-            if (devUsesItem == "10 bản ghi trên trang")
+            if (soBanGhi == "10 bản ghi trên trang")
             {
 
                 // lstKH2 is replaced before any request, so rows from the previous page are never
@@ -147,7 +147,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // startHour and endHour join the hour and minute boxes with a colon.
                             // The status, source, group and staff values are the ones computed at
                             // the top of the handler.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status="+ taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status="+ taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                             // A new client is made for each request, so the header is added
                             // exactly once. The token is sent as the full header value, with no
@@ -317,7 +317,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             {
                                 // Page number comes from textPage2, with limit=10 and the same
                                 // filters as the other cases.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 // The header is set on this short-lived client just before the
                                 // only call it makes.
@@ -452,7 +452,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             {
                                 // Page is fixed at 2 because the label confirmed the buttons are
                                 // not shifted.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -586,7 +586,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // TongSoTrang under the new limit rather than the number the button
                             // showed before. Placeholders {2}:{3} and {5}:{6} join each hour box
                             // and minute box into one hour value. Example: 08 and 30 give 08:30.
-                            string url=Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=10&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2) ;
+                            string url=Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=10&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, idNguon, idNhomCha, idNhomCon, idNVPT, idNVTao) ;
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
@@ -700,7 +700,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 // recorded even when the reload failed or no page button was highlighted.
                 clsBien.DuLieuToiDa = "10 bản ghi trên trang";
             }
-            else if (devUsesItem == "20 bản ghi trên trang")
+            else if (soBanGhi == "20 bản ghi trên trang")
             {
                 // Same flow as the 10-row case, with limit=20 in every request.
                 lstKH2 = new List<clsKhachHang.KhachHang>();
@@ -718,7 +718,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Page 1 at 20 rows, with the filters computed at the top.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
@@ -836,7 +836,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page taken from the label, limit=20.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -946,7 +946,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page is fixed at 2 with limit=20.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -1066,7 +1066,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Last page under limit=20, numbered from the count above.
-                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=20&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2);
+                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=20&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, idNguon, idNhomCha, idNhomCon, idNVPT, idNVTao);
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
@@ -1166,7 +1166,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 }
                 clsBien.DuLieuToiDa = "20 bản ghi trên trang";
             }
-            else if (devUsesItem == "30 bản ghi trên trang")
+            else if (soBanGhi == "30 bản ghi trên trang")
             {
                 // Same flow with limit=30.
                 lstKH2 = new List<clsKhachHang.KhachHang>();
@@ -1183,7 +1183,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Page 1 at 30 rows.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
@@ -1299,7 +1299,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page from the label, limit=30.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -1409,7 +1409,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page fixed at 2, limit=30.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -1528,7 +1528,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Last page under limit=30.
-                            string url =Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=30&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2);
+                            string url =Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=30&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, idNguon, idNhomCha, idNhomCon, idNVPT, idNVTao);
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
@@ -1630,7 +1630,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 // The size label is stored even if the reload failed.
                 clsBien.DuLieuToiDa = "30 bản ghi trên trang";
             }
-            else if (devUsesItem == "40 bản ghi trên trang")
+            else if (soBanGhi == "40 bản ghi trên trang")
             {
                 // Same flow with limit=40.
                 lstKH2 = new List<clsKhachHang.KhachHang>();
@@ -1647,7 +1647,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Page 1 at 40 rows.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
@@ -1761,7 +1761,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page from the label, limit=40.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -1870,7 +1870,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page fixed at 2, limit=40.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -1988,7 +1988,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Last page under limit=40.
-                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=40&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text), TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2);
+                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=40&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text), TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, idNguon, idNhomCha, idNhomCon, idNVPT, idNVTao);
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
@@ -2089,7 +2089,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 // The size label is stored whatever the outcome of the reload.
                 clsBien.DuLieuToiDa = "40 bản ghi trên trang";
             }
-            else if (devUsesItem == "50 bản ghi trên trang")
+            else if (soBanGhi == "50 bản ghi trên trang")
             {
                 // Same flow with limit=50.
                 lstKH2 = new List<clsKhachHang.KhachHang>();
@@ -2106,7 +2106,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Page 1 at 50 rows.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
@@ -2220,7 +2220,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page from the label, limit=50.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -2329,7 +2329,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page fixed at 2, limit=50.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -2448,7 +2448,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Last page under limit=50.
-                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=50&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2);
+                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=50&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, idNguon, idNhomCha, idNhomCon, idNVPT, idNVTao);
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);

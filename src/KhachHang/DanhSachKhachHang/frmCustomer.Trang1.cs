@@ -34,33 +34,33 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
         {
             // The source id comes from the last lstNguonKH entry whose value equals the box text.
             // When nothing matches, it stays empty and is sent as an empty parameter.
-            string strid = "";
+            string idNguon = "";
             foreach (clsNguonKhachHang.Datum o in lstNguonKH)
             {
                 if (cboNguonKhachHang.Text == o.value)
                 {
-                    strid = System.Convert.ToString(o.id);
+                    idNguon = o.id.ToString();
                 }
             }
-            // strid3 and strid4 follow the same rule as the source id: the last name match wins,
+            // The group ids follow the same rule as the source id: the last name match wins,
             // and they stay empty when no name matches.
-            string strid3 = "";
-            string strid4 = "";
-            foreach (clsNhomKhachHangMacDinh.Datum o3 in lstNhomKH)
+            string idNhomCha = "";
+            string idNhomCon = "";
+            foreach (clsNhomKhachHangMacDinh.Datum nhomCha in lstNhomKH)
             {
-                if (cboNhomKhachHangCha.Text == o3.gr_name)
+                if (cboNhomKhachHangCha.Text == nhomCha.gr_name)
                 {
-                    strid3 = o3.gr_id;
+                    idNhomCha = nhomCha.gr_id;
                 }
             }
 
             // The child group is looked up by name in lstNhomKHConMacDinh, separately from the
             // parent group, so either one can be empty on its own.
-            foreach (clsNhomKHConMacDinh.Datum o4 in lstNhomKHConMacDinh)
+            foreach (clsNhomKHConMacDinh.Datum nhomCon in lstNhomKHConMacDinh)
             {
-                if (cboNhomKhachHangCon.Text == o4.gr_name)
+                if (cboNhomKhachHangCon.Text == nhomCon.gr_name)
                 {
-                    strid4 = o4.gr_id;
+                    idNhomCon = nhomCon.gr_id;
                 }
             }
             // Keeps the text between the last "(" and the first ")". For example, "Name (123)"
@@ -68,10 +68,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             // " and "123", so the result is "123". Text with no brackets, such as "Tất cả", comes
             // back whole, and the check below turns it into an empty filter. Text with a ")" but
             // no "(" keeps everything before the ")".
-            var DarText3 = cboNhanVienPhuTrach.Text.Split(System.Convert.ToChar(")"));
-            var Strtext3 = DarText3[0];
-            var DarText4 = Strtext3.Split(System.Convert.ToChar("("));
-            var strNVPT = DarText4[(DarText4.Length - 1)];
+            var mangNVPT = cboNhanVienPhuTrach.Text.Split(System.Convert.ToChar(")"));
+            var chuoiNVPT = mangNVPT[0];
+            var mangIdNVPT = chuoiNVPT.Split(System.Convert.ToChar("("));
+            var strNVPT = mangIdNVPT[mangIdNVPT.Length - 1];
             // Picking "Tất cả" sends empCharge empty, the same as when no staff member is chosen.
             if (strNVPT == "Tất cả")
             {
@@ -79,10 +79,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             }
             // Uses the same bracket parsing as the staff-in-charge box. "Name (45)" gives "45",
             // and "Tất cả" gives an empty creator filter.
-            var DarText5 = cboNhanVienTaoKhachHang.Text.Split(System.Convert.ToChar(")"));
-            var Strtext5 = DarText5[0];
-            var DarText6 = Strtext5.Split(System.Convert.ToChar("("));
-            var strNVTao = DarText6[(DarText6.Length - 1)];
+            var mangNVTao = cboNhanVienTaoKhachHang.Text.Split(System.Convert.ToChar(")"));
+            var chuoiNVTao = mangNVTao[0];
+            var mangIdNVTao = chuoiNVTao.Split(System.Convert.ToChar("("));
+            var strNVTao = mangIdNVTao[mangIdNVTao.Length - 1];
             // Picking "Tất cả" sends creater empty.
             if (strNVTao == "Tất cả")
             {
@@ -98,9 +98,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
 
             foreach (clsTinhTrangKhachHang.Datum o in lstTT)
             {
-                foreach (string o5 in clsBien.listTinhTrang)
+                foreach (string tenTT in clsBien.listTinhTrang)
                 {
-                    if (o5 == o.stt_name)
+                    if (tenTT == o.stt_name)
                     {
                         TT.Add(o.stt_id);
                     }
@@ -110,21 +110,21 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             // the last character gives "3,7". The Count guard matters: on an empty string,
             // Remove(-1) would throw ArgumentOutOfRangeException. With no statuses selected,
             // status is sent empty.
-            string stttt = "";
+            string tinhTrang = "";
             if (TT.Count > 0)
             {
                 foreach (string d in TT)
                 {
-                    stttt += d + ",";
+                    tinhTrang += d + ",";
                 }
-                stttt = stttt.Remove(stttt.Length - 1);
+                tinhTrang = tinhTrang.Remove(tinhTrang.Length - 1);
             }
 
 
             // The list is replaced before any request is made. dgv.ItemsSource is assigned only
             // after a non-null result, so a failed request or a null result leaves the grid
             // showing the previous list while lstKHTrang1 is empty.
-            lstKHTrang1 = new List<AppCRM.Views.KhachHang.DanhSachKhachHang.clsKhachHang.KhachHang>();
+            lstKHTrang1 = new List<clsKhachHang.KhachHang>();
             // These two buttons are shown on every path, including when the page-size text matches
             // none of the five options. In that case nothing else runs.
             btnCuoi.Visibility = Visibility.Visible;
@@ -160,12 +160,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // The hours are joined from two boxes, so textGio1 "08" and textPhut1
                             // "30" give startHour=08:30. The dates are the date pickers' displayed
                             // text.
-                            string urll = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + strNVPT + "&creater=" + strNVTao;
                             // The token is used as the whole Authorization value; no scheme prefix
                             // is added here. Each call creates and disposes its own HttpClient, so
                             // the header is added once per client.
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var response = client.GetAsync(urll);
+                            var response = client.GetAsync(url);
                         
                             // Both the request and the body read wait on .Result, so this thread
                             // waits until the full body has arrived. An error status code throws
@@ -310,7 +310,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     // Runs when the window already starts at 1. The page numbers are left
                     // untouched, page=1 is requested, the first button is highlighted, and the
                     // first and back buttons are hidden. Repeated calls keep reloading page 1.
-                    string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                    string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + strNVPT + "&creater=" + strNVTao;
                     btnDau.Visibility = Visibility.Hidden;
                     btnLui1.Visibility = Visibility.Hidden;
                     btnPage1.Background = Brushes.BlueViolet;
@@ -438,9 +438,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (var client = new HttpClient())
                         {
                             // Requests the middle page number with limit=20.
-                            var urll = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                            var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + strNVPT + "&creater=" + strNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var response = client.GetAsync(urll);
+                            var response = client.GetAsync(url);
                           
                             var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (result != null)
@@ -538,7 +538,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 else
                 {
                     // Loads page 1 with limit=20 and leaves the window numbers unchanged.
-                    string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                    string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + strNVPT + "&creater=" + strNVTao;
                     btnDau.Visibility = Visibility.Hidden;
                     btnLui1.Visibility = Visibility.Hidden;
                     btnPage1.Background = Brushes.BlueViolet;
@@ -664,9 +664,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (var client = new HttpClient())
                         {
                             // Requests the middle page number with limit=30.
-                            var urll = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                            var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + strNVPT + "&creater=" + strNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var response = client.GetAsync(urll);
+                            var response = client.GetAsync(url);
                            
                             var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (result != null)
@@ -764,7 +764,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 else
                 {
                     // Loads page 1 with limit=30 and leaves the window numbers unchanged.
-                    string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                    string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + strNVPT + "&creater=" + strNVTao;
                     btnDau.Visibility = Visibility.Hidden;
                     btnLui1.Visibility = Visibility.Hidden;
                     btnPage1.Background = Brushes.BlueViolet;
@@ -890,9 +890,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (var client = new HttpClient())
                         {
                             // Requests the middle page number with limit=40.
-                            var urll = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                            var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + strNVPT + "&creater=" + strNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var response = client.GetAsync(urll);
+                            var response = client.GetAsync(url);
                            
                             var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (result != null)
@@ -990,7 +990,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 else
                 {
                     // Loads page 1 with limit=40 and leaves the window numbers unchanged.
-                    string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                    string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + strNVPT + "&creater=" + strNVTao;
                     btnDau.Visibility = Visibility.Hidden;
                     btnLui1.Visibility = Visibility.Hidden;
                     btnPage1.Background = Brushes.BlueViolet;
@@ -1116,9 +1116,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (var client = new HttpClient())
                         {
                             // Requests the middle page number with limit=50.
-                            var urll = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                            var url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + strNVPT + "&creater=" + strNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var response = client.GetAsync(urll);
+                            var response = client.GetAsync(url);
                             
                             var result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (result != null)
@@ -1216,7 +1216,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 else
                 {
                     // Loads page 1 with limit=50 and leaves the window numbers unchanged.
-                    string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + stttt + "&source=" + strid + "&groupParent=" + strid3 + "&groupChild=" + strid4 + "&empCharge=" + strNVPT + "&creater=" + strNVTao + "";
+                    string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + strNVPT + "&creater=" + strNVTao;
                     btnDau.Visibility = Visibility.Hidden;
                     btnLui1.Visibility = Visibility.Hidden;
                     btnPage1.Background = Brushes.BlueViolet;

@@ -29,16 +29,16 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
         /// </summary>
         private void btnPage2_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            string aaa = "";
+            string idNguon = "";
 
             // The source id is found by matching the combo text against value. If several entries
-            // share that value, the last one wins. If none matches, aaa stays "" and the source
+            // share that value, the last one wins. If none matches, idNguon stays "" and the source
             // parameter goes out empty.
             foreach (var item in lstNguonKH)
             {
                 if (cboNguonKhachHang.Text == item.value)
                 {
-                    aaa = item.id.ToString();
+                    idNguon = item.id.ToString();
                 }
             }
             string idNhomCha = "";
@@ -68,26 +68,26 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             // unchanged. Split always returns at least one element, so [0] and [Length - 1] stay
             // in range even for empty text. With "A (x) (12)" the result is "x", because
             // everything after the first ")" is dropped.
-            string xy = cboNhanVienPhuTrach.Text;
-            string[] chinhxy = xy.Split(Convert.ToChar(")"));
-            string aa = chinhxy[0];
-            string[] AA = aa.Split(Convert.ToChar("("));
-            string Aa = AA[AA.Length - 1];
+            string textNVPT = cboNhanVienPhuTrach.Text;
+            string[] mangNVPT = textNVPT.Split(Convert.ToChar(")"));
+            string chuoiNVPT = mangNVPT[0];
+            string[] mangIdNVPT = chuoiNVPT.Split(Convert.ToChar("("));
+            string idNVPT = mangIdNVPT[mangIdNVPT.Length - 1];
             // The "Tất cả" entry is sent as an empty empCharge value.
-            if (Aa == "Tất cả")
+            if (idNVPT == "Tất cả")
             {
-                Aa = "";
+                idNVPT = "";
             }
             // Same parsing as the staff-in-charge combo above, for the creator filter. "Tất cả"
             // again becomes an empty value.
-            string z = cboNhanVienTaoKhachHang.Text;
-            string[] z1 = z.Split(Convert.ToChar(")"));
-            string z2 = z1[0];
-            string[] z3 = z2.Split(Convert.ToChar("("));
-            string z4 = z3[z3.Length - 1];
-            if (z4 == "Tất cả")
+            string textNVTao = cboNhanVienTaoKhachHang.Text;
+            string[] mangNVTao = textNVTao.Split(Convert.ToChar(")"));
+            string chuoiNVTao = mangNVTao[0];
+            string[] mangIdNVTao = chuoiNVTao.Split(Convert.ToChar("("));
+            string idNVTao = mangIdNVTao[mangIdNVTao.Length - 1];
+            if (idNVTao == "Tất cả")
             {
-                z4 = "";
+                idNVTao = "";
             }
             // The status names chosen in clsBien.listTinhTrang are mapped to ids through lstTT.
             // The ids come out in lstTT order, not selection order. A name listed twice in
@@ -152,7 +152,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // minute boxes, so "08" and "30" give "08:30". The dates are sent as
                             // the pickers display them. Filters with no value are still sent as
                             // empty parameters, for example "&source=".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=10" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=10" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             // The token is added to this client's default headers. The client is
                             // new on every click, so the header appears once per request.
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
@@ -326,7 +326,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         {
                             // page=2 is fixed here, which equals the label text because this arm
                             // only runs when the label reads "2".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2"  + "&limit=10" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2"  + "&limit=10" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
                             var content = task3.Result.EnsureSuccessStatusCode().Content;
@@ -451,7 +451,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         {
                             // The page comes from the label and the limit is 20. The filters are
                             // the same values used in every other arm.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=20" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=20" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
                             var content = task3.Result.EnsureSuccessStatusCode().Content;
@@ -575,7 +575,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // page=2 with limit=20. This arm runs only when the label reads "2".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=20" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=20" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
                             var content = task3.Result.EnsureSuccessStatusCode().Content;
@@ -698,7 +698,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // The page comes from the label and the limit is 30.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=30" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=30" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
                             var content = task3.Result.EnsureSuccessStatusCode().Content;
@@ -821,7 +821,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // page=2 with limit=30. This arm runs only when the label reads "2".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=30" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=30" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
                             var content = task3.Result.EnsureSuccessStatusCode().Content;
@@ -944,7 +944,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // The page comes from the label and the limit is 40.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=40" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=40" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
                             var content = task3.Result.EnsureSuccessStatusCode().Content;
@@ -1067,7 +1067,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // page=2 with limit=40. This arm runs only when the label reads "2".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=40" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=40" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
                             var content = task3.Result.EnsureSuccessStatusCode().Content;
@@ -1190,7 +1190,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // The page comes from the label and the limit is 50.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=50" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=50" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
                             var content = task3.Result.EnsureSuccessStatusCode().Content;
@@ -1313,7 +1313,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // page=2 with limit=50. This arm runs only when the label reads "2".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=50" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=50" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var task3 = client.GetAsync(url);
                             var content = task3.Result.EnsureSuccessStatusCode().Content;

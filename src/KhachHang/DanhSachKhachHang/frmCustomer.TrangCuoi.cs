@@ -858,7 +858,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
         /// </summary>
         private void cboNhomKhachHangCha_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            string a = "";
+            string idNhomCha = "";
             if (cboNhomKhachHangCha.SelectedValue != null)
             {
                 if (cboNhomKhachHangCha.SelectedValue.ToString() == "Tất cả")
@@ -883,11 +883,11 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         {
                             if (cboNhomKhachHangCha.SelectedValue.ToString() == item.gr_name)
                             {
-                                a = item.gr_id;
+                                idNhomCha = item.gr_id;
                                 using (HttpClient httpClient = new HttpClient())
                                 {
                                     // The group id goes into the query unescaped.
-                                    string url = Properties.Resources.URL + $"listGroup?groupId={a}";
+                                    string url = Properties.Resources.URL + $"listGroup?groupId={idNhomCha}";
                                     httpClient.DefaultRequestHeaders.Add("Authorization", dt.token);
                                     // Blocking on Result holds the UI thread during the request.
                                     var response = httpClient.GetAsync(url);

@@ -245,9 +245,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             pnlHienThi.Children.Clear();
             // The form's content is detached first because a WPF element can have only one logical
             // parent. Adding it to the panel while the form still owns it would throw.
-            var abc = frm.Content;
+            var content = frm.Content;
             frm.Content = null;
-            this.pnlHienThi.Children.Add(abc as UIElement);
+            this.pnlHienThi.Children.Add(content as UIElement);
         }
 
         /// <summary>
@@ -372,10 +372,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                     // The search text is URL-escaped, so '&', '#' or '?' in it reach the server as
                     // part of the search. The other values are inserted as typed, and dates go in
                     // as the date pickers display them.
-                    string productEntriesUrl = AppCRM.Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
+                    string url = AppCRM.Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
                     // Reading .Result blocks the UI thread until the response arrives.
-                    var response = client.GetAsync(productEntriesUrl);
+                    var response = client.GetAsync(url);
                     // DeserializeObject returns null only for an empty body. A body that is not
                     // JSON throws from here into the catch at the end, which shows it.
                     clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
@@ -491,9 +491,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 using (HttpClient client = new HttpClient())//lay danh sach khách hàng
                 {
                     // Same request and row mapping as the 10-row branch; only limit=20 differs.
-                    string productEntriesUrl = AppCRM.Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
+                    string url = AppCRM.Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                    var response = client.GetAsync(productEntriesUrl);
+                    var response = client.GetAsync(url);
                     clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (result != null)
                     {
@@ -586,9 +586,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 using (HttpClient client = new HttpClient())//lay danh sach khách hàng
                 {
                     // Same request and row mapping as the 10-row branch; only limit=30 differs.
-                    string productEntriesUrl = AppCRM.Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
+                    string url = AppCRM.Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                    var response = client.GetAsync(productEntriesUrl);
+                    var response = client.GetAsync(url);
                     clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (result != null)
                     {
@@ -681,9 +681,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 using (HttpClient client = new HttpClient())//lay danh sach khách hàng
                 {
                     // Same request and row mapping as the 10-row branch; only limit=40 differs.
-                    string productEntriesUrl = AppCRM.Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
+                    string url = AppCRM.Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                    var response = client.GetAsync(productEntriesUrl);
+                    var response = client.GetAsync(url);
                     clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (result != null)
                     {
@@ -776,9 +776,9 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 using (HttpClient client = new HttpClient())//lay danh sach khách hàng
                 {
                     // Same request and row mapping as the 10-row branch; only limit=50 differs.
-                    string productEntriesUrl = AppCRM.Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
+                    string url = AppCRM.Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + TTCuoi + "&source=" + nguon + "&groupParent=" + groupParent + "&groupChild=" + groupChild + "&empCharge=" + NVPT + "&creater=" + NVTKH;
                     client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                    var response = client.GetAsync(productEntriesUrl);
+                    var response = client.GetAsync(url);
                     clsKhachHang.Root result = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                     if (result != null)
                     {
