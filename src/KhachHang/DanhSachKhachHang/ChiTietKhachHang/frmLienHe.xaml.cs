@@ -22,7 +22,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 		/// Set by dgv_LoadingRow to the 1-based index of the last row the grid realised, as text;
 		/// with row virtualisation this is not always the last row of the list.
 		/// </summary>
-		public string rr;
+		public string DongCuoi;
 
 		/// <summary>
 		/// The contact picked in the grid. dgv_SelectionChanged replaces it, btnXoa_Click deletes
@@ -123,15 +123,15 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 		/// </summary>
 		private async void LoadDuLieuLienHe()
 		{
-			using (HttpClient chinh = new HttpClient())
+			using (HttpClient client = new HttpClient())
 			{
 				try
 				{
 					// The service expects the raw token in Authorization, with no scheme prefix
 					// added here.
-					chinh.DefaultRequestHeaders.Add("Authorization", Settings.Default.Token);
+					client.DefaultRequestHeaders.Add("Authorization", Settings.Default.Token);
 					string url = Properties.Resources.URL + "listContactCustomer?id_customer=" + IdMaKhachHang;
-					HttpResponseMessage kq = await chinh.GetAsync(url);
+					HttpResponseMessage kq = await client.GetAsync(url);
 					clsLienHe.Root receiveInfo = JsonConvert.DeserializeObject<clsLienHe.Root>(await kq.Content.ReadAsStringAsync());
 					// A reply without data leaves the grid and total unchanged. Any exception,
 					// including a null receiveInfo, is shown to the user.
@@ -1988,59 +1988,59 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 				{
 					// Phones are stored as a single comma-joined string. Each part, including
 					// empty ones from stray commas, becomes one entry.
-					string[] array = item.personal_phone.Split(Convert.ToChar(","));
+					string[] dsSDT = item.personal_phone.Split(Convert.ToChar(","));
 					clsBien.listSDT.Clear();
-					foreach (string text in array)
+					foreach (string sdt in dsSDT)
 					{
-						clsBien.listSDT.Add(text);
+						clsBien.listSDT.Add(sdt);
 					}
 				}
 			}
-			foreach (clsLienHe.Datum item2 in LstLienHe)
+			foreach (clsLienHe.Datum item in LstLienHe)
 			{
-				if (IDLienHe == item2.contact_id)
+				if (IDLienHe == item.contact_id)
 				{
 					// Socials are comma-joined numeric codes. Codes 1 to 8 get a display name; any
 					// other code gets no name but still has its raw id added below.
-					string[] array2 = item2.social.Split(Convert.ToChar(","));
+					string[] dsMangXaHoi = item.social.Split(Convert.ToChar(","));
 					clsBien.listMangXaHoi.Clear();
-					foreach (string text2 in array2)
+					foreach (string maMangXaHoi in dsMangXaHoi)
 					{
-						if (text2 == "1")
+						if (maMangXaHoi == "1")
 						{
 							clsBien.listMangXaHoi.Add("Zalo");
 						}
-						else if (text2 == "2")
+						else if (maMangXaHoi == "2")
 						{
 							clsBien.listMangXaHoi.Add("Facebook");
 						}
-						else if (text2 == "3")
+						else if (maMangXaHoi == "3")
 						{
 							clsBien.listMangXaHoi.Add("Telegram");
 						}
-						else if (text2 == "4")
+						else if (maMangXaHoi == "4")
 						{
 							clsBien.listMangXaHoi.Add("Twitter");
 						}
-						else if (text2 == "5")
+						else if (maMangXaHoi == "5")
 						{
 							clsBien.listMangXaHoi.Add("Skype");
 						}
-						else if (text2 == "6")
+						else if (maMangXaHoi == "6")
 						{
 							clsBien.listMangXaHoi.Add("Instagram");
 						}
-						else if (text2 == "7")
+						else if (maMangXaHoi == "7")
 						{
 							clsBien.listMangXaHoi.Add("Linkedin");
 						}
-						else if (text2 == "8")
+						else if (maMangXaHoi == "8")
 						{
 							clsBien.listMangXaHoi.Add("Youtube");
 						}
 						// The id list gets every code, so it can be longer than the name list when
 						// unknown codes appear. Positions then no longer line up.
-						clsBien.listIDMangXaHoi.Add(text2);
+						clsBien.listIDMangXaHoi.Add(maMangXaHoi);
 					}
 				}
 			}
@@ -2100,7 +2100,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang.ChiTietKhachHang
 		/// </summary>
 		private void dgv_LoadingRow(object sender, DataGridRowEventArgs e)
 		{
-			rr = (e.Row.GetIndex() + 1).ToString();
+			DongCuoi = (e.Row.GetIndex() + 1).ToString();
 		}
 	}
 }
