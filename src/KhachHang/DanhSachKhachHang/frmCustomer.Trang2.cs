@@ -156,8 +156,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // The token is added to this client's default headers. The client is
                             // new on every click, so the header appears once per request.
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             // JsonConvert.DeserializeObject returns null for an empty body, which
                             // the check below handles. Malformed JSON throws and ends up in the
@@ -328,8 +328,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // only runs when the label reads "2".
                             string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2"  + "&limit=10" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -453,8 +453,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // the same values used in every other arm.
                             string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=20" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -577,8 +577,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // page=2 with limit=20. This arm runs only when the label reads "2".
                             string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=20" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -700,8 +700,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // The page comes from the label and the limit is 30.
                             string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=30" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -823,8 +823,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // page=2 with limit=30. This arm runs only when the label reads "2".
                             string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=30" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -946,8 +946,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // The page comes from the label and the limit is 40.
                             string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=40" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -1069,8 +1069,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // page=2 with limit=40. This arm runs only when the label reads "2".
                             string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=40" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -1192,8 +1192,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // The page comes from the label and the limit is 50.
                             string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=50" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -1315,8 +1315,8 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // page=2 with limit=50. This arm runs only when the label reads "2".
                             string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=50" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 

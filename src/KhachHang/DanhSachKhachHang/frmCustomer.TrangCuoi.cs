@@ -67,19 +67,19 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             // taken, then everything after the last "(". For example "Nguyen Van A (123)" gives
             // "Nguyen Van A (123" and then "123". Text with no parentheses passes through whole,
             // so only the exact "Tất cả" is cleared to mean no filter.
-            string[] Nhanvien1 = cboNhanVienPhuTrach.Text.Split(Convert.ToChar(")"));
-            string nguoiphutrach1 = Nhanvien1[0];
-            string[] Nhanvien2 = nguoiphutrach1.Split(Convert.ToChar("("));
-            string nguoiphutrach = Nhanvien2[Nhanvien2.Length - 1];
+            string[] mangNVPT = cboNhanVienPhuTrach.Text.Split(Convert.ToChar(")"));
+            string nguoiphutrach1 = mangNVPT[0];
+            string[] mangIdNVPT = nguoiphutrach1.Split(Convert.ToChar("("));
+            string nguoiphutrach = mangIdNVPT[mangIdNVPT.Length - 1];
             if (nguoiphutrach == "Tất cả")
             {
                 nguoiphutrach = "";
             }
             // Same parsing as the responsible-staff combo, here for the creator filter.
-            string[] Nhanvien3 = cboNhanVienTaoKhachHang.Text.Split(Convert.ToChar(")"));
-            string nguoitao1 = Nhanvien3[0];
-            string[] Nhanvien4 = nguoitao1.Split(Convert.ToChar("("));
-            string nguoitao = Nhanvien4[Nhanvien4.Length - 1];
+            string[] mangNVTao = cboNhanVienTaoKhachHang.Text.Split(Convert.ToChar(")"));
+            string nguoitao1 = mangNVTao[0];
+            string[] mangIdNVTao = nguoitao1.Split(Convert.ToChar("("));
+            string nguoitao = mangIdNVTao[mangIdNVTao.Length - 1];
             if (nguoitao == "Tất cả")
             {
                 nguoitao = "";

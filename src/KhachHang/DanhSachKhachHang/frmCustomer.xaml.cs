@@ -234,14 +234,14 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
         }
         /// <summary>
         /// Opens the selected customer in the edit form, shown inside pnlHienThi instead of as a
-        /// separate window. If no row is selected, t is null and is passed on as null.
+        /// separate window. If no row is selected, khachHang is null and is passed on as null.
         /// </summary>
         private void btnChinhSua_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            clsKhachHang.KhachHang t = (clsKhachHang.KhachHang)dgv.SelectedItem;
+            clsKhachHang.KhachHang khachHang = (clsKhachHang.KhachHang)dgv.SelectedItem;
             // The form receives every lookup list this screen already holds, plus the total row
             // count text, so it does not have to reload them.
-            frmThemMoiKhachHang frm = new frmThemMoiKhachHang(this.Main, "Chỉnh sửa khách hàng", t, LstNV, lstTT, lstNhomKHConMacDinh, lstNhomKH, dt, lstNguonKH, lst, txtTongSoDong.Text, LstNganHang, LstDoanhThu, LstQuyMoNhanSu, LstXepHangKhachHang, ListLoaiHinhKH, ListPhanLoaiKH, ListLinhVuc, ListNganhNghe, ListTinhThanh, LstPhongBan);
+            frmThemMoiKhachHang frm = new frmThemMoiKhachHang(this.Main, "Chỉnh sửa khách hàng", khachHang, LstNV, lstTT, lstNhomKHConMacDinh, lstNhomKH, dt, lstNguonKH, lst, txtTongSoDong.Text, LstNganHang, LstDoanhThu, LstQuyMoNhanSu, LstXepHangKhachHang, ListLoaiHinhKH, ListPhanLoaiKH, ListLinhVuc, ListNganhNghe, ListTinhThanh, LstPhongBan);
             pnlHienThi.Children.Clear();
             // The form's content is detached first because a WPF element can have only one logical
             // parent. Adding it to the panel while the form still owns it would throw.
