@@ -29,34 +29,29 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             // sender is expected to be the page-size ComboBox. Any other sender makes comboxItem
             // null, and the next line throws outside any try.
             var comboxItem = sender as ComboBox;
-            var devUsesItem = comboxItem.SelectedItem as string;
-            var date = dtpTuNgay.Text;
-            var chuoitachkyt = date.Split(Convert.ToChar("/"));
-            var date2 = dtpDenNgay.Text;
-            var chuoitachkyt2 = date2.Split(Convert.ToChar("/"));
+            var soBanGhi = comboxItem.SelectedItem as string;
             // Source filter. It keeps the id of the lstNguonKH entry whose value equals the
             // combobox text. It stays empty when nothing matches. The loop does not stop at the
             // first hit, so if two entries share a value the last one wins.
-            string kiemtranguon = "";
+            string idNguon = "";
             foreach (var item in lstNguonKH)
             {
                 if (cboNguonKhachHang.Text == item.value)
                 {
-                    var temp = item.id;
                     // The id is turned into text so it can go straight into the query string. An
                     // id of 7 becomes "7".
-                    kiemtranguon = temp.ToString();
+                    idNguon = item.id.ToString();
                 }
             }
             // Parent and child group filters work alike. Each keeps the gr_id of the last entry
             // whose gr_name equals the combobox text, or stays empty when none does.
-            string kygrap = "";
-            string kygrap2 = "";
+            string idNhomCha = "";
+            string idNhomCon = "";
             foreach (var item in lstNhomKH)
             {
                 if (cboNhomKhachHangCha.Text == item.gr_name)
                 {
-                    kygrap = item.gr_id;
+                    idNhomCha = item.gr_id;
                 }
             }
             // The child lookup uses lstNhomKHConMacDinh, the same list later used to turn each
@@ -66,33 +61,33 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             {
                 if (cboNhomKhachHangCon.Text == item.gr_name)
                 {
-                    kygrap2 = item.gr_id;
+                    idNhomCon = item.gr_id;
                 }
             }
             // The staff text is read as name (id). Splitting on ')' and keeping the first piece
             // drops the closing bracket and everything after it. The last piece after '(' is then
             // the id. Example: "Staff (25)" gives "Staff (25" and then "25". If the name holds
             // brackets before the id, the first ')' wins: "A (b) (25)" gives "b".
-            var kynv = cboNhanVienPhuTrach.Text.Split(Convert.ToChar(")"));
-            var kynm = kynv[0];
-            var kynmchuoitach = kynm.Split(Convert.ToChar("("));
-            var idnv = kynmchuoitach[kynmchuoitach.Length - 1];
+            var mangNVPT = cboNhanVienPhuTrach.Text.Split(Convert.ToChar(")"));
+            var chuoiNVPT = mangNVPT[0];
+            var mangIdNVPT = chuoiNVPT.Split(Convert.ToChar("("));
+            var idNVPT = mangIdNVPT[mangIdNVPT.Length - 1];
             // Text without brackets, such as the "Tất cả" entry, passes through the split
             // unchanged. It is then replaced by an empty value, so empCharge goes out blank.
-            if (idnv == "Tất cả")
+            if (idNVPT == "Tất cả")
             {
-                idnv = "";
+                idNVPT = "";
             }
             // Creator filter, parsed the same way as the staff in charge and sent as the creater
             // parameter.
-            var kynv2 = cboNhanVienTaoKhachHang.Text.Split(Convert.ToChar(")"));
-            var kynm2 = kynv2[0];
-            var kynmchuoitach2 = kynm2.Split(Convert.ToChar("("));
-            var id2nv2 = kynmchuoitach2[kynmchuoitach2.Length - 1];
+            var mangNVTao = cboNhanVienTaoKhachHang.Text.Split(Convert.ToChar(")"));
+            var chuoiNVTao = mangNVTao[0];
+            var mangIdNVTao = chuoiNVTao.Split(Convert.ToChar("("));
+            var idNVTao = mangIdNVTao[mangIdNVTao.Length - 1];
             // "Tất cả" again means no creator filter: the parameter is sent blank.
-            if (id2nv2 == "Tất cả")
+            if (idNVTao == "Tất cả")
             {
-                id2nv2 = "";
+                idNVTao = "";
             }
             // Status filter. For each status in lstTT whose name appears in clsBien.listTinhTrang,
             // its stt_id is collected. Order follows lstTT, and a name listed twice in
@@ -123,7 +118,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             // SelectedItem must be a plain string equal to one of the five labels exactly. If the
             // items were ComboBoxItem objects, the as-cast would give null and no branch would
             // run. Each branch repeats the same three page cases with only the limit changed.
-            if (devUsesItem == "10 bản ghi trên trang")
+            if (soBanGhi == "10 bản ghi trên trang")
             {
 
                 // lstKH2 is replaced before any request, so rows from the previous page are never
@@ -152,7 +147,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // startHour and endHour join the hour and minute boxes with a colon.
                             // The status, source, group and staff values are the ones computed at
                             // the top of the handler.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status="+ taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status="+ taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                             // A new client is made for each request, so the header is added
                             // exactly once. The token is sent as the full header value, with no
@@ -172,7 +167,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             {
                                 // This total is what the page-3 cases later divide to count pages,
                                 // so it must stay a plain integer string.
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                
 
                                 // Each row's ids are replaced in place by display names before the
@@ -212,8 +207,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     // only when lstNguonKH has at least one entry.
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -323,7 +317,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             {
                                 // Page number comes from textPage2, with limit=10 and the same
                                 // filters as the other cases.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 // The header is set on this short-lived client just before the
                                 // only call it makes.
@@ -338,7 +332,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     // The shown total is updated before the rows are mapped. If
                                     // the mapping throws, the new total stays next to the old
                                     // rows.
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -366,8 +360,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         // only while lstNguonKH has entries.
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -459,7 +452,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             {
                                 // Page is fixed at 2 because the label confirmed the buttons are
                                 // not shifted.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=10&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -469,7 +462,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 {
                                     // This total feeds the page count the next time page 3 is
                                     // chosen.
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -493,8 +486,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3=items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -594,7 +586,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // TongSoTrang under the new limit rather than the number the button
                             // showed before. Placeholders {2}:{3} and {5}:{6} join each hour box
                             // and minute box into one hour value. Example: 08 and 30 give 08:30.
-                            string url=Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=10&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2) ;
+                            string url=Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=10&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, idNguon, idNhomCha, idNhomCon, idNVPT, idNVTao) ;
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
@@ -604,7 +596,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             {
                                 // The labels above were worked out from the earlier total. This
                                 // replaces it with the total from this response.
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     foreach (var item2 in lstNhomKHConMacDinh)
@@ -630,8 +622,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -709,7 +700,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 // recorded even when the reload failed or no page button was highlighted.
                 clsBien.DuLieuToiDa = "10 bản ghi trên trang";
             }
-            else if (devUsesItem == "20 bản ghi trên trang")
+            else if (soBanGhi == "20 bản ghi trên trang")
             {
                 // Same flow as the 10-row case, with limit=20 in every request.
                 lstKH2 = new List<clsKhachHang.KhachHang>();
@@ -727,7 +718,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Page 1 at 20 rows, with the filters computed at the top.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
@@ -736,7 +727,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (returnValues != null)
                             {
                                 // The total from the server; the page-3 case divides it by 20.
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     // Group ids become child-group names. Unmatched ids stay raw.
@@ -763,8 +754,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -846,7 +836,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page taken from the label, limit=20.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -854,7 +844,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -878,8 +868,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -957,7 +946,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page is fixed at 2 with limit=20.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=20&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -965,7 +954,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -989,8 +978,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -1078,7 +1066,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Last page under limit=20, numbered from the count above.
-                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=20&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2);
+                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=20&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, idNguon, idNhomCha, idNhomCon, idNVPT, idNVTao);
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
@@ -1086,7 +1074,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (returnValues != null)
                             {
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     foreach (var item2 in lstNhomKHConMacDinh)
@@ -1110,8 +1098,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -1179,7 +1166,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 }
                 clsBien.DuLieuToiDa = "20 bản ghi trên trang";
             }
-            else if (devUsesItem == "30 bản ghi trên trang")
+            else if (soBanGhi == "30 bản ghi trên trang")
             {
                 // Same flow with limit=30.
                 lstKH2 = new List<clsKhachHang.KhachHang>();
@@ -1196,7 +1183,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Page 1 at 30 rows.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
@@ -1205,7 +1192,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (returnValues != null)
                             {
                                 // This total is divided by 30 when page 3 is next chosen.
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     foreach (var item2 in lstNhomKHConMacDinh)
@@ -1231,8 +1218,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -1313,7 +1299,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page from the label, limit=30.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -1321,7 +1307,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -1345,8 +1331,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -1424,7 +1409,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page fixed at 2, limit=30.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=30&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -1432,7 +1417,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -1456,8 +1441,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -1544,7 +1528,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Last page under limit=30.
-                            string url =Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=30&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2);
+                            string url =Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=30&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, idNguon, idNhomCha, idNhomCon, idNVPT, idNVTao);
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
@@ -1553,7 +1537,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (returnValues != null)
                             {
                                 // Replaces the total that the labels were derived from.
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     foreach (var item2 in lstNhomKHConMacDinh)
@@ -1577,8 +1561,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -1647,7 +1630,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 // The size label is stored even if the reload failed.
                 clsBien.DuLieuToiDa = "30 bản ghi trên trang";
             }
-            else if (devUsesItem == "40 bản ghi trên trang")
+            else if (soBanGhi == "40 bản ghi trên trang")
             {
                 // Same flow with limit=40.
                 lstKH2 = new List<clsKhachHang.KhachHang>();
@@ -1664,7 +1647,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Page 1 at 40 rows.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
@@ -1673,7 +1656,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (returnValues != null)
                             {
                                 // This total is divided by 40 in the page-3 case.
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     foreach (var item2 in lstNhomKHConMacDinh)
@@ -1698,8 +1681,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -1779,7 +1761,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page from the label, limit=40.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -1787,7 +1769,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -1811,8 +1793,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -1889,7 +1870,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page fixed at 2, limit=40.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=40&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -1897,7 +1878,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -1921,8 +1902,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -2008,7 +1988,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Last page under limit=40.
-                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=40&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text), TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2);
+                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=40&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text), TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, idNguon, idNhomCha, idNhomCon, idNVPT, idNVTao);
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
@@ -2016,7 +1996,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                             if (returnValues != null)
                             {
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     foreach (var item2 in lstNhomKHConMacDinh)
@@ -2040,8 +2020,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -2110,7 +2089,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                 // The size label is stored whatever the outcome of the reload.
                 clsBien.DuLieuToiDa = "40 bản ghi trên trang";
             }
-            else if (devUsesItem == "50 bản ghi trên trang")
+            else if (soBanGhi == "50 bản ghi trên trang")
             {
                 // Same flow with limit=50.
                 lstKH2 = new List<clsKhachHang.KhachHang>();
@@ -2127,7 +2106,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Page 1 at 50 rows.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=1&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
@@ -2136,7 +2115,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (returnValues != null)
                             {
                                 // This total is divided by 50 in the page-3 case.
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     foreach (var item2 in lstNhomKHConMacDinh)
@@ -2161,8 +2140,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }
@@ -2242,7 +2220,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page from the label, limit=50.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -2250,7 +2228,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -2274,8 +2252,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -2352,7 +2329,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             using (HttpClient client = new HttpClient())
                             {
                                 // Page fixed at 2, limit=50.
-                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + kiemtranguon + "&groupParent=" + kygrap + "&groupChild=" + kygrap2 + "&empCharge=" + idnv + "&creater=" + id2nv2;
+                                string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2&limit=50&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + textGio2.Text + ":" + textPhut2.Text + "&endDate=" + dtpDenNgay.Text + "&status=" + taochuoidstt + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
 
                                 client.DefaultRequestHeaders.Add("Authorization", dt.token);
                                 var response = client.GetAsync(url);
@@ -2360,7 +2337,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 clsKhachHang.Root returnValues = JsonConvert.DeserializeObject<clsKhachHang.Root>(response.Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
                                 if (returnValues != null)
                                 {
-                                    txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                    txtTongSoDong.Text = returnValues.total.ToString();
                                     foreach (var item in returnValues.data)
                                     {
                                         foreach (var item2 in lstNhomKHConMacDinh)
@@ -2384,8 +2361,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                         }
                                         foreach (var items in lstNguonKH)
                                         {
-                                            var temp3 = items.id;
-                                            if (temp3.ToString() == item.resoure)
+                                            if (items.id.ToString() == item.resoure)
                                             {
                                                 item.resoure = items.value;
                                             }
@@ -2472,7 +2448,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // Last page under limit=50.
-                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=50&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, kiemtranguon, kygrap, kygrap2, idnv, id2nv2);
+                            string url = Properties.Resources.URL + string.Format("listCustomer?search={0}&page={1}&limit=50&startHour={2}:{3}&startDate={4}&endHour={5}:{6}&endDate={7}&status={8}&source={9}&groupParent={10}&groupChild={11}&empCharge={12}&creater={13}", Uri.EscapeDataString(tbSearch.Text),TongSoTrang, textGio1.Text, textPhut1.Text, dtpTuNgay.Text, textGio2.Text, textPhut2.Text, dtpDenNgay.Text, taochuoidstt, idNguon, idNhomCha, idNhomCon, idNVPT, idNVTao);
 
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
                             var response = client.GetAsync(url);
@@ -2481,7 +2457,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (returnValues != null)
                             {
                                 // Replaces the total that the labels were derived from.
-                                txtTongSoDong.Text = returnValues.total.ToString() + "";
+                                txtTongSoDong.Text = returnValues.total.ToString();
                                 foreach (var item in returnValues.data)
                                 {
                                     foreach (var item2 in lstNhomKHConMacDinh)
@@ -2505,8 +2481,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     }
                                     foreach (var items in lstNguonKH)
                                     {
-                                        var temp3 = items.id;
-                                        if (temp3.ToString() == item.resoure)
+                                        if (items.id.ToString() == item.resoure)
                                         {
                                             item.resoure = items.value;
                                         }

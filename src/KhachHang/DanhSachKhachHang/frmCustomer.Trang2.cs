@@ -29,18 +29,16 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
         /// </summary>
         private void btnPage2_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            string[] string1 = dtpTuNgay.Text.Split(Convert.ToChar("/"));
-            string[] string2 = dtpDenNgay.Text.Split(Convert.ToChar("/"));
-            string aaa = "";
+            string idNguon = "";
 
             // The source id is found by matching the combo text against value. If several entries
-            // share that value, the last one wins. If none matches, aaa stays "" and the source
+            // share that value, the last one wins. If none matches, idNguon stays "" and the source
             // parameter goes out empty.
             foreach (var item in lstNguonKH)
             {
                 if (cboNguonKhachHang.Text == item.value)
                 {
-                    aaa = item.id.ToString();
+                    idNguon = item.id.ToString();
                 }
             }
             string idNhomCha = "";
@@ -70,26 +68,26 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
             // unchanged. Split always returns at least one element, so [0] and [Length - 1] stay
             // in range even for empty text. With "A (x) (12)" the result is "x", because
             // everything after the first ")" is dropped.
-            string xy = cboNhanVienPhuTrach.Text;
-            string[] chinhxy = xy.Split(Convert.ToChar(")"));
-            string aa = chinhxy[0];
-            string[] AA = aa.Split(Convert.ToChar("("));
-            string Aa = AA[AA.Length - 1];
+            string textNVPT = cboNhanVienPhuTrach.Text;
+            string[] mangNVPT = textNVPT.Split(Convert.ToChar(")"));
+            string chuoiNVPT = mangNVPT[0];
+            string[] mangIdNVPT = chuoiNVPT.Split(Convert.ToChar("("));
+            string idNVPT = mangIdNVPT[mangIdNVPT.Length - 1];
             // The "Tất cả" entry is sent as an empty empCharge value.
-            if (Aa == "Tất cả")
+            if (idNVPT == "Tất cả")
             {
-                Aa = "";
+                idNVPT = "";
             }
             // Same parsing as the staff-in-charge combo above, for the creator filter. "Tất cả"
             // again becomes an empty value.
-            string z = cboNhanVienTaoKhachHang.Text;
-            string[] z1 = z.Split(Convert.ToChar(")"));
-            string z2 = z1[0];
-            string[] z3 = z2.Split(Convert.ToChar("("));
-            string z4 = z3[z3.Length - 1];
-            if (z4 == "Tất cả")
+            string textNVTao = cboNhanVienTaoKhachHang.Text;
+            string[] mangNVTao = textNVTao.Split(Convert.ToChar(")"));
+            string chuoiNVTao = mangNVTao[0];
+            string[] mangIdNVTao = chuoiNVTao.Split(Convert.ToChar("("));
+            string idNVTao = mangIdNVTao[mangIdNVTao.Length - 1];
+            if (idNVTao == "Tất cả")
             {
-                z4 = "";
+                idNVTao = "";
             }
             // The status names chosen in clsBien.listTinhTrang are mapped to ids through lstTT.
             // The ids come out in lstTT order, not selection order. A name listed twice in
@@ -154,12 +152,12 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             // minute boxes, so "08" and "30" give "08:30". The dates are sent as
                             // the pickers display them. Filters with no value are still sent as
                             // empty parameters, for example "&source=".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=10" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=10" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             // The token is added to this client's default headers. The client is
                             // new on every click, so the header appears once per request.
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             // JsonConvert.DeserializeObject returns null for an empty body, which
                             // the check below handles. Malformed JSON throws and ends up in the
@@ -328,10 +326,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         {
                             // page=2 is fixed here, which equals the label text because this arm
                             // only runs when the label reads "2".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2"  + "&limit=10" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2"  + "&limit=10" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -453,10 +451,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         {
                             // The page comes from the label and the limit is 20. The filters are
                             // the same values used in every other arm.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=20" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=20" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -577,10 +575,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // page=2 with limit=20. This arm runs only when the label reads "2".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=20" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=20" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -700,10 +698,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // The page comes from the label and the limit is 30.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=30" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=30" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -823,10 +821,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // page=2 with limit=30. This arm runs only when the label reads "2".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=30" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=30" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -946,10 +944,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // The page comes from the label and the limit is 40.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=40" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=40" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -1069,10 +1067,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // page=2 with limit=40. This arm runs only when the label reads "2".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=40" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=40" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -1192,10 +1190,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // The page comes from the label and the limit is 50.
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=50" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=" + textPage2.Text + "&limit=50" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
@@ -1315,10 +1313,10 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                         using (HttpClient client = new HttpClient())
                         {
                             // page=2 with limit=50. This arm runs only when the label reads "2".
-                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=50" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + aaa + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + Aa + "&creater=" + z4;
+                            string url = Properties.Resources.URL + "listCustomer?search=" + Uri.EscapeDataString(tbSearch.Text) + "&page=2" + "&limit=50" + "&startHour=" + textGio1.Text + ":" + textPhut1.Text + "&startDate=" + dtpTuNgay.Text + "&endHour=" + (textGio2.Text + ":" + textPhut2.Text) + "&endDate=" + dtpDenNgay.Text + "&status=" + tinhTrang + "&source=" + idNguon + "&groupParent=" + idNhomCha + "&groupChild=" + idNhomCon + "&empCharge=" + idNVPT + "&creater=" + idNVTao;
                             client.DefaultRequestHeaders.Add("Authorization", dt.token);
-                            var task3 = client.GetAsync(url);
-                            var content = task3.Result.EnsureSuccessStatusCode().Content;
+                            var response = client.GetAsync(url);
+                            var content = response.Result.EnsureSuccessStatusCode().Content;
                             var data = content.ReadAsStringAsync().Result;
                             clsKhachHang.Root rp = JsonConvert.DeserializeObject<clsKhachHang.Root>(data);
 
