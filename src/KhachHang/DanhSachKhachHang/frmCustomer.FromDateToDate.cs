@@ -146,7 +146,7 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
         #endregion
 
         #region Bộ lọc
-        private void bd_Huy_MouseLeftButtonUp_1(object sender, MouseButtonEventArgs e)
+        private void bd_Huy_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             // Restores the main horizontal scrollbar when the filter panel is closed.
             Main.scrollMain.HorizontalScrollBarVisibility = ScrollBarVisibility.Visible;
