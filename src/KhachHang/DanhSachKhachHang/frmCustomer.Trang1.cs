@@ -180,16 +180,16 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                 // the loop throws after the total has already changed, and the
                                 // grid keeps its old rows.
                                 txtTongSoDong.Text = result.total.ToString();
-                                foreach (clsKhachHang.KhachHang abc in result.data)
+                                foreach (clsKhachHang.KhachHang khachHang in result.data)
                                 {
                                     // Group names come only from the child-group list. A
                                     // parent-group id, an unknown id or "0" stays as the raw
                                     // value, with no "Chưa cập nhật" text.
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        if (abc.group_id == d.gr_id)
+                                        if (khachHang.group_id == d.gr_id)
                                         {
-                                            abc.group_id = d.gr_name;
+                                            khachHang.group_id = d.gr_name;
                                         }
                                     }
                                     // A matching stt_id is replaced by its stt_name. A status of
@@ -200,13 +200,13 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     // entry also stay as raw ids.
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
-                                        if (abc.status == d.stt_id)
+                                        if (khachHang.status == d.stt_id)
                                         {
-                                            abc.status = d.stt_name;
+                                            khachHang.status = d.stt_name;
                                         }
-                                        else if (abc.status == "0")
+                                        else if (khachHang.status == "0")
                                         {
-                                            abc.status = "Chưa cập nhật";
+                                            khachHang.status = "Chưa cập nhật";
                                         }
                                     }
                                     // d.id goes through ToString() before it is compared with the
@@ -216,35 +216,35 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     // ids stay raw.
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        if (d.id.ToString() == abc.resoure)
+                                        if (d.id.ToString() == khachHang.resoure)
                                         {
-                                            abc.resoure = d.value;
+                                            khachHang.resoure = d.value;
                                         }
-                                        else if (abc.resoure == "0")
+                                        else if (khachHang.resoure == "0")
                                         {
-                                            abc.resoure = "Chưa cập nhật";
+                                            khachHang.resoure = "Chưa cập nhật";
                                         }
                                     }
                                     // Each row gets new lists of its own. Statuses include only
                                     // entries with status == 1, while all child groups and all
                                     // sources are added, each in list order.
-                                    abc.DanhSachNguonKH = new List<string>() { };
-                                    abc.DanhSachNhomKH = new List<string>() { };
-                                    abc.DanhSachTinhTrang = new List<string>() { };
+                                    khachHang.DanhSachNguonKH = new List<string>() { };
+                                    khachHang.DanhSachNhomKH = new List<string>() { };
+                                    khachHang.DanhSachTinhTrang = new List<string>() { };
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
                                         if (d.status == 1)
                                         {
-                                            abc.DanhSachTinhTrang.Add(d.stt_name);
+                                            khachHang.DanhSachTinhTrang.Add(d.stt_name);
                                         }
                                     }
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        abc.DanhSachNhomKH.Add(d.gr_name);
+                                        khachHang.DanhSachNhomKH.Add(d.gr_name);
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        abc.DanhSachNguonKH.Add(d.value);
+                                        khachHang.DanhSachNguonKH.Add(d.value);
                                     }
                                     // Each of the three employee fields is matched against ep_id
                                     // and replaced by ep_name. A field can be matched by a
@@ -252,17 +252,17 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     // run for every entry.
                                     foreach (clsNhanVien.Item d in LstNV)
                                     {
-                                        if (abc.user_create_id == d.ep_id)
+                                        if (khachHang.user_create_id == d.ep_id)
                                         {
-                                            abc.user_create_id = d.ep_name;
+                                            khachHang.user_create_id = d.ep_name;
                                         }
-                                        if (abc.user_handing_over_work == d.ep_id)
+                                        if (khachHang.user_handing_over_work == d.ep_id)
                                         {
-                                            abc.user_handing_over_work = d.ep_name;
+                                            khachHang.user_handing_over_work = d.ep_name;
                                         }
-                                        if (abc.emp_id == d.ep_id)
+                                        if (khachHang.emp_id == d.ep_id)
                                         {
-                                            abc.emp_id = d.ep_name;
+                                            khachHang.emp_id = d.ep_name;
                                         }
                                     }
                                     // These checks run after the lookup loop. That way an employee
@@ -270,21 +270,21 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                                     // left as "0" or null get "Chưa cập nhật". Ids that match no
                                     // employee stay raw. Unlike status and source, null is handled
                                     // here as well.
-                                    if (abc.user_create_id == "0" || abc.user_create_id == null)
+                                    if (khachHang.user_create_id == "0" || khachHang.user_create_id == null)
                                     {
-                                        abc.user_create_id = "Chưa cập nhật";
+                                        khachHang.user_create_id = "Chưa cập nhật";
                                     }
-                                    if (abc.user_handing_over_work == "0" || abc.user_handing_over_work == null)
+                                    if (khachHang.user_handing_over_work == "0" || khachHang.user_handing_over_work == null)
                                     {
-                                        abc.user_handing_over_work = "Chưa cập nhật";
+                                        khachHang.user_handing_over_work = "Chưa cập nhật";
                                     }
 
-                                    if (abc.emp_id == "0" || abc.emp_id == null)
+                                    if (khachHang.emp_id == "0" || khachHang.emp_id == null)
                                     {
-                                        abc.emp_id = "Chưa cập nhật";
+                                        khachHang.emp_id = "Chưa cập nhật";
                                     }
                                     // Rows keep the order the service returned them in.
-                                    lstKHTrang1.Add(abc);
+                                    lstKHTrang1.Add(khachHang);
                                 }
                                 // Assigns a new list instance, so the grid rebinds instead of
                                 // updating the old list.
@@ -328,84 +328,84 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
-                                foreach (clsKhachHang.KhachHang abc in result.data)
+                                foreach (clsKhachHang.KhachHang khachHang in result.data)
                                 {
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        if (abc.group_id == d.gr_id)
+                                        if (khachHang.group_id == d.gr_id)
                                         {
-                                            abc.group_id = d.gr_name;
+                                            khachHang.group_id = d.gr_name;
                                         }
                                     }
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
-                                        if (abc.status == d.stt_id)
+                                        if (khachHang.status == d.stt_id)
                                         {
-                                            abc.status = d.stt_name;
+                                            khachHang.status = d.stt_name;
                                         }
-                                        else if (abc.status == "0")
+                                        else if (khachHang.status == "0")
                                         {
-                                            abc.status = "Chưa cập nhật";
+                                            khachHang.status = "Chưa cập nhật";
                                         }
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        if (d.id.ToString() == abc.resoure)
+                                        if (d.id.ToString() == khachHang.resoure)
                                         {
-                                            abc.resoure = d.value;
+                                            khachHang.resoure = d.value;
                                         }
-                                        else if (abc.resoure == "0")
+                                        else if (khachHang.resoure == "0")
                                         {
-                                            abc.resoure = "Chưa cập nhật";
+                                            khachHang.resoure = "Chưa cập nhật";
                                         }
                                     }
-                                    abc.DanhSachNguonKH = new List<string>() { };
-                                    abc.DanhSachNhomKH = new List<string>() { };
-                                    abc.DanhSachTinhTrang = new List<string>() { };
+                                    khachHang.DanhSachNguonKH = new List<string>() { };
+                                    khachHang.DanhSachNhomKH = new List<string>() { };
+                                    khachHang.DanhSachTinhTrang = new List<string>() { };
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
                                         if (d.status == 1)
                                         {
-                                            abc.DanhSachTinhTrang.Add(d.stt_name);
+                                            khachHang.DanhSachTinhTrang.Add(d.stt_name);
                                         }
                                     }
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        abc.DanhSachNhomKH.Add(d.gr_name);
+                                        khachHang.DanhSachNhomKH.Add(d.gr_name);
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        abc.DanhSachNguonKH.Add(d.value);
+                                        khachHang.DanhSachNguonKH.Add(d.value);
                                     }
                                     foreach (clsNhanVien.Item d in LstNV)
                                     {
-                                        if (abc.user_create_id == d.ep_id)
+                                        if (khachHang.user_create_id == d.ep_id)
                                         {
-                                            abc.user_create_id = d.ep_name;
+                                            khachHang.user_create_id = d.ep_name;
                                         }
-                                        if (abc.user_handing_over_work == d.ep_id)
+                                        if (khachHang.user_handing_over_work == d.ep_id)
                                         {
-                                            abc.user_handing_over_work = d.ep_name;
+                                            khachHang.user_handing_over_work = d.ep_name;
                                         }
-                                        if (abc.emp_id == d.ep_id)
+                                        if (khachHang.emp_id == d.ep_id)
                                         {
-                                            abc.emp_id = d.ep_name;
+                                            khachHang.emp_id = d.ep_name;
                                         }
                                     }
-                                    if (abc.user_create_id == "0" || abc.user_create_id == null)
+                                    if (khachHang.user_create_id == "0" || khachHang.user_create_id == null)
                                     {
-                                        abc.user_create_id = "Chưa cập nhật";
+                                        khachHang.user_create_id = "Chưa cập nhật";
                                     }
-                                    if (abc.user_handing_over_work == "0" || abc.user_handing_over_work == null)
+                                    if (khachHang.user_handing_over_work == "0" || khachHang.user_handing_over_work == null)
                                     {
-                                        abc.user_handing_over_work = "Chưa cập nhật";
+                                        khachHang.user_handing_over_work = "Chưa cập nhật";
                                     }
 
-                                    if (abc.emp_id == "0" || abc.emp_id == null)
+                                    if (khachHang.emp_id == "0" || khachHang.emp_id == null)
                                     {
-                                        abc.emp_id = "Chưa cập nhật";
+                                        khachHang.emp_id = "Chưa cập nhật";
                                     }
-                                    lstKHTrang1.Add(abc);
+                                    lstKHTrang1.Add(khachHang);
                                 }
                                 dgv.ItemsSource = lstKHTrang1;
                                 // Page 1 was requested, and the window numbers were left as they
@@ -446,84 +446,84 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
-                                foreach (clsKhachHang.KhachHang abc in result.data)
+                                foreach (clsKhachHang.KhachHang khachHang in result.data)
                                 {
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        if (abc.group_id == d.gr_id)
+                                        if (khachHang.group_id == d.gr_id)
                                         {
-                                            abc.group_id = d.gr_name;
+                                            khachHang.group_id = d.gr_name;
                                         }
                                     }
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
-                                        if (abc.status == d.stt_id)
+                                        if (khachHang.status == d.stt_id)
                                         {
-                                            abc.status = d.stt_name;
+                                            khachHang.status = d.stt_name;
                                         }
-                                        else if (abc.status == "0")
+                                        else if (khachHang.status == "0")
                                         {
-                                            abc.status = "Chưa cập nhật";
+                                            khachHang.status = "Chưa cập nhật";
                                         }
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        if (d.id.ToString() == abc.resoure)
+                                        if (d.id.ToString() == khachHang.resoure)
                                         {
-                                            abc.resoure = d.value;
+                                            khachHang.resoure = d.value;
                                         }
-                                        else if (abc.resoure == "0")
+                                        else if (khachHang.resoure == "0")
                                         {
-                                            abc.resoure = "Chưa cập nhật";
+                                            khachHang.resoure = "Chưa cập nhật";
                                         }
                                     }
-                                    abc.DanhSachNguonKH = new List<string>() { };
-                                    abc.DanhSachNhomKH = new List<string>() { };
-                                    abc.DanhSachTinhTrang = new List<string>() { };
+                                    khachHang.DanhSachNguonKH = new List<string>() { };
+                                    khachHang.DanhSachNhomKH = new List<string>() { };
+                                    khachHang.DanhSachTinhTrang = new List<string>() { };
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
                                         if (d.status == 1)
                                         {
-                                            abc.DanhSachTinhTrang.Add(d.stt_name);
+                                            khachHang.DanhSachTinhTrang.Add(d.stt_name);
                                         }
                                     }
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        abc.DanhSachNhomKH.Add(d.gr_name);
+                                        khachHang.DanhSachNhomKH.Add(d.gr_name);
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        abc.DanhSachNguonKH.Add(d.value);
+                                        khachHang.DanhSachNguonKH.Add(d.value);
                                     }
                                     foreach (clsNhanVien.Item d in LstNV)
                                     {
-                                        if (abc.user_create_id == d.ep_id)
+                                        if (khachHang.user_create_id == d.ep_id)
                                         {
-                                            abc.user_create_id = d.ep_name;
+                                            khachHang.user_create_id = d.ep_name;
                                         }
-                                        if (abc.user_handing_over_work == d.ep_id)
+                                        if (khachHang.user_handing_over_work == d.ep_id)
                                         {
-                                            abc.user_handing_over_work = d.ep_name;
+                                            khachHang.user_handing_over_work = d.ep_name;
                                         }
-                                        if (abc.emp_id == d.ep_id)
+                                        if (khachHang.emp_id == d.ep_id)
                                         {
-                                            abc.emp_id = d.ep_name;
+                                            khachHang.emp_id = d.ep_name;
                                         }
                                     }
-                                    if (abc.user_create_id == "0" || abc.user_create_id == null)
+                                    if (khachHang.user_create_id == "0" || khachHang.user_create_id == null)
                                     {
-                                        abc.user_create_id = "Chưa cập nhật";
+                                        khachHang.user_create_id = "Chưa cập nhật";
                                     }
-                                    if (abc.user_handing_over_work == "0" || abc.user_handing_over_work == null)
+                                    if (khachHang.user_handing_over_work == "0" || khachHang.user_handing_over_work == null)
                                     {
-                                        abc.user_handing_over_work = "Chưa cập nhật";
+                                        khachHang.user_handing_over_work = "Chưa cập nhật";
                                     }
 
-                                    if (abc.emp_id == "0" || abc.emp_id == null)
+                                    if (khachHang.emp_id == "0" || khachHang.emp_id == null)
                                     {
-                                        abc.emp_id = "Chưa cập nhật";
+                                        khachHang.emp_id = "Chưa cập nhật";
                                     }
-                                    lstKHTrang1.Add(abc);
+                                    lstKHTrang1.Add(khachHang);
                                 }
                                 dgv.ItemsSource = lstKHTrang1;
                                 clsBien.Trang = textPage2.Text;
@@ -556,84 +556,84 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
-                                foreach (clsKhachHang.KhachHang abc in result.data)
+                                foreach (clsKhachHang.KhachHang khachHang in result.data)
                                 {
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        if (abc.group_id == d.gr_id)
+                                        if (khachHang.group_id == d.gr_id)
                                         {
-                                            abc.group_id = d.gr_name;
+                                            khachHang.group_id = d.gr_name;
                                         }
                                     }
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
-                                        if (abc.status == d.stt_id)
+                                        if (khachHang.status == d.stt_id)
                                         {
-                                            abc.status = d.stt_name;
+                                            khachHang.status = d.stt_name;
                                         }
-                                        else if (abc.status == "0")
+                                        else if (khachHang.status == "0")
                                         {
-                                            abc.status = "Chưa cập nhật";
+                                            khachHang.status = "Chưa cập nhật";
                                         }
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        if (d.id.ToString() == abc.resoure)
+                                        if (d.id.ToString() == khachHang.resoure)
                                         {
-                                            abc.resoure = d.value;
+                                            khachHang.resoure = d.value;
                                         }
-                                        else if (abc.resoure == "0")
+                                        else if (khachHang.resoure == "0")
                                         {
-                                            abc.resoure = "Chưa cập nhật";
+                                            khachHang.resoure = "Chưa cập nhật";
                                         }
                                     }
-                                    abc.DanhSachNguonKH = new List<string>() { };
-                                    abc.DanhSachNhomKH = new List<string>() { };
-                                    abc.DanhSachTinhTrang = new List<string>() { };
+                                    khachHang.DanhSachNguonKH = new List<string>() { };
+                                    khachHang.DanhSachNhomKH = new List<string>() { };
+                                    khachHang.DanhSachTinhTrang = new List<string>() { };
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
                                         if (d.status == 1)
                                         {
-                                            abc.DanhSachTinhTrang.Add(d.stt_name);
+                                            khachHang.DanhSachTinhTrang.Add(d.stt_name);
                                         }
                                     }
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        abc.DanhSachNhomKH.Add(d.gr_name);
+                                        khachHang.DanhSachNhomKH.Add(d.gr_name);
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        abc.DanhSachNguonKH.Add(d.value);
+                                        khachHang.DanhSachNguonKH.Add(d.value);
                                     }
                                     foreach (clsNhanVien.Item d in LstNV)
                                     {
-                                        if (abc.user_create_id == d.ep_id)
+                                        if (khachHang.user_create_id == d.ep_id)
                                         {
-                                            abc.user_create_id = d.ep_name;
+                                            khachHang.user_create_id = d.ep_name;
                                         }
-                                        if (abc.user_handing_over_work == d.ep_id)
+                                        if (khachHang.user_handing_over_work == d.ep_id)
                                         {
-                                            abc.user_handing_over_work = d.ep_name;
+                                            khachHang.user_handing_over_work = d.ep_name;
                                         }
-                                        if (abc.emp_id == d.ep_id)
+                                        if (khachHang.emp_id == d.ep_id)
                                         {
-                                            abc.emp_id = d.ep_name;
+                                            khachHang.emp_id = d.ep_name;
                                         }
                                     }
-                                    if (abc.user_create_id == "0" || abc.user_create_id == null)
+                                    if (khachHang.user_create_id == "0" || khachHang.user_create_id == null)
                                     {
-                                        abc.user_create_id = "Chưa cập nhật";
+                                        khachHang.user_create_id = "Chưa cập nhật";
                                     }
-                                    if (abc.user_handing_over_work == "0" || abc.user_handing_over_work == null)
+                                    if (khachHang.user_handing_over_work == "0" || khachHang.user_handing_over_work == null)
                                     {
-                                        abc.user_handing_over_work = "Chưa cập nhật";
+                                        khachHang.user_handing_over_work = "Chưa cập nhật";
                                     }
 
-                                    if (abc.emp_id == "0" || abc.emp_id == null)
+                                    if (khachHang.emp_id == "0" || khachHang.emp_id == null)
                                     {
-                                        abc.emp_id = "Chưa cập nhật";
+                                        khachHang.emp_id = "Chưa cập nhật";
                                     }
-                                    lstKHTrang1.Add(abc);
+                                    lstKHTrang1.Add(khachHang);
                                 }
                                 dgv.ItemsSource = lstKHTrang1;
                                 clsBien.Trang = "1";
@@ -672,84 +672,84 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
-                                foreach (clsKhachHang.KhachHang abc in result.data)
+                                foreach (clsKhachHang.KhachHang khachHang in result.data)
                                 {
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        if (abc.group_id == d.gr_id)
+                                        if (khachHang.group_id == d.gr_id)
                                         {
-                                            abc.group_id = d.gr_name;
+                                            khachHang.group_id = d.gr_name;
                                         }
                                     }
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
-                                        if (abc.status == d.stt_id)
+                                        if (khachHang.status == d.stt_id)
                                         {
-                                            abc.status = d.stt_name;
+                                            khachHang.status = d.stt_name;
                                         }
-                                        else if (abc.status == "0")
+                                        else if (khachHang.status == "0")
                                         {
-                                            abc.status = "Chưa cập nhật";
+                                            khachHang.status = "Chưa cập nhật";
                                         }
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        if (d.id.ToString() == abc.resoure)
+                                        if (d.id.ToString() == khachHang.resoure)
                                         {
-                                            abc.resoure = d.value;
+                                            khachHang.resoure = d.value;
                                         }
-                                        else if (abc.resoure == "0")
+                                        else if (khachHang.resoure == "0")
                                         {
-                                            abc.resoure = "Chưa cập nhật";
+                                            khachHang.resoure = "Chưa cập nhật";
                                         }
                                     }
-                                    abc.DanhSachNguonKH = new List<string>() { };
-                                    abc.DanhSachNhomKH = new List<string>() { };
-                                    abc.DanhSachTinhTrang = new List<string>() { };
+                                    khachHang.DanhSachNguonKH = new List<string>() { };
+                                    khachHang.DanhSachNhomKH = new List<string>() { };
+                                    khachHang.DanhSachTinhTrang = new List<string>() { };
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
                                         if (d.status == 1)
                                         {
-                                            abc.DanhSachTinhTrang.Add(d.stt_name);
+                                            khachHang.DanhSachTinhTrang.Add(d.stt_name);
                                         }
                                     }
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        abc.DanhSachNhomKH.Add(d.gr_name);
+                                        khachHang.DanhSachNhomKH.Add(d.gr_name);
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        abc.DanhSachNguonKH.Add(d.value);
+                                        khachHang.DanhSachNguonKH.Add(d.value);
                                     }
                                     foreach (clsNhanVien.Item d in LstNV)
                                     {
-                                        if (abc.user_create_id == d.ep_id)
+                                        if (khachHang.user_create_id == d.ep_id)
                                         {
-                                            abc.user_create_id = d.ep_name;
+                                            khachHang.user_create_id = d.ep_name;
                                         }
-                                        if (abc.user_handing_over_work == d.ep_id)
+                                        if (khachHang.user_handing_over_work == d.ep_id)
                                         {
-                                            abc.user_handing_over_work = d.ep_name;
+                                            khachHang.user_handing_over_work = d.ep_name;
                                         }
-                                        if (abc.emp_id == d.ep_id)
+                                        if (khachHang.emp_id == d.ep_id)
                                         {
-                                            abc.emp_id = d.ep_name;
+                                            khachHang.emp_id = d.ep_name;
                                         }
                                     }
-                                    if (abc.user_create_id == "0" || abc.user_create_id == null)
+                                    if (khachHang.user_create_id == "0" || khachHang.user_create_id == null)
                                     {
-                                        abc.user_create_id = "Chưa cập nhật";
+                                        khachHang.user_create_id = "Chưa cập nhật";
                                     }
-                                    if (abc.user_handing_over_work == "0" || abc.user_handing_over_work == null)
+                                    if (khachHang.user_handing_over_work == "0" || khachHang.user_handing_over_work == null)
                                     {
-                                        abc.user_handing_over_work = "Chưa cập nhật";
+                                        khachHang.user_handing_over_work = "Chưa cập nhật";
                                     }
 
-                                    if (abc.emp_id == "0" || abc.emp_id == null)
+                                    if (khachHang.emp_id == "0" || khachHang.emp_id == null)
                                     {
-                                        abc.emp_id = "Chưa cập nhật";
+                                        khachHang.emp_id = "Chưa cập nhật";
                                     }
-                                    lstKHTrang1.Add(abc);
+                                    lstKHTrang1.Add(khachHang);
                                 }
                                 dgv.ItemsSource = lstKHTrang1;
                                 clsBien.Trang = textPage2.Text;
@@ -782,84 +782,84 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
-                                foreach (clsKhachHang.KhachHang abc in result.data)
+                                foreach (clsKhachHang.KhachHang khachHang in result.data)
                                 {
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        if (abc.group_id == d.gr_id)
+                                        if (khachHang.group_id == d.gr_id)
                                         {
-                                            abc.group_id = d.gr_name;
+                                            khachHang.group_id = d.gr_name;
                                         }
                                     }
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
-                                        if (abc.status == d.stt_id)
+                                        if (khachHang.status == d.stt_id)
                                         {
-                                            abc.status = d.stt_name;
+                                            khachHang.status = d.stt_name;
                                         }
-                                        else if (abc.status == "0")
+                                        else if (khachHang.status == "0")
                                         {
-                                            abc.status = "Chưa cập nhật";
+                                            khachHang.status = "Chưa cập nhật";
                                         }
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        if (d.id.ToString() == abc.resoure)
+                                        if (d.id.ToString() == khachHang.resoure)
                                         {
-                                            abc.resoure = d.value;
+                                            khachHang.resoure = d.value;
                                         }
-                                        else if (abc.resoure == "0")
+                                        else if (khachHang.resoure == "0")
                                         {
-                                            abc.resoure = "Chưa cập nhật";
+                                            khachHang.resoure = "Chưa cập nhật";
                                         }
                                     }
-                                    abc.DanhSachNguonKH = new List<string>() { };
-                                    abc.DanhSachNhomKH = new List<string>() { };
-                                    abc.DanhSachTinhTrang = new List<string>() { };
+                                    khachHang.DanhSachNguonKH = new List<string>() { };
+                                    khachHang.DanhSachNhomKH = new List<string>() { };
+                                    khachHang.DanhSachTinhTrang = new List<string>() { };
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
                                         if (d.status == 1)
                                         {
-                                            abc.DanhSachTinhTrang.Add(d.stt_name);
+                                            khachHang.DanhSachTinhTrang.Add(d.stt_name);
                                         }
                                     }
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        abc.DanhSachNhomKH.Add(d.gr_name);
+                                        khachHang.DanhSachNhomKH.Add(d.gr_name);
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        abc.DanhSachNguonKH.Add(d.value);
+                                        khachHang.DanhSachNguonKH.Add(d.value);
                                     }
                                     foreach (clsNhanVien.Item d in LstNV)
                                     {
-                                        if (abc.user_create_id == d.ep_id)
+                                        if (khachHang.user_create_id == d.ep_id)
                                         {
-                                            abc.user_create_id = d.ep_name;
+                                            khachHang.user_create_id = d.ep_name;
                                         }
-                                        if (abc.user_handing_over_work == d.ep_id)
+                                        if (khachHang.user_handing_over_work == d.ep_id)
                                         {
-                                            abc.user_handing_over_work = d.ep_name;
+                                            khachHang.user_handing_over_work = d.ep_name;
                                         }
-                                        if (abc.emp_id == d.ep_id)
+                                        if (khachHang.emp_id == d.ep_id)
                                         {
-                                            abc.emp_id = d.ep_name;
+                                            khachHang.emp_id = d.ep_name;
                                         }
                                     }
-                                    if (abc.user_create_id == "0" || abc.user_create_id == null)
+                                    if (khachHang.user_create_id == "0" || khachHang.user_create_id == null)
                                     {
-                                        abc.user_create_id = "Chưa cập nhật";
+                                        khachHang.user_create_id = "Chưa cập nhật";
                                     }
-                                    if (abc.user_handing_over_work == "0" || abc.user_handing_over_work == null)
+                                    if (khachHang.user_handing_over_work == "0" || khachHang.user_handing_over_work == null)
                                     {
-                                        abc.user_handing_over_work = "Chưa cập nhật";
+                                        khachHang.user_handing_over_work = "Chưa cập nhật";
                                     }
 
-                                    if (abc.emp_id == "0" || abc.emp_id == null)
+                                    if (khachHang.emp_id == "0" || khachHang.emp_id == null)
                                     {
-                                        abc.emp_id = "Chưa cập nhật";
+                                        khachHang.emp_id = "Chưa cập nhật";
                                     }
-                                    lstKHTrang1.Add(abc);
+                                    lstKHTrang1.Add(khachHang);
                                 }
                                 dgv.ItemsSource = lstKHTrang1;
                                 clsBien.Trang = "1";
@@ -898,84 +898,84 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
-                                foreach (clsKhachHang.KhachHang abc in result.data)
+                                foreach (clsKhachHang.KhachHang khachHang in result.data)
                                 {
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        if (abc.group_id == d.gr_id)
+                                        if (khachHang.group_id == d.gr_id)
                                         {
-                                            abc.group_id = d.gr_name;
+                                            khachHang.group_id = d.gr_name;
                                         }
                                     }
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
-                                        if (abc.status == d.stt_id)
+                                        if (khachHang.status == d.stt_id)
                                         {
-                                            abc.status = d.stt_name;
+                                            khachHang.status = d.stt_name;
                                         }
-                                        else if (abc.status == "0")
+                                        else if (khachHang.status == "0")
                                         {
-                                            abc.status = "Chưa cập nhật";
+                                            khachHang.status = "Chưa cập nhật";
                                         }
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        if (d.id.ToString() == abc.resoure)
+                                        if (d.id.ToString() == khachHang.resoure)
                                         {
-                                            abc.resoure = d.value;
+                                            khachHang.resoure = d.value;
                                         }
-                                        else if (abc.resoure == "0")
+                                        else if (khachHang.resoure == "0")
                                         {
-                                            abc.resoure = "Chưa cập nhật";
+                                            khachHang.resoure = "Chưa cập nhật";
                                         }
                                     }
-                                    abc.DanhSachNguonKH = new List<string>() { };
-                                    abc.DanhSachNhomKH = new List<string>() { };
-                                    abc.DanhSachTinhTrang = new List<string>() { };
+                                    khachHang.DanhSachNguonKH = new List<string>() { };
+                                    khachHang.DanhSachNhomKH = new List<string>() { };
+                                    khachHang.DanhSachTinhTrang = new List<string>() { };
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
                                         if (d.status == 1)
                                         {
-                                            abc.DanhSachTinhTrang.Add(d.stt_name);
+                                            khachHang.DanhSachTinhTrang.Add(d.stt_name);
                                         }
                                     }
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        abc.DanhSachNhomKH.Add(d.gr_name);
+                                        khachHang.DanhSachNhomKH.Add(d.gr_name);
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        abc.DanhSachNguonKH.Add(d.value);
+                                        khachHang.DanhSachNguonKH.Add(d.value);
                                     }
                                     foreach (clsNhanVien.Item d in LstNV)
                                     {
-                                        if (abc.user_create_id == d.ep_id)
+                                        if (khachHang.user_create_id == d.ep_id)
                                         {
-                                            abc.user_create_id = d.ep_name;
+                                            khachHang.user_create_id = d.ep_name;
                                         }
-                                        if (abc.user_handing_over_work == d.ep_id)
+                                        if (khachHang.user_handing_over_work == d.ep_id)
                                         {
-                                            abc.user_handing_over_work = d.ep_name;
+                                            khachHang.user_handing_over_work = d.ep_name;
                                         }
-                                        if (abc.emp_id == d.ep_id)
+                                        if (khachHang.emp_id == d.ep_id)
                                         {
-                                            abc.emp_id = d.ep_name;
+                                            khachHang.emp_id = d.ep_name;
                                         }
                                     }
-                                    if (abc.user_create_id == "0" || abc.user_create_id == null)
+                                    if (khachHang.user_create_id == "0" || khachHang.user_create_id == null)
                                     {
-                                        abc.user_create_id = "Chưa cập nhật";
+                                        khachHang.user_create_id = "Chưa cập nhật";
                                     }
-                                    if (abc.user_handing_over_work == "0" || abc.user_handing_over_work == null)
+                                    if (khachHang.user_handing_over_work == "0" || khachHang.user_handing_over_work == null)
                                     {
-                                        abc.user_handing_over_work = "Chưa cập nhật";
+                                        khachHang.user_handing_over_work = "Chưa cập nhật";
                                     }
 
-                                    if (abc.emp_id == "0" || abc.emp_id == null)
+                                    if (khachHang.emp_id == "0" || khachHang.emp_id == null)
                                     {
-                                        abc.emp_id = "Chưa cập nhật";
+                                        khachHang.emp_id = "Chưa cập nhật";
                                     }
-                                    lstKHTrang1.Add(abc);
+                                    lstKHTrang1.Add(khachHang);
                                 }
                                 dgv.ItemsSource = lstKHTrang1;
                                 clsBien.Trang = textPage2.Text;
@@ -1008,84 +1008,84 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
-                                foreach (clsKhachHang.KhachHang abc in result.data)
+                                foreach (clsKhachHang.KhachHang khachHang in result.data)
                                 {
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        if (abc.group_id == d.gr_id)
+                                        if (khachHang.group_id == d.gr_id)
                                         {
-                                            abc.group_id = d.gr_name;
+                                            khachHang.group_id = d.gr_name;
                                         }
                                     }
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
-                                        if (abc.status == d.stt_id)
+                                        if (khachHang.status == d.stt_id)
                                         {
-                                            abc.status = d.stt_name;
+                                            khachHang.status = d.stt_name;
                                         }
-                                        else if (abc.status == "0")
+                                        else if (khachHang.status == "0")
                                         {
-                                            abc.status = "Chưa cập nhật";
+                                            khachHang.status = "Chưa cập nhật";
                                         }
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        if (d.id.ToString() == abc.resoure)
+                                        if (d.id.ToString() == khachHang.resoure)
                                         {
-                                            abc.resoure = d.value;
+                                            khachHang.resoure = d.value;
                                         }
-                                        else if (abc.resoure == "0")
+                                        else if (khachHang.resoure == "0")
                                         {
-                                            abc.resoure = "Chưa cập nhật";
+                                            khachHang.resoure = "Chưa cập nhật";
                                         }
                                     }
-                                    abc.DanhSachNguonKH = new List<string>() { };
-                                    abc.DanhSachNhomKH = new List<string>() { };
-                                    abc.DanhSachTinhTrang = new List<string>() { };
+                                    khachHang.DanhSachNguonKH = new List<string>() { };
+                                    khachHang.DanhSachNhomKH = new List<string>() { };
+                                    khachHang.DanhSachTinhTrang = new List<string>() { };
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
                                         if (d.status == 1)
                                         {
-                                            abc.DanhSachTinhTrang.Add(d.stt_name);
+                                            khachHang.DanhSachTinhTrang.Add(d.stt_name);
                                         }
                                     }
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        abc.DanhSachNhomKH.Add(d.gr_name);
+                                        khachHang.DanhSachNhomKH.Add(d.gr_name);
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        abc.DanhSachNguonKH.Add(d.value);
+                                        khachHang.DanhSachNguonKH.Add(d.value);
                                     }
                                     foreach (clsNhanVien.Item d in LstNV)
                                     {
-                                        if (abc.user_create_id == d.ep_id)
+                                        if (khachHang.user_create_id == d.ep_id)
                                         {
-                                            abc.user_create_id = d.ep_name;
+                                            khachHang.user_create_id = d.ep_name;
                                         }
-                                        if (abc.user_handing_over_work == d.ep_id)
+                                        if (khachHang.user_handing_over_work == d.ep_id)
                                         {
-                                            abc.user_handing_over_work = d.ep_name;
+                                            khachHang.user_handing_over_work = d.ep_name;
                                         }
-                                        if (abc.emp_id == d.ep_id)
+                                        if (khachHang.emp_id == d.ep_id)
                                         {
-                                            abc.emp_id = d.ep_name;
+                                            khachHang.emp_id = d.ep_name;
                                         }
                                     }
-                                    if (abc.user_create_id == "0" || abc.user_create_id == null)
+                                    if (khachHang.user_create_id == "0" || khachHang.user_create_id == null)
                                     {
-                                        abc.user_create_id = "Chưa cập nhật";
+                                        khachHang.user_create_id = "Chưa cập nhật";
                                     }
-                                    if (abc.user_handing_over_work == "0" || abc.user_handing_over_work == null)
+                                    if (khachHang.user_handing_over_work == "0" || khachHang.user_handing_over_work == null)
                                     {
-                                        abc.user_handing_over_work = "Chưa cập nhật";
+                                        khachHang.user_handing_over_work = "Chưa cập nhật";
                                     }
 
-                                    if (abc.emp_id == "0" || abc.emp_id == null)
+                                    if (khachHang.emp_id == "0" || khachHang.emp_id == null)
                                     {
-                                        abc.emp_id = "Chưa cập nhật";
+                                        khachHang.emp_id = "Chưa cập nhật";
                                     }
-                                    lstKHTrang1.Add(abc);
+                                    lstKHTrang1.Add(khachHang);
                                 }
                                 dgv.ItemsSource = lstKHTrang1;
                                 clsBien.Trang = "1";
@@ -1124,84 +1124,84 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
-                                foreach (clsKhachHang.KhachHang abc in result.data)
+                                foreach (clsKhachHang.KhachHang khachHang in result.data)
                                 {
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        if (abc.group_id == d.gr_id)
+                                        if (khachHang.group_id == d.gr_id)
                                         {
-                                            abc.group_id = d.gr_name;
+                                            khachHang.group_id = d.gr_name;
                                         }
                                     }
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
-                                        if (abc.status == d.stt_id)
+                                        if (khachHang.status == d.stt_id)
                                         {
-                                            abc.status = d.stt_name;
+                                            khachHang.status = d.stt_name;
                                         }
-                                        else if (abc.status == "0")
+                                        else if (khachHang.status == "0")
                                         {
-                                            abc.status = "Chưa cập nhật";
+                                            khachHang.status = "Chưa cập nhật";
                                         }
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        if (d.id.ToString() == abc.resoure)
+                                        if (d.id.ToString() == khachHang.resoure)
                                         {
-                                            abc.resoure = d.value;
+                                            khachHang.resoure = d.value;
                                         }
-                                        else if (abc.resoure == "0")
+                                        else if (khachHang.resoure == "0")
                                         {
-                                            abc.resoure = "Chưa cập nhật";
+                                            khachHang.resoure = "Chưa cập nhật";
                                         }
                                     }
-                                    abc.DanhSachNguonKH = new List<string>() { };
-                                    abc.DanhSachNhomKH = new List<string>() { };
-                                    abc.DanhSachTinhTrang = new List<string>() { };
+                                    khachHang.DanhSachNguonKH = new List<string>() { };
+                                    khachHang.DanhSachNhomKH = new List<string>() { };
+                                    khachHang.DanhSachTinhTrang = new List<string>() { };
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
                                         if (d.status == 1)
                                         {
-                                            abc.DanhSachTinhTrang.Add(d.stt_name);
+                                            khachHang.DanhSachTinhTrang.Add(d.stt_name);
                                         }
                                     }
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        abc.DanhSachNhomKH.Add(d.gr_name);
+                                        khachHang.DanhSachNhomKH.Add(d.gr_name);
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        abc.DanhSachNguonKH.Add(d.value);
+                                        khachHang.DanhSachNguonKH.Add(d.value);
                                     }
                                     foreach (clsNhanVien.Item d in LstNV)
                                     {
-                                        if (abc.user_create_id == d.ep_id)
+                                        if (khachHang.user_create_id == d.ep_id)
                                         {
-                                            abc.user_create_id = d.ep_name;
+                                            khachHang.user_create_id = d.ep_name;
                                         }
-                                        if (abc.user_handing_over_work == d.ep_id)
+                                        if (khachHang.user_handing_over_work == d.ep_id)
                                         {
-                                            abc.user_handing_over_work = d.ep_name;
+                                            khachHang.user_handing_over_work = d.ep_name;
                                         }
-                                        if (abc.emp_id == d.ep_id)
+                                        if (khachHang.emp_id == d.ep_id)
                                         {
-                                            abc.emp_id = d.ep_name;
+                                            khachHang.emp_id = d.ep_name;
                                         }
                                     }
-                                    if (abc.user_create_id == "0" || abc.user_create_id == null)
+                                    if (khachHang.user_create_id == "0" || khachHang.user_create_id == null)
                                     {
-                                        abc.user_create_id = "Chưa cập nhật";
+                                        khachHang.user_create_id = "Chưa cập nhật";
                                     }
-                                    if (abc.user_handing_over_work == "0" || abc.user_handing_over_work == null)
+                                    if (khachHang.user_handing_over_work == "0" || khachHang.user_handing_over_work == null)
                                     {
-                                        abc.user_handing_over_work = "Chưa cập nhật";
+                                        khachHang.user_handing_over_work = "Chưa cập nhật";
                                     }
 
-                                    if (abc.emp_id == "0" || abc.emp_id == null)
+                                    if (khachHang.emp_id == "0" || khachHang.emp_id == null)
                                     {
-                                        abc.emp_id = "Chưa cập nhật";
+                                        khachHang.emp_id = "Chưa cập nhật";
                                     }
-                                    lstKHTrang1.Add(abc);
+                                    lstKHTrang1.Add(khachHang);
                                 }
                                 dgv.ItemsSource = lstKHTrang1;
                                 clsBien.Trang = textPage2.Text;
@@ -1232,84 +1232,84 @@ namespace AppCRM.Views.KhachHang.DanhSachKhachHang
                             if (result != null)
                             {
                                 txtTongSoDong.Text = result.total.ToString();
-                                foreach (clsKhachHang.KhachHang abc in result.data)
+                                foreach (clsKhachHang.KhachHang khachHang in result.data)
                                 {
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        if (abc.group_id == d.gr_id)
+                                        if (khachHang.group_id == d.gr_id)
                                         {
-                                            abc.group_id = d.gr_name;
+                                            khachHang.group_id = d.gr_name;
                                         }
                                     }
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
-                                        if (abc.status == d.stt_id)
+                                        if (khachHang.status == d.stt_id)
                                         {
-                                            abc.status = d.stt_name;
+                                            khachHang.status = d.stt_name;
                                         }
-                                        else if (abc.status == "0")
+                                        else if (khachHang.status == "0")
                                         {
-                                            abc.status = "Chưa cập nhật";
+                                            khachHang.status = "Chưa cập nhật";
                                         }
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        if (d.id.ToString() == abc.resoure)
+                                        if (d.id.ToString() == khachHang.resoure)
                                         {
-                                            abc.resoure = d.value;
+                                            khachHang.resoure = d.value;
                                         }
-                                        else if (abc.resoure == "0")
+                                        else if (khachHang.resoure == "0")
                                         {
-                                            abc.resoure = "Chưa cập nhật";
+                                            khachHang.resoure = "Chưa cập nhật";
                                         }
                                     }
-                                    abc.DanhSachNguonKH = new List<string>() { };
-                                    abc.DanhSachNhomKH = new List<string>() { };
-                                    abc.DanhSachTinhTrang = new List<string>() { };
+                                    khachHang.DanhSachNguonKH = new List<string>() { };
+                                    khachHang.DanhSachNhomKH = new List<string>() { };
+                                    khachHang.DanhSachTinhTrang = new List<string>() { };
                                     foreach (clsTinhTrangKhachHang.Datum d in lstTT)
                                     {
                                         if (d.status == 1)
                                         {
-                                            abc.DanhSachTinhTrang.Add(d.stt_name);
+                                            khachHang.DanhSachTinhTrang.Add(d.stt_name);
                                         }
                                     }
                                     foreach (clsNhomKHConMacDinh.Datum d in lstNhomKHConMacDinh)
                                     {
-                                        abc.DanhSachNhomKH.Add(d.gr_name);
+                                        khachHang.DanhSachNhomKH.Add(d.gr_name);
                                     }
                                     foreach (clsNguonKhachHang.Datum d in lstNguonKH)
                                     {
-                                        abc.DanhSachNguonKH.Add(d.value);
+                                        khachHang.DanhSachNguonKH.Add(d.value);
                                     }
                                     foreach (clsNhanVien.Item d in LstNV)
                                     {
-                                        if (abc.user_create_id == d.ep_id)
+                                        if (khachHang.user_create_id == d.ep_id)
                                         {
-                                            abc.user_create_id = d.ep_name;
+                                            khachHang.user_create_id = d.ep_name;
                                         }
-                                        if (abc.user_handing_over_work == d.ep_id)
+                                        if (khachHang.user_handing_over_work == d.ep_id)
                                         {
-                                            abc.user_handing_over_work = d.ep_name;
+                                            khachHang.user_handing_over_work = d.ep_name;
                                         }
-                                        if (abc.emp_id == d.ep_id)
+                                        if (khachHang.emp_id == d.ep_id)
                                         {
-                                            abc.emp_id = d.ep_name;
+                                            khachHang.emp_id = d.ep_name;
                                         }
                                     }
-                                    if (abc.user_create_id == "0" || abc.user_create_id == null)
+                                    if (khachHang.user_create_id == "0" || khachHang.user_create_id == null)
                                     {
-                                        abc.user_create_id = "Chưa cập nhật";
+                                        khachHang.user_create_id = "Chưa cập nhật";
                                     }
-                                    if (abc.user_handing_over_work == "0" || abc.user_handing_over_work == null)
+                                    if (khachHang.user_handing_over_work == "0" || khachHang.user_handing_over_work == null)
                                     {
-                                        abc.user_handing_over_work = "Chưa cập nhật";
+                                        khachHang.user_handing_over_work = "Chưa cập nhật";
                                     }
 
-                                    if (abc.emp_id == "0" || abc.emp_id == null)
+                                    if (khachHang.emp_id == "0" || khachHang.emp_id == null)
                                     {
-                                        abc.emp_id = "Chưa cập nhật";
+                                        khachHang.emp_id = "Chưa cập nhật";
                                     }
-                                    lstKHTrang1.Add(abc);
+                                    lstKHTrang1.Add(khachHang);
                                 }
                                 dgv.ItemsSource = lstKHTrang1;
                                 clsBien.Trang = "1";
